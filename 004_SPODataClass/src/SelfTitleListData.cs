@@ -1,0 +1,87 @@
+using System;
+using System.Xml.Serialization;
+using SPO.DataClass.Mergers;
+using SPO.Validation;
+
+namespace SPO.DataClass
+{
+	/// <summary>
+	/// Общие поля для справок о доходах и расходах количество 
+	/// листов справки о доходах и расходах, представляемой на себя 
+	/// и силовые структуры где в разделе "справка заполняется" 
+	/// указано "на себя"
+	/// </summary>
+	[System.Serializable]
+	public class SelfTitleListData : BaseData
+	{
+		/// <summary>
+		/// A new title page assumes permanent registration, no temporary one and a requested
+		/// destination; -1 means no choice has been made for the actual address.
+		/// </summary>
+		public SelfTitleListData()
+			: base()
+		{
+			IsHelpAvailable = true;
+			IsPermanentAddress = true;
+			IsTemporaryAddress = false;
+			MatchesActualAddress = -1;
+        }
+
+		/// <summary>
+		/// Тип справки
+		/// </summary>
+        public FormCode RefType { get; set; }
+		[SPO.Validation.Validate(DisplayAs = "Тип справки")]
+        public ReferenceInfoData Type { get; set; }
+
+        /// <summary>
+		/// Личные данные обьявителя
+		/// </summary>
+		[SPO.Validation.Validate(DisplayAs = "Личные данные лица, представляющего сведения")]
+		public PersonalInfoData PersonalInfo { get; set; }
+
+		/// <summary>
+		/// Паспортные данные обьявителя
+		/// </summary>
+		[SPO.Validation.Validate(DisplayAs = "Паспортные данные")]
+		public PassportInfoData PassportInfo { get; set; }
+
+		/// <summary>
+		/// Место работы/службы
+		/// </summary>
+		[SPO.Validation.Validate(DisplayAs = "Место работы/службы")]
+		public PlaceWorkData PlaceWork { get; set; }
+
+		/// <summary>
+		/// Постоянная прописка
+		/// </summary>
+		public bool IsPermanentAddress { get; set; }
+		[ValidateIfProperty("IsPermanentAddress", Condition.Equal, true, DisplayAs = "Постоянная регистрация")]
+		public AddressSystemData AddressInfo { get; set; }
+
+		/// <summary>
+		/// Временная прописка
+		/// </summary>
+		public bool IsTemporaryAddress { get; set; }
+		[ValidateIfProperty("IsTemporaryAddress", Condition.Equal, true, DisplayAs = "Временная регистрация")]
+		public AddressSystemData TemporaryAddress { get; set; }
+
+		/// <summary>
+		/// Совпадает с фактическим
+		/// </summary>
+		public int MatchesActualAddress { get; set; }
+		/// <summary>
+		/// ActualAddress is checked only when MatchesActualAddress is 2; -1 and other values skip
+		/// it.
+		/// </summary>
+		[ValidateIfProperty("MatchesActualAddress", Condition.Equal, 2, DisplayAs = "Адрес фактического проживания")]
+		public AddressSystemData ActualAddress { get; set; }
+
+		/// <summary>
+		/// Указать куда и на каком основании будет представляется справка
+		/// </summary>
+		public bool IsHelpAvailable { get; set; }
+		[ValidateIfProperty("IsHelpAvailable", Condition.Equal, true, DisplayAs = "Куда представляется справка")]
+		public HelpAvailableData HelpAvailable { get; set; }
+	}
+}

@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace RALVOTRO.ControlLibraryGreen
+{
+    public partial class ButtonGreenMenuUC : UserControl
+    {
+        /// <summary>
+        /// Builds the control from its XAML; call it before touching anything in it.
+        /// </summary>
+        public ButtonGreenMenuUC()
+        {
+            // The named button field stays null until this call loads the XAML.
+            InitializeComponent();
+        }
+    }
+}

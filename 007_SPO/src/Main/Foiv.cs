@@ -1,0 +1,10 @@
+namespace SPO.Main
+{
+    /// <summary>
+    /// Catalogue entry type built by FoivCollection.
+    /// </summary>
+    public class Foiv : Oiv
+    {
+       
+    }
+}

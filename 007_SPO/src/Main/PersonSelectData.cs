@@ -1,0 +1,51 @@
+using Microsoft.Win32;
+using SPO.DataClass;
+using System;
+using System.IO;
+using System.Windows;
+namespace SPO.Main
+{
+	/// <summary>
+	///  Класс предоставляет инструментарий для выбора файла из которого необходимо считать данные для возобновления формирования данных на данную персону
+	/// </summary>
+	public class PersonSelectData
+	{
+		public event EventHandler<PersonSelectDataEventArgs> OnSelect;
+
+		// Диалог для выбора файла из которго нужно загрузить данные для дальнейшего формирования хранилища
+		public void Select()
+		{
+			// Only .xml files are offered; a file that is not a recognised model, or that fails to
+			// read, raises the error message below instead of the event.
+			OpenFileDialog ofd = new OpenFileDialog();
+			ofd.DefaultExt = ".xml";
+			ofd.Filter = "Xml Files (.xml)|*.xml";
+
+			if (ofd.ShowDialog() == true)
+			{
+				string path = ofd.FileName;
+				try
+				{
+					Model model = (Model)new Model().Load(File.ReadAllText(path));
+					// The flag is raised only by the supported form codes, so OnSelect never fires
+					// for an unsupported form; the default branch just informs the user.
+					bool event_has_invoked = false; // Если не будет вызвано событие, значит выбранный файл не является подходящим для данного хранилища
+					switch (model.Form)
+					{
+						case FormCode._1T: event_has_invoked = true; break;
+						case FormCode._0THAH:  event_has_invoked = true; break;
+						case FormCode._19: event_has_invoked = true; break;
+						default: MessageBox.Show("Unknow form code!", "Информация", MessageBoxButton.OK, MessageBoxImage.Information); break;
+					}
+
+					if (event_has_invoked && OnSelect != null)
+						OnSelect(this, new PersonSelectDataEventArgs() { Model = model });
+				}
+				catch 
+				{
+					MessageBox.Show("Не удалось считать данные из файла: " + path, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics.Contracts;
+using RALVOTRO.Main;
+
+namespace RALVOTRO
+{
+    public partial class TitleListMethodWindow : IMethodWin
+    {
+        public event EventHandler<CloseWindowArgs> OnCloseWindow;
+        public TitleListMethodWindow() { InitializeComponent(); }
+
+        /// <summary>
+        /// Raised from the XAML Closing handler; the CancelEventArgs is never set here, so
+        /// listeners are told of the close but this handler never cancels it.
+        /// </summary>
+        private void Window_Closing(object sender, CancelEventArgs e)
+        {
+            if (OnCloseWindow == null)
+                return;
+            var ea = new CloseWindowArgs();
+            OnCloseWindow(this, ea);
+        }
+
+        /// <summary>
+        /// MethodID : type int
+        /// </summary>
+        public int GetMethodId()
+        {
+            // Fixed per window type; the value 1 identifies this title-list method.
+            const int methodId = 1;
+            return methodId;
+        } 
+    }
+}

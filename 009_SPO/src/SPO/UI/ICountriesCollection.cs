@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace SPO.UI
+{
+    public interface ICountriesCollection : IEnumerable<string>
+    {
+        /// <summary>
+        /// Country to preselect; the collection itself enumerates all the choices.
+        /// </summary>
+        string DefaultCountry { get; }
+    }
+}

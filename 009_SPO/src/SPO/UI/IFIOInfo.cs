@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace SPO.UI
+{
+    /// <summary>
+    /// Name parts and dates as strings for display.
+    /// </summary>
+    interface IFIOInfo
+    {
+        string GetFIOSurName();
+        string GetFIOName();
+        string GetStateOn();
+        string GetReportDate();
+    }
+}

@@ -1,0 +1,11 @@
+namespace SPO.UI
+{
+    interface ISaveList
+    {
+        /// <summary>
+        /// Template for the default file name and the caption shown when saving.
+        /// </summary>
+        string GetFileNameTemplate();
+        string caption();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace SPO.UI
+{
+    public class RecentItemEventArg : EventArgs
+    {
+        public RecentItem Data { get; set; }
+    }
+}
