@@ -1,0 +1,34 @@
+using System.Linq;
+using RALVOTRO.QREncoder;
+using Xunit;
+
+namespace SPO.Tests
+{
+    public class QREncoderTests
+    {
+        [Fact]
+        public void EncodeGivesPictureOfSettingsSize()
+        {
+            using (var bmp = new QREncoder().Encode("Декларация"))
+                Assert.Equal(new[] { 290, 290 }, new[] { bmp.Width, bmp.Height });
+            var settings = new QREncoderSettings { Width = 400, Height = 400, ErrorCorrection = ErrorCorrectionLevel.H };
+            using (var bmp = new QREncoder(settings).Encode("Декларация"))
+                Assert.Equal(new[] { 400, 400 }, new[] { bmp.Width, bmp.Height });
+        }
+
+        [Fact]
+        public void TestSizeAcceptsOnlyTextThatFitsTwoPixelModules()
+        {
+            var encoder = new QREncoder();
+            Assert.True(encoder.TestSize(new string('A', 1000)));
+            Assert.False(encoder.TestSize(""));
+            Assert.False(encoder.TestSize(new string('A', 2900)));
+        }
+
+        [Fact]
+        public void EncodeOfTooMuchDataThrowsBigDataException()
+        {
+            Assert.Throws<QREncoderBigDataException>(() => new QREncoder().Encode(new string('A', 8000)));
+        }
+    }
+}
