@@ -1,6 +1,6 @@
-namespace RALVOTRO.ContolLibrary
+namespace SPO.ContolLibrary
 {
-    using RALVOTRO.ContolLibrary.Properties;
+    using RALVOTRO.ControlLibraryGreen;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -45,7 +45,7 @@ namespace RALVOTRO.ContolLibrary
             this.IsChangeSourceForSearch = false;
             // Case-sensitive built-in text search; the word filter below ignores case on its own.
             this.IsTextSearchCaseSensitive = true;
-            this.TextNoSearch = RALVOTRO.ContolLibrary.Properties.Resources.TextComboBoxNoFindItem;
+            this.TextNoSearch = SPO.ContolLibrary.Properties.Resources.TextComboBoxNoFindItem;
             this.AddHandler(TextBox.TextChangedEvent, new TextChangedEventHandler(OnTextChangedHandler));
             this.IsNoCallSelectedChanged = false;
             this.previewSelectedChanged = null;

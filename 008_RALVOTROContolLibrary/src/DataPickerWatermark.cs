@@ -1,4 +1,4 @@
-namespace RALVOTRO.ContolLibrary
+namespace SPO.ContolLibrary
 {
     using System;
     using System.Windows;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using RALVOTRO.ControlLibraryGreen.Properties;
 
 namespace RALVOTRO.ControlLibraryGreen
 {
@@ -341,7 +340,7 @@ namespace RALVOTRO.ControlLibraryGreen
         private static void DropDownOpenCallbackHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ComboBoxSearchTreeWatermark comboBoxWatermarkAutoComplete = (ComboBoxSearchTreeWatermark)d;
-            TextBoxWatermark editTest = comboBoxWatermarkAutoComplete.GetTemplateChild("PART_EditableTextBox") as TextBoxWatermark;
+            TextBoxWatermark editTest = comboBoxWatermarkAutoComplete.GetTemplateChild("PART_EditableTextBox1") as TextBoxWatermark;
             
             if (editTest != null
                     && editTest.SelectionLength > 0

@@ -1,4 +1,4 @@
-namespace SPO.ControlLibraryGreen
+namespace RALVOTRO.ControlLibraryGreen
 {
     using System.ComponentModel;
 
