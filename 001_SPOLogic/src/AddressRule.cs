@@ -247,10 +247,10 @@ namespace SPO.Logic
 				bool isCheck, AddressSystemData Address, List<IRealtyAddress> list,
 				List<string> errorMessages, string addressNameRP, string partName, bool isMemberData)
 		{
-			// Adds a message when some property is marked DOUBLE yet its address still equals the
+			// Adds a message when some property is marked as not matching yet its address still equals the
 			// given one, and only while isCheck is true.
 			if (isCheck && 
-					list.Where(i => i.MatchAddressSwitch == MatchAddressType.DOUBLE && Comparers.CompareAddresses(Address, i.Address)).Count() > 0)
+					list.Where(i => i.MatchAddressSwitch == RealtyAddressMatchTypes.None && Comparers.CompareAddresses(Address, i.Address)).Count() > 0)
 			{
 				errorMessages.Add(
 						string.Format(

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using SPO.DataClass;
-using SPO.Core.Model;
-using SPO.DataClass.Models;
 
 namespace SPO.Logic
 {

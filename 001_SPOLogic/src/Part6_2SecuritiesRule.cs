@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 
-using SPO.Core.LogFile;
 using SPO.DataClass;
 using SPO.Core;
 

@@ -1,5 +1,4 @@
 using System;
-using SPO.Model;
 using System.Text;
 using System.Xml.Serialization;
 using SPO.Validation;

@@ -231,7 +231,7 @@ namespace SPO.DataClass
 		/// </summary>
 		public double GetAccountBalance()
 		{
-			return Balance.GetTotal();
+			return (double)Balance.GetTotal();
         }
 
         /// <summary>

@@ -13,6 +13,12 @@ namespace SPO.DataClass
     public class IATPO61ItemData : BaseData, IRealtyAddress
     {
         /// <summary>
+        /// The part of the declaration whose addresses this item may match.
+        /// </summary>
+        [XmlIgnore]
+        public DocPartNumber docPartNumber { get { return DocPartNumber.None; } }
+
+        /// <summary>
         ///Initializes a new instance of the <see cref="IATPO61ItemData"/> class.
         /// </summary>
         public IATPO61ItemData()

@@ -28,7 +28,22 @@ namespace SPO.DataClass
             Cottage = 0,
             Apartment = 1,
             Garage = 2,
-            Other = 3
+            Other = 3,
+            // Other names the rules use for the same kinds; a value typed in by hand has no index.
+            custom = None,
+            UserValue = None,
+            InEmptyField = None,
+            НеОпределено = None,
+            IZhD = Cottage,
+            House = Cottage,
+            ДачаЗемля = Cottage,
+            Kvartira = Apartment,
+            Apartments = Apartment,
+            Жилье = Apartment,
+            Garages = Garage,
+            Стройка = Garage,
+            Otherproperty = Other,
+            Комната = Other
         }
 
         /// <summary>
@@ -42,7 +57,8 @@ namespace SPO.DataClass
             /// </summary>
             None = -1,
             Action = 0,
-            Other = 1
+            Other = 1,
+            Contract = Action
         }
 
         /// <summary>
@@ -60,7 +76,21 @@ namespace SPO.DataClass
             Bike = 2,
             Agricultural = 3,
             Water = 4,
-            Air = 5
+            Air = 5,
+            // Other names the rules use for the same kinds; a value typed in by hand has no index.
+            custom = None,
+            UserValue = None,
+            LegkovieAutomobili = Car,
+            Cars = Car,
+            GruzovieAutomobili = Truck,
+            Trucks = Truck,
+            MototransportnieSredstva = Bike,
+            Bikes = Bike,
+            SelskohozTehika = Agricultural,
+            VodniyTransport = Water,
+            WaterTr = Water,
+            VozdushniyTransport = Air,
+            AirTr = Air
         }
 
         /// <summary>

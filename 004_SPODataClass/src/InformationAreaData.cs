@@ -13,6 +13,12 @@ namespace SPO.DataClass
     public class InformationAreaData : BaseData, IRealtyAddress
     {
         /// <summary>
+        /// The part of the declaration whose addresses this item may match.
+        /// </summary>
+        [XmlIgnore]
+        public DocPartNumber docPartNumber { get { return DocPartNumber.Second; } }
+
+        /// <summary>
         /// Constructor
         /// </summary>
         public InformationAreaData()

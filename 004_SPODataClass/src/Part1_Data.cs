@@ -17,6 +17,7 @@ namespace SPO.DataClass
         private IncomeRowData m_Art;
         private IncomeRowData m_BankAccount;
         private IncomeRowData m_Securities;
+        private BaseDataObservableCollection<IncomeRowData> m_Incomes;
 
         #region Доходы (Стр. 1.1-1.5)
 
@@ -77,6 +78,7 @@ namespace SPO.DataClass
             set
             {
                 SetPVal("Incomes", value);
+                m_Incomes = value;
             }
         }
 
@@ -100,7 +102,7 @@ namespace SPO.DataClass
                 if (m_Work == null)
                     InitStaticItems();
 
-                var rd = GetPVal<IncomeRowData>("Work");
+                var rd = m_Work ?? (m_Work = GetPVal<IncomeRowData>("Work"));
                 if (rd != null)
                     rd.Type = StaticIncomeType.WorkingPlace;
 
@@ -108,9 +110,9 @@ namespace SPO.DataClass
             }
             set
             {
-                // Type is set on the cached field, not on the value just passed. The value itself
-                // gets its Type when it is next read through the getter.
+                // The row is kept in the cached field too, so it reaches the Incomes list.
                 SetPVal("Work", value);
+                m_Work = value;
                 if (m_Work != null)
                     m_Work.Type = StaticIncomeType.WorkingPlace;
             }
@@ -130,7 +132,7 @@ namespace SPO.DataClass
                 if (m_Science == null)
                     InitStaticItems();
 
-                var rd = GetPVal<IncomeRowData>("Science");
+                var rd = m_Science ?? (m_Science = GetPVal<IncomeRowData>("Science"));
                 if (rd != null)
                     rd.Type = StaticIncomeType.Science;
 
@@ -139,6 +141,7 @@ namespace SPO.DataClass
             set
             {
                 SetPVal("Science", value);
+                m_Science = value;
                 if (m_Science != null)
                     m_Science.Type = StaticIncomeType.Science;
             }
@@ -158,7 +161,7 @@ namespace SPO.DataClass
                 if (m_Art == null)
                     InitStaticItems();
 
-                var rd = GetPVal<IncomeRowData>("Art");
+                var rd = m_Art ?? (m_Art = GetPVal<IncomeRowData>("Art"));
                 if (rd != null)
                     rd.Type = StaticIncomeType.Art;
 
@@ -167,6 +170,7 @@ namespace SPO.DataClass
             set
             {
                 SetPVal("Art", value);
+                m_Art = value;
                 if (m_Art != null)
                     m_Art.Type = StaticIncomeType.Art;
             }
@@ -186,7 +190,7 @@ namespace SPO.DataClass
                 if (m_BankAccount == null)
                     InitStaticItems();
 
-                var rd = GetPVal<IncomeRowData>("BankAccount");
+                var rd = m_BankAccount ?? (m_BankAccount = GetPVal<IncomeRowData>("BankAccount"));
                 if (rd != null)
                     rd.Type = StaticIncomeType.BankAccount;
 
@@ -195,6 +199,7 @@ namespace SPO.DataClass
             set
             {
                 SetPVal("BankAccount", value);
+                m_BankAccount = value;
                 if (m_BankAccount != null)
                     m_BankAccount.Type = StaticIncomeType.BankAccount;
             }
@@ -214,7 +219,7 @@ namespace SPO.DataClass
                 if (m_Securities == null)
                     InitStaticItems();
 
-                var rd = GetPVal<IncomeRowData>("Securities");
+                var rd = m_Securities ?? (m_Securities = GetPVal<IncomeRowData>("Securities"));
                 if (rd != null)
                     rd.Type = StaticIncomeType.Securities;
 
@@ -223,6 +228,7 @@ namespace SPO.DataClass
             set
             {
                 SetPVal("Securities", value);
+                m_Securities = value;
                 if (m_Securities != null)
                     m_Securities.Type = StaticIncomeType.Securities;
             }
@@ -234,18 +240,19 @@ namespace SPO.DataClass
 
         /// <summary>
         /// Takes the first row of each Type from m_Incomes and ignores later rows of the same Type.
-        /// A Type with no row leaves its field null. Clearing m_Incomes at the end makes the
-        /// Incomes getter fetch a fresh copy before rebuilding.
+        /// A field already holding a row keeps it; a Type with no row leaves its field null.
+        /// Clearing m_Incomes at the end makes the Incomes getter fetch a fresh copy before
+        /// rebuilding.
         /// </summary>
         private void InitStaticItems()
         {
             if (m_Incomes != null)
             {
-                m_Work = m_Incomes.Where(i => i.Type == StaticIncomeType.WorkingPlace).FirstOrDefault();
-                m_Science = m_Incomes.Where(i => i.Type == StaticIncomeType.Science).FirstOrDefault();
-                m_Art = m_Incomes.Where(i => i.Type == StaticIncomeType.Art).FirstOrDefault();
-                m_BankAccount = m_Incomes.Where(i => i.Type == StaticIncomeType.BankAccount).FirstOrDefault();
-                m_Securities = m_Incomes.Where(i => i.Type == StaticIncomeType.Securities).FirstOrDefault();
+                m_Work = m_Work ?? m_Incomes.Where(i => i.Type == StaticIncomeType.WorkingPlace).FirstOrDefault();
+                m_Science = m_Science ?? m_Incomes.Where(i => i.Type == StaticIncomeType.Science).FirstOrDefault();
+                m_Art = m_Art ?? m_Incomes.Where(i => i.Type == StaticIncomeType.Art).FirstOrDefault();
+                m_BankAccount = m_BankAccount ?? m_Incomes.Where(i => i.Type == StaticIncomeType.BankAccount).FirstOrDefault();
+                m_Securities = m_Securities ?? m_Incomes.Where(i => i.Type == StaticIncomeType.Securities).FirstOrDefault();
             }
             m_Incomes = null;
         }

@@ -10,6 +10,12 @@ namespace SPO.DataClass
 	[Serializable]
     public class PropertyInformationData : BaseData, IRealtyAddress
 	{
+	    /// <summary>
+	    /// The part of the declaration whose addresses this item may match.
+	    /// </summary>
+	    [XmlIgnore]
+	    public DocPartNumber docPartNumber { get { return DocPartNumber.First; } }
+
 	    private AddressSystemData m_Address;
 
 	    /// <summary>

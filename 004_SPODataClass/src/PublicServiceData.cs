@@ -1,4 +1,3 @@
-using SPO.Model;
 using System.Xml.Serialization;
 using SPO.Validation;
 

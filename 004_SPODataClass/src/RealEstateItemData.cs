@@ -11,6 +11,12 @@ namespace SPO.DataClass
 	[Serializable]
     public class RealEstateItemData : BaseData, IRealtyAddress 
 	{
+	    /// <summary>
+	    /// The part of the declaration whose addresses this item may match.
+	    /// </summary>
+	    [XmlIgnore]
+	    public DocPartNumber docPartNumber { get { return DocPartNumber.None; } }
+
         private TypePropertyData m_PropertyType;
 	    private AddressSystemData m_Address;
 	    private Reason m_PurchaseReason;
@@ -129,9 +135,9 @@ namespace SPO.DataClass
         /// </summary>
         private void CheckRequiredFieldAddress()
         {
-             // Reads the stored field and never the linked address; m_Address must not be null
-             // when a country is set here. The comparison ignores case and only applies to
-             // "россия".
+             // Reads the stored address and never the linked one. The comparison ignores case and
+             // only applies to "россия".
+             m_Address = GetPVal<AddressSystemData>("Address");
              if (!string.IsNullOrWhiteSpace(m_Address.Country) && m_Address.Country.ToLower() == "россия")
              {
                  // For Russian addresses each class turns on extra address fields: land plot

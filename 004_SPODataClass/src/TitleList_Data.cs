@@ -1,5 +1,4 @@
 using System;
-using SPO.Model;
 using System.Xml.Serialization;
 using SPO.Validation;
 

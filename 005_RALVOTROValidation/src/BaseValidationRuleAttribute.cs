@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
-namespace RALVOTRO.Validation
+namespace SPO.Validation
 {
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = true)]
 	public abstract class BaseValidationRuleAttribute : Attribute
@@ -16,5 +19,18 @@ namespace RALVOTRO.Validation
 		}
 
 		protected abstract bool OnValidation(object value, string propertyName, object objInstance);
+
+		/// <summary>
+		/// Names the field that failed; by default its name.
+		/// </summary>
+		public IEnumerable<ValidationInfo> GetValidationInfo(object value, MemberInfo memberInfo)
+		{
+			return OnGetValidationInfo(value, memberInfo);
+		}
+
+		protected virtual IEnumerable<ValidationInfo> OnGetValidationInfo(object value, MemberInfo memberInfo)
+		{
+			return Enumerable.Repeat(new ValidationInfo(memberInfo.Name), 1);
+		}
 	}
 }

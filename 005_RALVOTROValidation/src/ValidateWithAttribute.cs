@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace RALVOTRO.Validation {
+namespace SPO.Validation {
     /// <summary>
     /// Applies to classes; Validator looks it up on the object's runtime type and, when present,
     /// uses it instead of any property rules.
@@ -16,7 +16,7 @@ namespace RALVOTRO.Validation {
             this.MethodName = methodName;
         }
 
-        protected override bool OnValidation(object c, object member) {
+        protected override bool OnValidation(object c, string propertyName, object member) {
             var type = member.GetType();
 
             // The method must be an instance method, public or not, taking no arguments and

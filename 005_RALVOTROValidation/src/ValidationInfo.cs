@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace RALVOTRO.Validation {
+namespace SPO.Validation {
     /// <summary>
     /// Holds name segments added innermost first and enumerates them outermost first, e.g. adding
     /// "Street" then "Address" yields "Address", "Street".

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Linq;
 
-namespace RALVOTRO.Validation {
+namespace SPO.Validation {
     public static class Validator {
         public static bool Validate(object member) {
             var type = member.GetType();
@@ -12,7 +12,7 @@ namespace RALVOTRO.Validation {
             // then ignored.
             var vw = Attribute.GetCustomAttribute(type, typeof(ValidateWithAttribute)) as ValidateWithAttribute;
             if (vw != null) {
-                return vw.Validate(null, member);
+                return vw.Validate(null, null, member);
             }
 
             var props = type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty | BindingFlags.SetProperty);
@@ -26,7 +26,7 @@ namespace RALVOTRO.Validation {
                 if (conditions.Length > 0) {
                     // All conditions must hold for the property's rules to run; with none, the
                     // rules always run.
-                    isOK = conditions.All(c => ((ConditionAttribute)c).Evaluate(v, member));
+                    isOK = conditions.All(c => ((ConditionAttribute)c).Evaluate(v, p.Name, member));
                 }
                 if (isOK) {
                     var attrs = Attribute.GetCustomAttributes(p, typeof(BaseValidationRuleAttribute), true);
@@ -35,7 +35,7 @@ namespace RALVOTRO.Validation {
                         var a = (BaseValidationRuleAttribute)attr;
                         // Conditions are themselves returned as rules here, so they are excluded
                         // to avoid validating them a second time.
-                        if (!conditions.Contains(a) && !a.Validate(v, member)) {
+                        if (!conditions.Contains(a) && !a.Validate(v, p.Name, member)) {
                             // Stops at the first failing rule; use GetValidationInfo to collect
                             // every failure.
                             return false;
@@ -57,13 +57,13 @@ namespace RALVOTRO.Validation {
                 bool isOK = true;
                 var conditions = Attribute.GetCustomAttributes(p, typeof(ConditionAttribute));
                 if (conditions.Length > 0) {
-                    isOK = conditions.All(c => ((ConditionAttribute)c).Evaluate(v, member));
+                    isOK = conditions.All(c => ((ConditionAttribute)c).Evaluate(v, p.Name, member));
                 }
                 if (isOK) {
                     var attrs = Attribute.GetCustomAttributes(p, typeof(BaseValidationRuleAttribute), true);
                     foreach (var attr in attrs) {
                         var a = (BaseValidationRuleAttribute)attr;
-                        if (!conditions.Contains(a) && !a.Validate(v, member)) {
+                        if (!conditions.Contains(a) && !a.Validate(v, p.Name, member)) {
                             // Unlike Validate, keeps going and gathers entries from every failing
                             // rule across all properties.
                             result.AddRange(a.GetValidationInfo(v, p));

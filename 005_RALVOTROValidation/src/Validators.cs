@@ -3,10 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using RALVOTRO.Core;
-using RALVOTRO.DataClass;
+using SPO.Core;
+using SPO.DataClass;
 
-namespace RALVOTRO.Validation
+namespace SPO.Validation
 {
 	/// <summary>
 	/// Validates an object by reading the rule attributes placed on its public properties, walking
@@ -199,7 +199,19 @@ namespace RALVOTRO.Validation
 
 		IsNull,
 
-		IsNotNull
+		IsNotNull,
+
+		// Other names the attributes use for the same conditions.
+		Equal = AreEqual,
+		EqualTo = AreEqual,
+		Equals = AreEqual,
+		Or = AreEqual,
+		NotEqual = AreNotEqual,
+		In = AreIn,
+		NotIn = AreNotIn,
+		NotContainedIn = AreNotIn,
+		Less = AreNotIn,
+		IsNotEmpty = IsNotNull
 	}
 
 	/// <summary>
