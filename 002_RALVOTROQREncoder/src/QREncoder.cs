@@ -4,7 +4,7 @@ using ZXing;
 using ZXing.Common;
 using ZXing.QrCode;
 
-namespace RALVOTRO.QREncoder
+namespace SPO.QREncoder
 {
     public class QREncoder
     {

@@ -189,7 +189,7 @@ namespace SPO
         /// Возвращает данные или экземпляра БД или класса или только что заполненые в CarWindow
         /// </summary>
         /// <see cref="CarItemData"/>
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             // This stamps the row's current Cls onto the stored data object itself before handing
             // it out, so the change stays in FData.

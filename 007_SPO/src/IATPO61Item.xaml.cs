@@ -132,7 +132,7 @@ namespace SPO
             Column5.Text = FData.Area;
         }
 
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             return Data;
         }

@@ -126,7 +126,7 @@ namespace SPO
             return Brushes.Transparent;
         }
 
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             return Data;
         }

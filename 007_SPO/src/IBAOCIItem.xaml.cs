@@ -114,7 +114,7 @@ namespace SPO
         #region IItemData Members
 
 
-        public DataClass.BaseItemData GetItemData()
+        public DataClass.BaseData GetItemData()
         {
             return Data;
         }

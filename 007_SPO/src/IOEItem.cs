@@ -227,7 +227,7 @@ namespace SPO
         /// Возвращает данные элемента
         /// </summary>
         /// <see cref="IOEItemData"/>
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             // Unlike CarItem, Cls is not copied onto the data here.
             return this.Data;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using SPO.DataClass;
-using SPO.ExchangeModule.ServiceSPO;
 using SPO.Main;
 
 namespace SPO

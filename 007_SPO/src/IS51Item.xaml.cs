@@ -167,7 +167,7 @@ namespace SPO
             return ret;
         }
 
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             return Data;
         }

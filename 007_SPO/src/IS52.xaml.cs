@@ -1,7 +1,6 @@
 using SPO.DataClass;
 using SPO.Main;
 using SPO.Print;
-using SPO.SQLSprav;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;

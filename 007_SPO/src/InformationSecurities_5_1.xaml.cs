@@ -5,8 +5,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using Microsoft.Win32;
 using SPO.Main;
-using SPO.Utilites;
-using SPO.Model;
 using SPO.DataClass;
 using System.Diagnostics;
 using System.Windows;

@@ -182,7 +182,7 @@ namespace SPO
             return Result;
         }
 
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             return this.Data;
         }

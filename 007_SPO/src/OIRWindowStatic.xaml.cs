@@ -8,7 +8,6 @@ using SPO.DataClass;
 using SPO.DataSets;
 using SPO.Main;
 using System.Data;
-using SPO.DataSets.SprsTableAdapters;
 
 
 namespace SPO

@@ -170,7 +170,7 @@ namespace SPO
         /// <summary>
         /// SPO.DataClass.BaseItemData
         /// </summary>
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             return Data;
         }

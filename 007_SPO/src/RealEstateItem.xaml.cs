@@ -141,7 +141,7 @@ namespace SPO
         /// <summary>
         /// Stamps this row's class onto the data before handing it out.
         /// </summary>
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             Data.Class = Cls;
             return Data;

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using SPO.DataClass;
 using SPO.Main;
 using SPO.Print;
-using SPO.ControlLibrary;
 using SPO.Validation;
 
 namespace SPO

@@ -7,7 +7,6 @@ using SPO.QREncoder;
 using SPO.Validation;
 using SPO.ContolLibrary;
 using SPO.Controls;
-using SPO.Model;
 using SPO.DataClass;
 using SPO.GroupControls;
 using SPO.Main;

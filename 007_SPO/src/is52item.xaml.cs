@@ -188,7 +188,7 @@ namespace SPO
             return Sum;
         }
 
-        public BaseItemData GetItemData()
+        public BaseData GetItemData()
         {
             // Returns the same object the row holds.
             return Data;

@@ -670,6 +670,13 @@ namespace SPO
         {
             return string.Empty;
         }
+        /// <summary>
+        /// A statement has no reference type.
+        /// </summary>
+        public ReferenceType RefType
+        {
+            get { return ReferenceType.WithoutType; }
+        }
 
         HtmlTag Header(TagBuilder builder)
         {

@@ -9,7 +9,6 @@ using System.Windows.Media.Animation;
 using SPO.Main;
 using SPO.DataClass;
 using System.Text;
-using SPO.Log;
 using SPO.Print;
 using SPO.Controls;
 

@@ -1,5 +1,5 @@
 using System.Linq;
-using RALVOTRO.QREncoder;
+using SPO.QREncoder;
 using Xunit;
 
 namespace SPO.Tests

@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using InformationSystem.ContolLibrary;
-using InformationSystem;
 using SPO.Main;
 using SPO.Validation;
 using SPO.Controls;
-using SPO.DataSets.Sprs;
+using static SPO.DataSets.Sprs;
 using SPO.DataClass;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SPO.DataClass;
 using SPO.Logic;
-using SPO.Logic.Rules;
 
 namespace SPO.Logic
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SPO.Logic.Analyser;
 using SPO.DataClass;
 using SPO.Validation;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using SPO.DataClass;
 using SPO.GroupControls;
-using SPO.ValidationLibrary;
 
 namespace SPO.Logic
 {

@@ -1,6 +1,5 @@
 using System.Text;
 using System.Windows;
-using SPO.Model.Data;
 using SPO.DataClass;
 
 namespace SPO.Main

@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics.Contracts;
-using RALVOTRO.Main;
+using SPO.Main;
 
-namespace RALVOTRO
+namespace SPO
 {
     public partial class TitleListMethodWindow : IMethodWin
     {

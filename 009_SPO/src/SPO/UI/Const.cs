@@ -10,10 +10,11 @@ using System.Windows;
 using System.IO;
 using System.Xml;
 using Microsoft.Win32;
-using SPO.Model;
+using System.Data;
 using SPO.DataClass;
+using SPO.Main;
 
-namespace SPO.UI
+namespace SPO
 {
     public class Const
     {
@@ -159,7 +160,7 @@ namespace SPO.UI
 
         public static bool AskDelRow()
         {
-            return Message.Show("Удалить строку?", "Удаление строки", MessageButtonTypes.YesNo);
+            return MessageBox.Show("Удалить строку?", "Удаление строки", MessageBoxButton.YesNo) == MessageBoxResult.Yes;
         }
 
         /// <summary>
@@ -408,7 +409,7 @@ namespace SPO.UI
                 if (!string.IsNullOrEmpty(fileNameSave))
                 {
                     // isSave is the result of GetXml and is stored in the recent-file entry.
-                    isSave = (sTF.Page as IParent).GetXml(fileNameSave, (int)sTF.Code);
+                    isSave = (sTF.Page as IParentPage).GetXml(fileNameSave, (int)sTF.Code);
                     rfi = new RecentFileInfo(fileNameSave, sTF.SourcePage as IFIOInfo, (int)sTF.Code, isSave);
                 }
             }
@@ -416,7 +417,7 @@ namespace SPO.UI
             {
                 // Every exception ends here and is shown as a generic message, so the caller only
                 // sees a null result.
-                Message.Show("При сохранении файла возникла ошибка. Обратитесь, пожалуйста, в службу технической поддержки", "Ошибка", MessageButtonTypes.OK);
+                MessageBox.Show("При сохранении файла возникла ошибка. Обратитесь, пожалуйста, в службу технической поддержки", "Ошибка", MessageBoxButton.OK);
             }
 
             return rfi;
@@ -486,6 +487,77 @@ namespace SPO.UI
             return age;
         }
         
+        /// <summary>
+        /// Version of the declaration file that was opened last.
+        /// </summary>
+        public static VersionNumber VersionFile { get; set; }
+
+        /// <summary>
+        /// Fills the list of a combo box with the "value" column of a directory table, in row
+        /// order.
+        /// </summary>
+        public static void FillComboBox(Controls.comboBox combo, DataTable table)
+        {
+            foreach (DataRow row in table.Rows)
+            {
+                combo.ItemsAdd(new ComboBoxItem { Content = row["value"].ToString() });
+            }
+        }
+
+        /// <summary>
+        /// The state-on date of the declaration, from the title sheet that shows the reporting
+        /// data; the handler, when given, learns of each later change of that date.
+        /// </summary>
+        public static DateTime GetStateOnValidate(GlobalData gData, EventHandler<OnChangeDate> handler)
+        {
+            return GetDateValidate(GetHelpAvailable(gData).stateon, handler);
+        }
+
+        /// <summary>
+        /// The first day of the reporting period; the handler learns of its changes.
+        /// </summary>
+        public static DateTime GetStartPeriodValidate(GlobalData gData, EventHandler<OnChangeDate> handler)
+        {
+            return GetDateValidate(GetHelpAvailable(gData).period_from, handler);
+        }
+
+        /// <summary>
+        /// The last day of the reporting period; the handler learns of its changes.
+        /// </summary>
+        public static DateTime GetEndPeriodValidate(GlobalData gData, EventHandler<OnChangeDate> handler)
+        {
+            return GetDateValidate(GetHelpAvailable(gData).period_to, handler);
+        }
+
+        /// <summary>
+        /// The year the reporting period ends in.
+        /// </summary>
+        public static int GetYearPeriodTo(GlobalData gData)
+        {
+            return GetEndPeriodValidate(gData, null).Year;
+        }
+
+        /// <summary>
+        /// Only the title sheet of the person the declaration is given by shows the reporting
+        /// data; on the other title sheets that part is hidden.
+        /// </summary>
+        private static TitleList.HelpAvailable GetHelpAvailable(GlobalData gData)
+        {
+            return gData.ParentPage.GetListPage().OfType<onSelfTitleList>()
+                .Select(page => page.helpAvailabe)
+                .First(help => help.Visibility == Visibility.Visible);
+        }
+
+        private static DateTime GetDateValidate(Controls.datePicker date, EventHandler<OnChangeDate> handler)
+        {
+            if (handler != null)
+            {
+                date.onChangedDate -= handler;
+                date.onChangedDate += handler;
+            }
+            return date.SelectedDate ?? DateTime.Today;
+        }
+
         /// <summary>
         /// The four version parts of the executing assembly, the same source that Version()
         /// formats.

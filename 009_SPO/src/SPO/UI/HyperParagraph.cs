@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Documents;
 
-namespace SPO.UI
+namespace SPO
 {
     /// <summary>
     /// Класс, объединяющий Paragraph и ссылку 'Hyperlink'

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace SPO.UI
+namespace SPO.Main
 {
     /// <summary>
     /// Lets a form part report whether its fields are filled well enough to go on.

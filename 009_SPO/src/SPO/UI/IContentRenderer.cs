@@ -1,6 +1,6 @@
 using System.Text;
 
-namespace SPO.UI
+namespace SPO
 {
     public interface IContentRenderer
     {

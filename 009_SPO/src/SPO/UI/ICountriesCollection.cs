@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace SPO.UI
+namespace SPO.Main
 {
     public interface ICountriesCollection : IEnumerable<string>
     {

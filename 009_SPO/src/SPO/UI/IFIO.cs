@@ -1,15 +1,14 @@
 using SPO.DataClass;
 
-namespace SPO.UI
+namespace SPO.Main
 {
     /// <summary>
-    /// Signer's name and post, with sex and reference type.
+    /// Signer's name and post, with the reference type.
     /// </summary>
     public interface IFIO
     {
         string GetFIO();
         string GetDolgnost();
-        Sex Sex { get; }
         ReferenceType RefType { get; }
     }
 }

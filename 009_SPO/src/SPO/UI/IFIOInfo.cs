@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace SPO.UI
+namespace SPO.Main
 {
     /// <summary>
     /// Name parts and dates as strings for display.

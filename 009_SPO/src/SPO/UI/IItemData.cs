@@ -1,6 +1,6 @@
 using SPO.DataClass;
 
-namespace SPO.UI
+namespace SPO.Main
 {
     /// <summary>
     /// Returns the data item behind an element as its BaseData base type.

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Windows.Documents;
 using System.Windows.Controls;
 
-namespace SPO.UI
+namespace SPO.Main
 {
     /// <summary>
     /// Services a form page asks of its host window: navigation, help and info panes, modified
     /// state and print data.
     /// </summary>
-    public interface IParent
+    public interface IParentPage
     {
         void ShowMethodWin(Int32 PartId);
         void ShowInfoWin(Block e);

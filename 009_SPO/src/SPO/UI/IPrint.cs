@@ -1,29 +1,29 @@
 using System.Collections.Generic;
 using SPO.DataClass;
+using SPO.Print;
 
-namespace SPO.UI
+namespace SPO.Main
 {
     /// <summary>
     /// Print paging: First starts, Next and Eof walk, GetBlock takes the current block.
     /// </summary>
-    interface IPrint
+    interface IPrint2
     {
-        void First(Print print);
+        void First(Print2 print);
         bool Eof();
         void Next();
-        PrintResult GetBlock(Print print);
-        string GetHeader(Print print);
-        string GetFooter(Print print);
+        PrintResult GetBlock(Print2 print);
+        string GetHeader(Print2 print);
+        string GetFooter(Print2 print);
         /// <summary>
         /// Steps back so a block that did not fit can be printed again.
         /// </summary>
-        void Back(Print print);
+        void Back(Print2 print);
         bool IsTable();
         void ResetCounters();
         SectionType Section { get; }
-        IEnumerable<BaseData> GetPrintData(Print print);
+        IEnumerable<BaseData> GetPrintData(Print2 print);
         void ResetPrintData();
         Note[] GetNotes();
-        bool IsSignature { get; }
     }
 }

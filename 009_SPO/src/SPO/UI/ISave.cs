@@ -1,4 +1,4 @@
-namespace SPO.UI
+namespace SPO.Main
 {
     interface ISave
     {
@@ -11,5 +11,6 @@ namespace SPO.UI
         void SetSettings(SettingsInfo ASI);
         object PageInfo();
         int CountPage();
+        void SetSourceFile(string AFileName, Controls.Progrss AProgress);
     }
 }

@@ -1,4 +1,4 @@
-namespace SPO.UI
+namespace SPO.Main
 {
     interface ISaveList
     {

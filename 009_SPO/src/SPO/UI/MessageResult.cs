@@ -43,15 +43,4 @@ namespace SPO.UI
         TR,
         TD,
     }
-
-    /// <summary>
-    /// HTML alignment; none leaves alignment unset.
-    /// </summary>
-    public enum htmlAlignType
-    {
-        none,
-        center,
-        left,
-        right
-    }
 }

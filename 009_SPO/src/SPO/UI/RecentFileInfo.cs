@@ -1,4 +1,6 @@
-namespace SPO.UI
+using SPO.Main;
+
+namespace SPO
 {
     /// <summary>
     /// Holds a recent file's identity fields, taken once in the constructor; every property is

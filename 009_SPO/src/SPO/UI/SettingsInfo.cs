@@ -1,4 +1,4 @@
-namespace SPO.UI
+namespace SPO
 {
     /// <summary>
     /// Класс, хранящий в себе значения настроек

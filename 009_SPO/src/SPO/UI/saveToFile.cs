@@ -1,6 +1,6 @@
 using SPO.DataClass;
 
-namespace SPO.UI
+namespace SPO
 {
     /// <summary>
     /// Данные об открывашемся файле
@@ -9,9 +9,9 @@ namespace SPO.UI
     {
         public string Path { get; set; }
         public string SourceFile { get; set; }
-        public ViewModelBase SourcePage { get; set; }
+        public System.Windows.Controls.Page SourcePage { get; set; }
         public FormCode Code { get; set; }
-        public ViewModelBase Page { get; set; }
+        public System.Windows.Controls.Page Page { get; set; }
         public SettingsInfo SI { get; set; }
     }
 }

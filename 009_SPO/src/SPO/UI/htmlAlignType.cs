@@ -1,0 +1,13 @@
+namespace SPO
+{
+    /// <summary>
+    /// HTML alignment; none leaves alignment unset.
+    /// </summary>
+    public enum htmlAlignType
+    {
+        none,
+        center,
+        left,
+        right
+    }
+}
