@@ -299,6 +299,11 @@ namespace SPO.DataClass
             return PurchaseReason.ToString();
         }
 
+        public BaseAcquisition GetBaseAcquisitionObj()
+        {
+            return PurchaseReason.GetBaseAcquisitionObj();
+        }
+
         /// <summary>
         /// Получить AUD
         /// </summary>

@@ -260,6 +260,14 @@ namespace SPO.DataClass
         public string RoomsCount { get; set; }
 
         /// <summary>
+        /// The document of acquisition, as the pages compare expenses with property.
+        /// </summary>
+        public BaseAcquisition GetBaseAcquisitionObj()
+        {
+            return PurchaseReason.GetBaseAcquisitionObj();
+        }
+
+        /// <summary>
         /// Получим контракт на приобретение объекта
         /// </summary>
         /// <returns>Контракт</returns>

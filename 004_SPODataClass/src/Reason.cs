@@ -145,6 +145,49 @@ namespace SPO.DataClass
         public ErrorType ReasonsCollection_errorType { get; set; }
 
         /// <summary>
+        /// The first certificate of registration, as the item windows edit it; a value set where
+        /// there is none yet adds one.
+        /// </summary>
+        [XmlIgnore]
+        public DateTime? DateRegNum
+        {
+            get { return CertificateOfRegistrations.Items.Count == 0 ? null : CertificateOfRegistrations.Items[0].DateRegNum; }
+            set { FirstCertificate.DateRegNum = value; }
+        }
+
+        [XmlIgnore]
+        public string SerRegNum
+        {
+            get { return CertificateOfRegistrations.Items.Count == 0 ? null : CertificateOfRegistrations.Items[0].SerRegNum; }
+            set { FirstCertificate.SerRegNum = value; }
+        }
+
+        [XmlIgnore]
+        public string RegNum
+        {
+            get { return CertificateOfRegistrations.Items.Count == 0 ? null : CertificateOfRegistrations.Items[0].RegNum; }
+            set { FirstCertificate.RegNum = value; }
+        }
+
+        private CertificateOfRegistrationItem FirstCertificate
+        {
+            get
+            {
+                if (CertificateOfRegistrations.Items.Count == 0)
+                    CertificateOfRegistrations.Items.Add(new CertificateOfRegistrationItem());
+                return CertificateOfRegistrations.Items[0];
+            }
+        }
+
+        /// <summary>
+        /// The document of acquisition, as the pages compare expenses with property.
+        /// </summary>
+        public BaseAcquisition GetBaseAcquisitionObj()
+        {
+            return new BaseAcquisition { TypeOfDocument = DocumentType, Date = DateString, Number = Number };
+        }
+
+        /// <summary>
         /// CertificateOfRegistrations and ReasonsCollection are cloned through their own Clone, so
         /// a null in either throws here.
         /// </summary>

@@ -162,7 +162,7 @@ namespace SPO
             double ret = 0;
 
             if (FData != null)
-                ret = FData.GetSum();
+                ret = (double)FData.GetSum();
 
             return ret;
         }

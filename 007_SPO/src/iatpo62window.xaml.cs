@@ -99,7 +99,7 @@ namespace SPO
                 TB_Annual_rate.Text = Item.Data.Conditions.AnnualRate;
                 TB_Pawn.Text = Item.Data.Conditions.Pawn;
                 TB_GAS.Text = Item.Data.Conditions.Guarantees;
-                TB_Soborrowers.Text = Item.Data.Conditions.Soborrowers;
+                TB_Soborrowers.Text = Item.Data.Conditions.Сoborrowers;
 
                 addrSys.Data = Item.Data.Address;
             }
@@ -329,7 +329,7 @@ namespace SPO
                         AnnualRate = TB_Annual_rate.Text,
                         Pawn = TB_Pawn.Text,
                         Guarantees = TB_GAS.Text,
-                        Soborrowers = TB_Soborrowers.Text 
+                        Сoborrowers = TB_Soborrowers.Text 
                     }
                     
                 };

@@ -179,7 +179,7 @@ namespace SPO
             {
                 try
                 {
-                    Sum = FData.GetSum();
+                    Sum = (double)FData.GetSum();
                 }
                 catch
                 {

@@ -207,7 +207,7 @@ namespace SPO
             // checking and XML export all see the latest input.
             SPO.DataClass.Model m = new SPO.DataClass.Model()
             {
-                Version = SPO.Main.Const.VersionMain,
+                Version = Const.VersionMain,
                 Form = FormCode.fReferOnFL,
                 SelfTitleData = oST.TLData,
                 IncomeData = oSI.Data,

@@ -525,7 +525,7 @@ namespace SPO.GroupControls
                     IsAreaNumberEnabled = countryFlag && IsNumberAreaEnabled,
                     ObjectNumber = numberobject.Text,
                     IsObjectNumberEnabled = countryFlag && IsNumberObjectEnabled,
-                    IsDopInfoRequild = !dopinfo.CheckOff,
+                    IsDopInfoRequired = !dopinfo.CheckOff,
                     AdditionalInfo = dopinfo.Text,
                     Additional = adressAdditional.Text,
                     Index = index.Text,

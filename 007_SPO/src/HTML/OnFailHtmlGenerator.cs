@@ -33,7 +33,7 @@ namespace SPO.HTML
             builder.Create("td", tr).InnerText("В").Style("width", "1%").Style("vertical-align", "top");
             // The addressee text is split at half the page width and rejoined with spaces, so the
             // cell gets word-wrap points instead of one long run.
-            builder.Create("td", tr).InnerText(String.Join(" ", Model.FailData.Statement.ToHTML().Trim(Settings.PageWidth / 2d))).Class("BorderBottom");
+            builder.Create("td", tr).InnerText(String.Join(" ", Trimmer.Trim(Model.FailData.Statement.ToHTML(), Settings.PageWidth / 2d))).Class("BorderBottom");
             tr = builder.Create("tr", table);
             builder.Create("td", tr).Attribute("colspan", "2").InnerText("(куда направляется заявление)").Class("Hint");
             tr = builder.Create("tr", table);
@@ -85,7 +85,7 @@ namespace SPO.HTML
             var width = 125.0;
             // The width of the lead-in cell is subtracted so the first piece fits beside it; Trim
             // is expected to return at least one element, since arr[0] is read unguarded.
-            string[] arr = Model.FailData.GetReason().Trim(Settings.PageWidth - width);
+            string[] arr = Trimmer.Trim(Model.FailData.GetReason(), Settings.PageWidth - width);
             builder.Create("td", tr).InnerText("в связи с тем, что").Style("width", "125px");
             builder.Create("td", tr).InnerText(arr[0].ToHTML()).Class("BorderBottom");
             tr = builder.Create("tr", table);
@@ -141,7 +141,7 @@ namespace SPO.HTML
             var width = 360.0;
             // Line breaks become spaces before splitting, so the width-based split sees one
             // continuous line of text.
-            string[] arr = Model.FailData.SpecifiedInformation.Replace("\n", " ").Replace("\r", " ").Trim(Settings.PageWidth - width);
+            string[] arr = Trimmer.Trim(Model.FailData.SpecifiedInformation.Replace("\n", " ").Replace("\r", " "), Settings.PageWidth - width);
             builder.Create("td", tr).Style("width", width + "px").InnerText("Меры, принятые по представлению указанных сведений:");
                 builder.Create("td", tr).InnerText(arr[0].ToHTML()).Class("BorderBottom");
             tr = builder.Create("tr", table);

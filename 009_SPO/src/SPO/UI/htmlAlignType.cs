@@ -1,4 +1,4 @@
-namespace SPO
+namespace SPO.Print
 {
     /// <summary>
     /// HTML alignment; none leaves alignment unset.
