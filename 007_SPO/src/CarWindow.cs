@@ -238,7 +238,7 @@ namespace SPO
                         View = TB_vid.Text,
                         Brand = this.CB_Brand.Text,
                         BrandIndex = this.CB_Brand.SelectedIndex,
-                        Model = TB_Model.Text,
+                        ModelCar = TB_Model.Text,
                         Year = this.CB_Year.Text,
                         YearIndex = this.CB_Year.SelectedIndex,                       
                         Registration = String.IsNullOrEmpty(this.TB_PoR.Text) ? null : this.TB_PoR.Text.Trim()
@@ -258,7 +258,7 @@ namespace SPO
                     // The index is set after the text and relies on the lists filled in the
                     // constructor.
                     this.CB_Brand.SelectedIndex = value.Vehicle.BrandIndex; 
-                    this.TB_Model.Text = value.Vehicle.Model;
+                    this.TB_Model.Text = value.Vehicle.ModelCar;
                     this.CB_Year.Text = value.Vehicle.Year;
                     this.CB_Year.SelectedIndex = value.Vehicle.YearIndex;
                     this.TB_PoR.Text = value.Vehicle.Registration;

@@ -209,7 +209,7 @@ namespace SPO.GroupControls
                     View = ViewVehicle.Text,
                     Brand = brand.Text,
                     BrandIndex = brand.SelectedIndex,
-                    Model = model.Text,
+                    ModelCar = model.Text,
                     ModelIndex = model.SelectedIndex,
                     Year = year.Text,
                     YearIndex = year.SelectedIndex,
@@ -228,7 +228,7 @@ namespace SPO.GroupControls
                     ViewVehicle.Text = value.View;
                     brand.Text = value.Brand;
                     brand.SelectedIndex = value.BrandIndex;
-                    model.Text = value.Model;
+                    model.Text = value.ModelCar;
                     model.SelectedIndex = value.ModelIndex;
                     year.Text = value.Year;
                     year.SelectedIndex = value.YearIndex;
