@@ -176,7 +176,7 @@ namespace SPO
             // With no data the row shows a total of 0.
             if (this.FData != null)
             {
-                Result = this.FData.GetTotal();
+                Result = (double)this.FData.GetTotal();
             }
 
             return Result;

@@ -163,7 +163,7 @@ namespace SPO
         {
             // Runs only from the Data setter; FData is assumed non-null here.
             this.Column1.Text = FData.GetTitle();
-            this.Column2.Text = SPO.Main.Const.FormatNumber(GetIncome());
+            this.Column2.Text = Const.FormatNumber(GetIncome());
         }
         #endregion
 
@@ -195,7 +195,7 @@ namespace SPO
             // With no data the row reports zero income instead of throwing.
             double clSum = 0;
             if (FData != null)
-                clSum = FData.GetIncome();
+                clSum = (double)FData.GetIncome();
             return clSum;
         }
     }
