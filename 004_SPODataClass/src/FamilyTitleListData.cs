@@ -19,5 +19,10 @@ namespace SPO.DataClass
 		public FamilyTitleListData()
 			: base()
 		{ }
-	}
+	
+		public static implicit operator FamilyTitleListData(TitleList_Data data)
+		{
+			return data == null ? null : Fill(new FamilyTitleListData(), data);
+		}
+}
 }

@@ -119,7 +119,7 @@ namespace SPO.DataClass
                 // An address resolved by the model for the current switch wins over the stored
                 // one; the stored address is returned only when the model gives null, so setting
                 // Address may not change what is read back.
-                return Model.GetRealtyAddressBySwitch(MatchAddressSwitch)
+                return Model?.GetRealtyAddressBySwitch(MatchAddressSwitch)
                     ?? GetPVal<AddressSystemData>();
             }
            // Setting always writes the stored value, even when the getter currently returns the

@@ -74,7 +74,7 @@ namespace SPO.DataClass
             {
                 // The model's address for the current switch takes priority; the stored value is
                 // used only when that lookup gives null.
-                return Model.GetRealtyAddressBySwitch(MatchAddressSwitch)
+                return Model?.GetRealtyAddressBySwitch(MatchAddressSwitch)
                     ?? GetPVal<AddressSystemData>();
             }
             // Always stores the value, even when the getter returns the model's address instead.

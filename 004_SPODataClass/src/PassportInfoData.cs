@@ -139,5 +139,61 @@ namespace SPO.DataClass
 		{
 			return Date != null ? Date.Value.ToShortDateString() : string.Empty;
 		}
-	}
+	
+		/// <summary>
+		/// The same passport data in the model's section type, and back; the names of this type
+		/// belong to a previous passport.
+		/// </summary>
+		public static implicit operator PassportData(PassportInfoData data)
+		{
+			if (data == null)
+				return null;
+			var result = new PassportData();
+			Copy(data, result);
+			var previous = data.PreviousPassport;
+			if (previous != null)
+			{
+				result.PreviousPassport = new PreviousPassportData { SecondName = previous.SecondName, FirstName = previous.FirstName, ThirdName = previous.ThirdName };
+				Copy(previous, result.PreviousPassport);
+			}
+			return result;
+		}
+
+		public static implicit operator PassportInfoData(PassportData data)
+		{
+			if (data == null)
+				return null;
+			var result = new PassportInfoData();
+			Copy(data, result);
+			var previous = data.PreviousPassport;
+			if (previous != null)
+			{
+				result.PreviousPassport = new PassportInfoData { SecondName = previous.SecondName, FirstName = previous.FirstName, ThirdName = previous.ThirdName };
+				Copy(previous, result.PreviousPassport);
+			}
+			return result;
+		}
+
+		private static void Copy(PassportInfoData from, PassportData to)
+		{
+			to.SN = from.SN;
+			to.Date = from.Date;
+			to.IssuingAuthority = from.IssuingAuthority;
+			to.AnotherFormat = from.AnotherFormat;
+			to.HasPrevious = from.HasPrevious;
+			to.IsCertificateOfBirth = from.IsCertificateOfBirth;
+			to.CertificateOfBirth = from.CertificateOfBirth;
+		}
+
+		private static void Copy(PassportData from, PassportInfoData to)
+		{
+			to.SN = from.SN;
+			to.Date = from.Date;
+			to.IssuingAuthority = from.IssuingAuthority;
+			to.AnotherFormat = from.AnotherFormat;
+			to.HasPrevious = from.HasPrevious;
+			to.IsCertificateOfBirth = from.IsCertificateOfBirth;
+			to.CertificateOfBirth = from.CertificateOfBirth;
+		}
+}
 }

@@ -95,5 +95,19 @@ namespace SPO.DataClass
 			// Adds the "г.р." suffix only when a date exists, e.g. "01.02.1980 г.р.".
 			return !string.IsNullOrWhiteSpace(dateString) ? string.Format("{0} г.р.", dateString) : dateString;
 		}
-	}
+	
+		/// <summary>
+		/// The same personal data in the model's section type, and back: the pages still hold this
+		/// older type.
+		/// </summary>
+		public static implicit operator PersonData(PersonalInfoData data)
+		{
+			return data == null ? null : new PersonData { SecondName = data.SecondName, FirstName = data.FirstName, ThirdName = data.ThirdName, DateOfBirth = data.DateOfBirth, Sex = data.Sex };
+		}
+
+		public static implicit operator PersonalInfoData(PersonData data)
+		{
+			return data == null ? null : new PersonalInfoData { SecondName = data.SecondName, FirstName = data.FirstName, ThirdName = data.ThirdName, DateOfBirth = data.DateOfBirth, Sex = data.Sex };
+		}
+}
 }

@@ -108,5 +108,18 @@ namespace SPO.DataClass
 			}
 			return str;
 		}
-	}
+	
+		/// <summary>
+		/// The same place of work in the model's section type, and back.
+		/// </summary>
+		public static implicit operator WorkPlaceData(PlaceWorkData data)
+		{
+			return data == null ? null : new WorkPlaceData { IsWorking = data.IsWorking, IsClaim = data.IsClaim, IsPublicService = data.IsPublicService, Occupation = data.Occupation, PublicService = data.PublicService, ClaimJob = data.ClaimJob, Job = data.Job };
+		}
+
+		public static implicit operator PlaceWorkData(WorkPlaceData data)
+		{
+			return data == null ? null : new PlaceWorkData { IsWorking = data.IsWorking, IsClaim = data.IsClaim, IsPublicService = data.IsPublicService, Occupation = data.Occupation, PublicService = data.PublicService, ClaimJob = data.ClaimJob, Job = data.Job };
+		}
+}
 }

@@ -122,7 +122,7 @@ namespace SPO.DataClass
         {
             // A linked address returned by the model takes priority; the own stored address is
             // used only when that lookup gives null.
-            get { return Model.GetRealtyAddressBySwitch(MatchAddressSwitch) ?? GetPVal<AddressSystemData>(); }
+            get { return Model?.GetRealtyAddressBySwitch(MatchAddressSwitch) ?? GetPVal<AddressSystemData>(); }
             set { SetPVal(value); }
         }
 

@@ -122,7 +122,7 @@ namespace SPO.DataClass
         public AddressSystemData Address
         {
             // A linked address from the model takes priority over the stored one.
-            get { return Model.GetRealtyAddressBySwitch(MatchAddressSwitch) ?? GetPVal<AddressSystemData>(); }
+            get { return Model?.GetRealtyAddressBySwitch(MatchAddressSwitch) ?? GetPVal<AddressSystemData>(); }
             set { SetPVal(value); 
                 // Runs after every assignment, including during deserialization, so Class has to
                 // be set before Address for the right flags to be enabled.

@@ -83,5 +83,52 @@ namespace SPO.DataClass
 		public bool IsHelpAvailable { get; set; }
 		[ValidateIfProperty("IsHelpAvailable", Condition.Equal, true, DisplayAs = "Куда представляется справка")]
 		public HelpAvailableData HelpAvailable { get; set; }
-	}
+	
+		/// <summary>
+		/// The same title sheet in the model's section type, and back; the pages still hold this
+		/// older type.
+		/// </summary>
+		public static implicit operator TitleList_Data(SelfTitleListData data)
+		{
+			return data == null ? null : new TitleList_Data
+			{
+				RefType = data.RefType,
+				Type = data.Type,
+				PersonalInfo = data.PersonalInfo,
+				PassportInfo = data.PassportInfo,
+				PlaceWork = data.PlaceWork,
+				IsPermanentAddress = data.IsPermanentAddress,
+				AddressInfo = data.AddressInfo,
+				IsTemporaryAddress = data.IsTemporaryAddress,
+				TemporaryAddress = data.TemporaryAddress,
+				MatchesActualAddress = data.MatchesActualAddress,
+				ActualAddress = data.ActualAddress,
+				IsHelpAvailable = data.IsHelpAvailable,
+				HelpAvailable = data.HelpAvailable
+			};
+		}
+
+		public static implicit operator SelfTitleListData(TitleList_Data data)
+		{
+			return data == null ? null : Fill(new SelfTitleListData(), data);
+		}
+
+		protected static T Fill<T>(T result, TitleList_Data data) where T : SelfTitleListData
+		{
+			result.RefType = data.RefType;
+			result.Type = data.Type;
+			result.PersonalInfo = data.PersonalInfo;
+			result.PassportInfo = data.PassportInfo;
+			result.PlaceWork = data.PlaceWork;
+			result.IsPermanentAddress = data.IsPermanentAddress;
+			result.AddressInfo = data.AddressInfo;
+			result.IsTemporaryAddress = data.IsTemporaryAddress;
+			result.TemporaryAddress = data.TemporaryAddress;
+			result.MatchesActualAddress = data.MatchesActualAddress;
+			result.ActualAddress = data.ActualAddress;
+			result.IsHelpAvailable = data.IsHelpAvailable;
+			result.HelpAvailable = data.HelpAvailable;
+			return result;
+		}
+}
 }

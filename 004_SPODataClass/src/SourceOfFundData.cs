@@ -52,5 +52,18 @@ namespace SPO.DataClass
 		}
 		
 		#endregion
-	}
+	
+		/// <summary>
+		/// The same sources of funds in the model's type, and back.
+		/// </summary>
+		public static implicit operator SourceOfFundsListData(SourceOfFundData data)
+		{
+			return data == null ? null : new SourceOfFundsListData { Items = data.Items };
+		}
+
+		public static implicit operator SourceOfFundData(SourceOfFundsListData data)
+		{
+			return data == null ? null : new SourceOfFundData { Items = data.Items };
+		}
+}
 }

@@ -90,6 +90,22 @@ namespace SPO.DataClass
         [XmlIgnore]
         public ActualAddressMatchTypes MatchActualAddressSwitch { get; set; }
 
+        /// <summary>
+        /// The number of the actual-address switch, under the name the pages use.
+        /// </summary>
+        [XmlIgnore]
+        public int MatchesActualAddress
+        {
+            get { return MatchActualAddressType; }
+            set { MatchActualAddressType = value; }
+        }
+
+        /// <summary>
+        /// The form the sheet was printed for.
+        /// </summary>
+        [XmlIgnore]
+        public FormCode RefType { get; set; }
+
         private AddressSystemData m_ActualAddress;
         [DisplayingName("Адрес фактического проживания")]
         [IfProperty("MatchActualAddressType", Condition.In, new[] { -1, 2 })]
@@ -111,7 +127,7 @@ namespace SPO.DataClass
 
                 // Other switch values are resolved through Model; a null result falls back to the
                 // stored address.
-                return Model.GetActualAddressBySwitch(MatchActualAddressSwitch) ?? GetPVal<AddressSystemData>("ActualAddress");
+                return Model?.GetActualAddressBySwitch(MatchActualAddressSwitch) ?? GetPVal<AddressSystemData>("ActualAddress");
             }
             set { SetPVal("ActualAddress", value); }
         }
@@ -141,7 +157,7 @@ namespace SPO.DataClass
         [XmlElement(ElementName = "AI")]
         public AddressSystemData AddressInfo
         {
-            get { return Model.GetActualAddressBySwitch(MatchAddressInfoSwitch) ?? GetPVal<AddressSystemData>("AddressInfo"); }
+            get { return Model?.GetActualAddressBySwitch(MatchAddressInfoSwitch) ?? GetPVal<AddressSystemData>("AddressInfo"); }
             set { SetPVal("AddressInfo", value); }
         }
 
@@ -169,7 +185,7 @@ namespace SPO.DataClass
         [XmlElement(ElementName = "TA")]
         public AddressSystemData TemporaryAddress
         {
-            get { return Model.GetActualAddressBySwitch(MatchTemporaryAddressSwitch) ?? GetPVal<AddressSystemData>("TemporaryAddress"); }
+            get { return Model?.GetActualAddressBySwitch(MatchTemporaryAddressSwitch) ?? GetPVal<AddressSystemData>("TemporaryAddress"); }
             set { SetPVal("TemporaryAddress", value); }
         }
 

@@ -564,13 +564,13 @@ namespace SPO
 			return true;
 		}
 
-		public ObligationsRealEstatesData Data
+		public Part6_1Data Data
 		{
 			get
 			{
 				// A new container is built on each read. Changing the returned object does not
 				// change the page's rows.
-				return new ObligationsRealEstatesData()
+				return new Part6_1Data()
 				{
 					Items = ItemList.Select(i => i.Data).ToList()
 				};
@@ -588,7 +588,7 @@ namespace SPO
 			}
 		}
 
-		ObligationsRealEstatesData m_PrintData = new ObligationsRealEstatesData();
+		Part6_1Data m_PrintData = new Part6_1Data();
 
 		public System.Collections.Generic.IEnumerable<BaseData> GetPrintData(Print2 print2)
 		{
@@ -597,7 +597,7 @@ namespace SPO
 
 		public void ResetPrintData()
 		{
-			m_PrintData = new ObligationsRealEstatesData();
+			m_PrintData = new Part6_1Data();
 		}
 		#endregion
 		#endregion

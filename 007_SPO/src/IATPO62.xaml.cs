@@ -322,7 +322,7 @@ namespace SPO
         private int width;
         private int index;
         private int colnum;
-        private ObligationsFinance m_PrintData = new ObligationsFinance();
+        private Part6_2Data m_PrintData = new Part6_2Data();
         private bool IsFirst;
 
         /// <summary>
@@ -593,11 +593,11 @@ namespace SPO
         /// The getter builds a new snapshot of the row data each time. The setter appends rows
         /// without clearing existing ones, and a null Items collection loads nothing.
         /// </summary>
-        public ObligationsFinance Data
+        public Part6_2Data Data
         {
             get
             {
-                ObligationsFinance prtdata = new ObligationsFinance()
+                Part6_2Data prtdata = new Part6_2Data()
                 {
                     Items = ItemList.Select(i => i.Data).ToList()
                 };
@@ -628,7 +628,7 @@ namespace SPO
         /// </summary>
         public void ResetPrintData()
         {
-            m_PrintData = new ObligationsFinance();
+            m_PrintData = new Part6_2Data();
         }
         #endregion
 

@@ -72,7 +72,7 @@ namespace SPO
         /// <summary>
         /// A null account is skipped and returns false, so no empty row is created.
         /// </summary>
-        private bool SetItem(BankAccountData ItemData)
+        private bool SetItem(BankAccountItemData ItemData)
         {
             if (ItemData != null)
             {
@@ -92,7 +92,7 @@ namespace SPO
         /// Every row is both tracked in ItemList and placed in the grid. ItemList order is the
         /// display, print and save order.
         /// </summary>
-        private void LoadRowItem(System.Windows.Controls.Grid g, List<string> ListSprs, string ATitle, BankAccountData AData)
+        private void LoadRowItem(System.Windows.Controls.Grid g, List<string> ListSprs, string ATitle, BankAccountItemData AData)
         {
             IBAOCIItem i = new IBAOCIItem();
             i.OnButtonEditClick += new System.EventHandler<System.Windows.RoutedEventArgs>(OnButtonEditClick);
@@ -324,10 +324,10 @@ namespace SPO
             width = print2.page_width / 20;
             blockCount = 0;
 
-            m_PrintData = new BankAccountsData();
+            m_PrintData = new Part4_Data();
             if (m_PrintData.Accounts == null)
             {
-                m_PrintData.Accounts = new List<BankAccountData>();
+                m_PrintData.Accounts = new List<BankAccountItemData>();
             }
 
             // There is one block per account. With no accounts there is still one block, so a
@@ -414,7 +414,7 @@ namespace SPO
             string strPrintText = string.Empty;
 
             IBAOCIItem i = null;
-            BankAccountData data = null;
+            BankAccountItemData data = null;
             if (ItemList.Count > 0)
             {
                 i = ItemList[index];
@@ -422,7 +422,7 @@ namespace SPO
 
                 if (m_PrintData.Accounts == null)
                 {
-                    m_PrintData.Accounts = new List<BankAccountData>();
+                    m_PrintData.Accounts = new List<BankAccountItemData>();
                 }
                 // Printed accounts are collected in print order, so the PrintModel of each block
                 // holds every account printed so far in this pass.
@@ -565,15 +565,15 @@ namespace SPO
         /// The getter builds a new list from the rows on each call. The setter appends rows without
         /// clearing existing ones and treats null Accounts as empty.
         /// </summary>
-        public BankAccountsData Data 
+        public Part4_Data Data 
         { 
             get 
             {
-                return new BankAccountsData { Accounts = ItemList.Select(i => i.Data).ToList() };
+                return new Part4_Data { Accounts = ItemList.Select(i => i.Data).ToList() };
             }
             set
             {
-                foreach (var Account in (value.Accounts ?? Enumerable.Empty<BankAccountData>()))
+                foreach (var Account in (value.Accounts ?? Enumerable.Empty<BankAccountItemData>()))
                 {
                     SetItem(Account);
                 }
@@ -589,14 +589,14 @@ namespace SPO
         }
 
 
-        BankAccountsData m_PrintData = new BankAccountsData();
+        Part4_Data m_PrintData = new Part4_Data();
 
         /// <summary>
         /// This drops the collected print data. First also does this at the start of each pass.
         /// </summary>
         public void ResetPrintData()
         {
-            m_PrintData = new BankAccountsData();
+            m_PrintData = new Part4_Data();
         }
     }
 

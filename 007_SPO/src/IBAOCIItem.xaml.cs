@@ -57,9 +57,9 @@ namespace SPO
 
         public DateTime ValidateDate { get; set; }
 
-        BankAccountData FData;
+        BankAccountItemData FData;
 
-        public BankAccountData Data
+        public BankAccountItemData Data
         {
             get { return FData; }
             set

@@ -81,9 +81,9 @@ namespace SPO
                 GB5_CB_Currency.Text = Item.Data.RecievedFunds.Currency;
                 GB5_DP_Date.SelectedDate = Item.Data.RecievedFunds.Date;
                 GB5_TB_Rate.Text = Item.Data.RecievedFunds.Rate;
-                // A stored count of 0 or less shows as an empty field. The Data getter turns an
-                // empty field back into 0.
-                GB5_TB_CheckListCount.Text = Item.Data.CheckListsCount > 0 ? Item.Data.CheckListsCount.ToString() : null;
+                // No stored count shows as an empty field. The Data getter stores no count for an
+                // empty field or one of 0 or less.
+                GB5_TB_CheckListCount.Text = Item.Data.CheckListsCount;
                 GB5_TB_CheckNumber.Text = Item.Data.CheckNumber;
                 GB5_TB_CheckDate.SelectedDate = Item.Data.CheckDate;
                 // Checking the box raises its Checked event, which disables the received funds
@@ -247,13 +247,12 @@ namespace SPO
             }
         }
 
-        public BankAccountData Data
+        public BankAccountItemData Data
         {
             get
             {
                 Int32 intTemp;
-                // Empty or non-numeric text gives 0, the value the load code shows as an empty
-                // field.
+                // Empty or non-numeric text gives 0, which is stored as no count.
                 if (!Int32.TryParse(GB5_TB_CheckListCount.Text, out intTemp))
                 {
                     intTemp = 0;
@@ -266,7 +265,7 @@ namespace SPO
                     isChk = GB5_ChkBk_Amount_of_funds_received.IsChecked.Value;
                 }
 
-                return new BankAccountData()
+                return new BankAccountItemData()
                 {
                     Address = addrSys.Data,
                     Name = GB1_CB_BankName.Text,
@@ -295,7 +294,7 @@ namespace SPO
                     },
                     CheckDate = isChk ? null : GB5_TB_CheckDate.SelectedDate,
                     CheckNumber = isChk ? null : GB5_TB_CheckNumber.Text,
-                    CheckListsCount = isChk ? 0 : intTemp,
+                    CheckListsCount = isChk || intTemp <= 0 ? null : intTemp.ToString(),
                     IsAmountFundsReceived = isChk
                 };
             }

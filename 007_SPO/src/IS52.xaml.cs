@@ -715,7 +715,7 @@ namespace SPO
         /// <summary>
         /// возвращает или устанавливает данные об иных ценных бумагах
         /// </summary>
-        public OtherSecuritiesInformationData Data
+        public Part5_2Data Data
         {
             get
             {
@@ -724,7 +724,7 @@ namespace SPO
                 List<IS52ItemData> _items = (from i in this.ItemList
                            select i.Data).ToList<IS52ItemData>();
 
-                OtherSecuritiesInformationData data = new OtherSecuritiesInformationData
+                Part5_2Data data = new Part5_2Data
                 {
                     Items = _items,
                 };
@@ -760,11 +760,11 @@ namespace SPO
 
         public void ResetPrintData()
         {
-            m_PrintData = new OtherSecuritiesInformationData();
+            m_PrintData = new Part5_2Data();
         }
 
         List<IS52Item> ItemList = new List<IS52Item>();
-        OtherSecuritiesInformationData m_PrintData = new OtherSecuritiesInformationData();
+        Part5_2Data m_PrintData = new Part5_2Data();
 
         string Caption = "Иные ценные бумаги";
         #endregion

@@ -39,7 +39,7 @@ namespace SPO
         {
             get { return section; }
         }
-      private SPO.DataClass.ExpensesData m_PrintData = new SPO.DataClass.ExpensesData();
+      private SPO.DataClass.Part2_Data m_PrintData = new SPO.DataClass.Part2_Data();
       DataClass.SectionType section;
       #region events
       public event EventHandler<CopyEventExpensesDataArg> CopyEventExpensesData;
@@ -304,7 +304,7 @@ namespace SPO
             // The printed table has 20 width units: 1 for the number column plus 7, 3, 6 and 3 for
             // the data columns.
             width = print2.page_width / 20;
-            m_PrintData = new ExpensesData();
+            m_PrintData = new Part2_Data();
             m_Lands.Clear();
             m_OtherEstate.Clear();
             m_Vehicles.Clear();
@@ -653,13 +653,13 @@ namespace SPO
       /// When the no-legal-grounds box is checked, the getter returns empty lists, not null ones,
       /// and leaves out the rows still held in ItemList.
       /// </summary>
-      public ExpensesData Data
+      public Part2_Data Data
       {
         get
         {
           IEnumerable<IOEItemData> a = ItemList.Select(i => i.Data);
           bool b = noLegalFields.IsChecked != null && noLegalFields.IsChecked.Value;
-          return new ExpensesData()
+          return new Part2_Data()
           {
             NoLegalFields = b,
             Lands = b ? Enumerable.Empty<IOEItemData>().ToList<IOEItemData>() : a.Where(d => d.Class == IOEItemCls.Lands).ToList<IOEItemData>(),
@@ -697,7 +697,7 @@ namespace SPO
     /// </summary>
     public void ResetPrintData()
     {
-        m_PrintData = new ExpensesData();
+        m_PrintData = new Part2_Data();
     }
 
 

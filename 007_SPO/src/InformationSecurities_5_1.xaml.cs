@@ -599,11 +599,11 @@ namespace SPO
 		/// Every read builds a new object from the current rows. Setting it appends rows for the
 		/// given items without clearing existing ones, and treats null Items as empty.
 		/// </summary>
-		public SecuritiesInformationData Data
+		public Part5_1Data Data
 		{
 			get
 			{
-				return new SecuritiesInformationData()
+				return new Part5_1Data()
 				{
 					Items = ItemList.Select(i => i.Data).ToList()
 				};
@@ -623,7 +623,7 @@ namespace SPO
 		private int blockCount;
 		private int m_PrevBlockIndex = 0;
 		private int m_PrevIndex = 0;
-		private SecuritiesInformationData m_PrintData = new SecuritiesInformationData();
+		private Part5_1Data m_PrintData = new Part5_1Data();
 		private int width = 0;
 		private int index;
 		private int colnum;
@@ -640,7 +640,7 @@ namespace SPO
 		#region ResetPrintData
 		public void ResetPrintData()
 		{
-			m_PrintData = new SecuritiesInformationData();
+			m_PrintData = new Part5_1Data();
 		}
 		#endregion
 		#endregion

@@ -373,7 +373,7 @@ namespace SPO
         public EventHandler<CopyEventRealEstateDataArg> CopyEventRealEstateData;
 
         #region 508 печать
-        RealEstateData m_PrintData = new RealEstateData();
+        Part3_1Data m_PrintData = new Part3_1Data();
 
         /// <summary>
         /// Footnote texts for the superscript marks 1, 2 and 3 used in the header and the land
@@ -450,7 +450,7 @@ namespace SPO
                 }
             }
 
-            m_PrintData = new RealEstateData();
+            m_PrintData = new Part3_1Data();
             blockIndex = 0;
             m_GroupIndex = 0;
             index = 0;
@@ -813,12 +813,12 @@ namespace SPO
         /// appends rows without clearing existing ones. It adds them in the order lands, cottages,
         /// apartments, garages, other. A null list counts as empty.
         /// </summary>
-        public RealEstateData Data
+        public Part3_1Data Data
         {
             get
             {
                 var list = ItemList.Select(i => i.Data);
-                return new RealEstateData
+                return new Part3_1Data
                     {
                         Lands = list.Where(d => d.Class == REIItemCls.Land).ToList(),
                         Cottages = list.Where(d => d.Class == REIItemCls.Cottage).ToList(),
@@ -851,7 +851,7 @@ namespace SPO
 
         public void ResetPrintData()
         {
-            m_PrintData = new RealEstateData();
+            m_PrintData = new Part3_1Data();
         }
 
         #endregion

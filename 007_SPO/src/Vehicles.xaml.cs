@@ -22,7 +22,7 @@ namespace SPO
 		private GlobalData gData;
 		private int PageIndex;
 		private List<CarItem> ItemList = new List<CarItem>();
-		private VehiclesData m_PrintData = new VehiclesData();
+		private Part3_2Data m_PrintData = new Part3_2Data();
 		private List<CarItem> list1 = new List<CarItem>();
 		private List<CarItem> list2 = new List<CarItem>();
 		private List<CarItem> list3 = new List<CarItem>();
@@ -492,7 +492,7 @@ namespace SPO
 			// m_PrintData is replaced here, so the print model only holds items emitted since the
 			// last call to First.
 			blockCount = 0;
-			m_PrintData = new VehiclesData();
+			m_PrintData = new Part3_2Data();
 			foreach(List<CarItem> carItemses in list)
 			{
 				if(carItemses.Count > 0)
@@ -860,12 +860,12 @@ namespace SPO
 
 		#region ILoad Members
 
-		public VehiclesData Data
+		public Part3_2Data Data
 		{
 			get
 			{
 				IEnumerable<CarItemData> data = ItemList.Select(i => i.Data);
-				return new VehiclesData
+				return new Part3_2Data
 				       {
 				       	Cars = data.Where(d => d.Class == CarItemCls.Car).ToList(),
 				       	Trucks = data.Where(d => d.Class == CarItemCls.Truck).ToList(),
@@ -902,7 +902,7 @@ namespace SPO
 
 		public void ResetPrintData()
 		{
-			m_PrintData = new VehiclesData();
+			m_PrintData = new Part3_2Data();
 		}
 
 		#endregion
