@@ -191,15 +191,16 @@ namespace SPO {
         }
 
         /// <summary>
-        /// Maps the expense property index to a class: 0 Apartment, 1 Country, 2 GarageOrPlacement,
-        /// anything else Other. This differs from GetClassRealEstate, which reserves 0 for Land.
+        /// Maps the expense property index to a class: 0 Country (houses), 1 Apartment, 2
+        /// GarageOrPlacement, anything else Other. This differs from GetClassRealEstate, which
+        /// reserves 0 for Land.
         /// </summary>
         private REIItemCls GetClassRealEstateFrom(int p) {
             switch (p) {
                 case 0 :
-                    return SPO.DataClass.REIItemCls.Apartment;
-                case 1 :
                     return SPO.DataClass.REIItemCls.Country;
+                case 1 :
+                    return SPO.DataClass.REIItemCls.Apartment;
                 case 2:
                     return SPO.DataClass.REIItemCls.GarageOrPlacement;
                 default :
@@ -232,7 +233,7 @@ namespace SPO {
             // item is dereferenced without a null check, so the event must always carry an item.
             RealEstateItemData item = arg.RealEstateItemData;
 
-            // Only Land items prompt; every other class is ignored, which also stops the Apartment
+            // Only Land items prompt; every other class is ignored, which also stops the house
             // item made by CopyRealEstateAddress from asking again.
             switch (item.Class) {
                 case REIItemCls.Land :  //копировать для этого типа объекта в "Жилые дома"
@@ -248,7 +249,7 @@ namespace SPO {
                 // The address is shared with the source land item, not copied, so the next line
                 // clears AreaNumber on the land item too.
                 RealEstateItemData realEstateItemData = new RealEstateItemData() {
-                    Class = REIItemCls.Apartment,        //копировать в  "Жилые дома"
+                    Class = REIItemCls.Cottage,        //копировать в  "Жилые дома"
                     Address = itemData.Address,
                     PropertyType = new TypePropertyData(),
                     PurchaseReason = new Reason(),
@@ -431,7 +432,7 @@ namespace SPO {
         }
 
         /// <summary>
-        /// Maps the other-income property index: 0 Land, 1 Apartment, 2 Country, 3
+        /// Maps the other-income property index: 0 Land, 1 Country (houses), 2 Apartment, 3
         /// GarageOrPlacement, anything else Other.
         /// </summary>
         private REIItemCls GetClassRealEstate(int p) {
@@ -439,9 +440,9 @@ namespace SPO {
                 case 0 :
                     return REIItemCls.Land;
                 case 1 :
-                    return REIItemCls.Apartment;
-                case 2 :
                     return REIItemCls.Country;
+                case 2 :
+                    return REIItemCls.Apartment;
                 case 3 :
                     return REIItemCls.GarageOrPlacement;
                 default :
