@@ -73,11 +73,13 @@ namespace SPO.Logic
 			const string section6_1 = "Раздел 6.1";
 			const string section6_2 = "Раздел 6.2";
 
-			OIRStaticData work = m.IncomeData.Work;
-			OIRStaticData art = m.IncomeData.Art;
-			OIRStaticData science = m.IncomeData.Science;
-			OIRStaticData bankAccount = m.IncomeData.BankAccount;
-			OIRStaticData securities = m.IncomeData.Securities;
+			// Each income line holds several amounts with their own dates; a line gives one message
+			// however many of its dates fall outside, as the Distinct at the end drops repeats.
+			IncomeRowData work = m.IncomeData.Work;
+			IncomeRowData art = m.IncomeData.Art;
+			IncomeRowData science = m.IncomeData.Science;
+			IncomeRowData bankAccount = m.IncomeData.BankAccount;
+			IncomeRowData securities = m.IncomeData.Securities;
 
 			// Only rows that pass Validate are checked. These queries are lazy, so each Any below
 			// re-runs Validate over the collection.
@@ -86,9 +88,9 @@ namespace SPO.Logic
 			// Section 1
 			if (work != null)
 			{
-				if (work.Date != null)
+				foreach (var item in work.Items.Where(i => i.Date != null))
 				{
-					if (!period.IsInRange(work.Date.Value))
+					if (!period.IsInRange(item.Date.Value))
 					{
 						message.Add(string.Format("{0}. Доход по основному месту работы. {1}", section1, checkDatesMessage));
 					}
@@ -97,9 +99,9 @@ namespace SPO.Logic
 
 			if (science != null)
 			{
-				if (science.Date != null)
+				foreach (var item in science.Items.Where(i => i.Date != null))
 				{
-					if (!period.IsInRange(science.Date.Value))
+					if (!period.IsInRange(item.Date.Value))
 					{
 						message.Add(string.Format("{0}. Доход от педагогической и научной деятельности. {1}", section1, checkDatesMessage));
 					}
@@ -108,9 +110,9 @@ namespace SPO.Logic
 
 			if (art != null)
 			{
-				if (art.Date != null)
+				foreach (var item in art.Items.Where(i => i.Date != null))
 				{
-					if (!period.IsInRange(art.Date.Value))
+					if (!period.IsInRange(item.Date.Value))
 					{
 						message.Add(string.Format("{0}. Доход от иной творческой деятельности. {1}", section1, checkDatesMessage));
 					}
@@ -119,9 +121,9 @@ namespace SPO.Logic
 
 			if (bankAccount != null)
 			{
-				if (bankAccount.Date.HasValue)
+				foreach (var item in bankAccount.Items.Where(i => i.Date != null))
 				{
-					if (!period.IsInRange(bankAccount.Date.Value))
+					if (!period.IsInRange(item.Date.Value))
 					{
 						message.Add(string.Format("{0}. Доход от вкладов в банках и иных кредитных организациях. {1}", section1, checkDatesMessage));
 					}
@@ -130,9 +132,9 @@ namespace SPO.Logic
 
 			if (securities != null)
 			{
-				if (securities.Date != null)
+				foreach (var item in securities.Items.Where(i => i.Date != null))
 				{
-					if (!period.IsInRange(securities.Date.Value))
+					if (!period.IsInRange(item.Date.Value))
 					{
 						message.Add(string.Format("{0}. Доход от ценных бумаг и долей участия в коммерческих организациях. {1}", section1, checkDatesMessage));
 					}

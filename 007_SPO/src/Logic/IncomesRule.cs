@@ -20,7 +20,7 @@ namespace SPO.Logic
 
             // Only accounts that pass Validate() count; a list of only invalid entries behaves
             // like an empty one.
-            IEnumerable<BankAccountData> ba = m.BankAccountsData.Accounts.Where(a => a.Validate());
+            IEnumerable<BankAccountItemData> ba = m.BankAccountsData.Accounts.Where(a => a.Validate());
 
             // Income counts as declared only when it is present, valid and its total is above
             // zero.

@@ -119,7 +119,7 @@ namespace SPO.Logic
         /// </summary>
         public virtual int GetMatchesActualAddress(DataClass.Model model)
         {
-            return model.SelfTitleData.MatchesActualAddress;
+            return model.SelfTitleData.MatchActualAddressType;
         }
     }
 
@@ -155,7 +155,7 @@ namespace SPO.Logic
 
         public override int GetMatchesActualAddress(DataClass.Model model)
         {
-            return model.FamilyMemberData.MatchesActualAddress;
+            return model.FamilyMemberData.MatchActualAddressType;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace SPO.Logic
         /// </summary>
         public override int GetMatchesActualAddress(Model model)
         {
-            return model.FamilyMemberData.MatchesActualAddress;
+            return model.FamilyMemberData.MatchActualAddressType;
         }
     }
 }

@@ -55,7 +55,7 @@ namespace SPO.Logic
         /// </summary>
         public virtual int GetMatchesActualAddress(Model model)
         {
-            return model.SelfTitleData.MatchesActualAddress;
+            return model.SelfTitleData.MatchActualAddressType;
         }
 
         /// <summary>

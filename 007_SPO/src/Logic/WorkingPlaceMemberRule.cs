@@ -8,7 +8,7 @@ namespace SPO.Logic
     public class WorkingPlaceMemberRule : WorkingPlaceRule
     {
 
-        protected override PlaceWorkData GetWork(Model model)
+        protected override WorkPlaceData GetWork(Model model)
         {
             return model.FamilyMemberData.PlaceWork;
         }

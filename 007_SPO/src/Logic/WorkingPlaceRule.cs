@@ -12,7 +12,7 @@ namespace SPO.Logic
     {
         public WorkingPlaceRule() : base("Work") { }
 
-        protected virtual PlaceWorkData GetWork(Model model)
+        protected virtual WorkPlaceData GetWork(Model model)
         {
             return model.SelfTitleData.PlaceWork;
         }
