@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using SPO.DataClass;
+using SPO.Logic;
+using Xunit;
+
+namespace SPO.Tests
+{
+    public class LogicalControlTests
+    {
+        const string Title = "В разделе \"Титульный лист\" остались незаполненные поля";
+        const string Relative = "В разделе \"Данные о родственнике\" остались незаполненные поля";
+
+        /// <summary>
+        /// An otherwise empty declaration of the given form, with the given birth dates (filer,
+        /// relative) and the relative's reporting date, checked as the page of that form checks it.
+        /// </summary>
+        static IDictionary<RuleBlock, List<string>> Check(ControlType type, FormCode form, DateTime self, DateTime relative)
+        {
+            var m = new Model { Form = form };
+            m.SelfTitleData.PersonalInfo.DateOfBirth = self;
+            m.FamilyMemberData.PersonalInfo.DateOfBirth = relative;
+            m.FamilyMemberData.HelpAvailable.StateOn = new DateTime(2023, 12, 31);
+            return new LogicalControl(type).Check(m);
+        }
+
+        [Fact]
+        public void CheckReportsTheBirthDateFaultOfEachPersonAndTheUnfilledSheets()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+            try
+            {
+                var adult = new DateTime(1980, 5, 10);
+
+                // The filer's own declaration: a birth date after today; the relative's sheet is
+                // not part of it.
+                var self = Check(ControlType.OnSelf, FormCode.fReferOnFL, DateTime.Today.AddYears(1), adult);
+                Assert.Equal(new[] { RuleBlock.None, RuleBlock.DifferencesSections, RuleBlock.DifferencesDateReports, RuleBlock.UnfilledFields }, self.Keys);
+                Assert.Equal(new[] { "Дата рождения не может быть больше текущей даты" }, self[RuleBlock.DifferencesDateReports]);
+                Assert.Equal(new[] { Title }, self[RuleBlock.UnfilledFields]);
+
+                // A spouse who is 17 today.
+                var spouse = Check(ControlType.OnFamilyMember, FormCode.onFamilyMember, adult, DateTime.Today.AddYears(-17));
+                Assert.Equal(new[] { "В данном типе справки возраст не должен составлять менее 18 лет. Убедитесь, что дата рождения указана верно (Сведения о супруге)" },
+                    spouse[RuleBlock.DifferencesDateReports]);
+                Assert.Equal(new[] { Title, Relative }, spouse[RuleBlock.UnfilledFields]);
+
+                // A child who turned 18 before the reporting date 31.12.2023.
+                var child = Check(ControlType.OnChild, FormCode.OnChild, adult, new DateTime(2005, 6, 1));
+                Assert.Equal(new[] { "Сведения о доходах, расходах, об имуществе и обязательствах имущественного характера представляются на ребенка, не достигшего совершеннолетия на отчетную дату. Убедитесь, что дата рождения указана верно (Сведения о несовершеннолетнем ребенке)" },
+                    child[RuleBlock.DifferencesDateReports]);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+    }
+}
