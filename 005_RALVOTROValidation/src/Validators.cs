@@ -365,9 +365,9 @@ namespace SPO.Validation
 
 		protected override bool OnValidation(object value, string propertyName, object objInstance)
 		{
-			// The && skips the rule set when the condition fails, and the rule is reported as
-			// failed.
-			bool isValid = m_IfProperty.Evaluate(value, propertyName, objInstance) &&
+			// The || skips the rule set when the condition fails, and the rule is reported as
+			// passed.
+			bool isValid = !m_IfProperty.Evaluate(value, propertyName, objInstance) ||
 							m_validatebyClass.Validate(value, propertyName, objInstance);
 
 			return isValid;
