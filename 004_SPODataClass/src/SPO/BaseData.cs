@@ -32,6 +32,11 @@ namespace SPO.DataClass
 
 		private readonly List<string> m_DataVSViewProps = new List<string>();
 
+		/// <summary>
+		/// Set while IsValid runs the field check of this object.
+		/// </summary>
+		private bool m_IsValidating;
+
 		private static readonly Dictionary<Type, PropertyLists> PropertyListsByType = new Dictionary<Type, PropertyLists>();
 		/// <summary>
 		/// Shared by every Save call; maps the empty prefix to the empty namespace so the output
@@ -180,14 +185,20 @@ namespace SPO.DataClass
 		}
 
 		/// <summary>
-		/// Filled and free of errors: the field check runs again and leaves no mark beneath.
+		/// Filled and free of errors: the field check runs again and leaves no mark beneath. A rule
+		/// that this check runs may read IsValid of the same object; it gets the marks set so far.
 		/// </summary>
 		[XmlIgnore]
 		public bool IsValid
 		{
 			get
 			{
-				AttrValidator.Instance.Validate(this);
+				if (!m_IsValidating)
+				{
+					m_IsValidating = true;
+					try { AttrValidator.Instance.Validate(this); }
+					finally { m_IsValidating = false; }
+				}
 				return errorType == ErrorType.None;
 			}
 		}
