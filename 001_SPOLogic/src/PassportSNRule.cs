@@ -22,7 +22,7 @@ namespace SPO.Logic
             {
                 // Accepts a series item placed under the passport directly or one level deeper, so
                 // the owning passport is found either way.
-                if (!(snItem.Parent.Parent is PassportData))
+                if (snItem.Parent is PassportData)
                 {
                     sn = snItem.Parent as PassportData;
                 }
