@@ -108,6 +108,10 @@ namespace SPO.DataClass
         [ValidateByRuleClass("YearLessThan1900YearRule", "Year")]
         [ValidateByRuleClass("YearMoreThanYearReportRule", "Year")]
         public string Year { get; set; }
+        [XmlIgnore]
+        public string Year_errorMessage { get; set; }
+        [XmlIgnore]
+        public ErrorType Year_errorType { get; set; }
 
 
         /// <summary>
