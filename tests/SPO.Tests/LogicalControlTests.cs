@@ -1,9 +1,11 @@
+extern alias app;
+
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using SPO.DataClass;
-using SPO.Logic;
+using app::SPO.Logic;
 using Xunit;
 
 namespace SPO.Tests
