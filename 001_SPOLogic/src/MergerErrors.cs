@@ -37,7 +37,7 @@ namespace SPO.Logic
 
 		/// <summary>
 		/// Folds one stored error into the running result: same type with different text keeps the
-		/// earlier entry, a different non-None type replaces it.
+		/// earlier entry, a worse type replaces it, so the worst error and its message remain.
 		/// </summary>
 		StoreError MergeRule(StoreError val1, StoreError val2)
 		{
@@ -46,7 +46,7 @@ namespace SPO.Logic
 				return new StoreError(val1.ErrorType, val1.ErrorMessage);
 			}
 
-			if (val1.ErrorType != val2.ErrorType && val2.ErrorType > ErrorType.None )
+			if (val1.ErrorType != val2.ErrorType && val2.ErrorType > val1.ErrorType)
 			{
 				return val2;
 			}

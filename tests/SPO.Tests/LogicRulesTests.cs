@@ -303,7 +303,7 @@ namespace SPO.Tests
         }
 
         [Fact]
-        public void MergerErrorsKeepsFirstMessageOfKindAndLastKind()
+        public void MergerErrorsKeepsWorstErrorAndItsFirstMessage()
         {
             Func<(ErrorType, string)[], (ErrorType, string)> merge = errors =>
             {
@@ -318,6 +318,7 @@ namespace SPO.Tests
             Assert.Equal((ErrorType.Warning, "a"), merge(new[] { (ErrorType.Warning, "a"), (ErrorType.Warning, "b") }));
             Assert.Equal((ErrorType.Error, "b"), merge(new[] { (ErrorType.Warning, "a"), (ErrorType.Error, "b") }));
             Assert.Equal((ErrorType.Error, "b"), merge(new[] { (ErrorType.Error, "b"), (ErrorType.None, "c") }));
+            Assert.Equal((ErrorType.Error, "b"), merge(new[] { (ErrorType.Error, "b"), (ErrorType.Warning, "c") }));
         }
     }
 }
