@@ -95,6 +95,8 @@ namespace SPO
             Title = Const.MainWindowTitleVersion;
             // LF is null until all lookup loads have finished.
             MainFrame.Navigate(LF);
+            // ListFile hides the toolbar only when a recent list exists, so it is hidden here too.
+            ShowHideToolBar(false);
             IsModifed = false;
         }
 
