@@ -292,11 +292,9 @@ namespace SPO
 
         public RecentFileInfo SaveToFile(string APath, bool SaveAs)
         {
-            // The save-as flag goes into the settings that are written with the file.
-            this.SI.IsCNOTBOE = SaveAs;
             RecentFileInfo info = Const.SaveToFile(new saveToFile {
                 Path = APath,
-                SourceFile = this.FSourceFile,
+                SourceFile = SaveAs ? null : this.FSourceFile,
                 SourcePage = this.oST,
                 Code = SPO.DataClass.FormCode.onFamilyMember,
                 Page = this,

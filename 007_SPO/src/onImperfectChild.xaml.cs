@@ -358,14 +358,11 @@ namespace SPO
 
         public RecentFileInfo SaveToFile(string APath, bool SaveAs)
         {
-            // The save-as flag travels inside SI, so it also changes the shared settings object
-            // used later.
-            SI.IsCNOTBOE = SaveAs;
             RecentFileInfo RFI =
                 Const.SaveToFile(new saveToFile()
                 {
                     Path = APath,
-                    SourceFile = this.FSourceFile,
+                    SourceFile = SaveAs ? null : this.FSourceFile,
                     SourcePage = oST,
                     Code = FormCode.OnChild,
                     Page = this,

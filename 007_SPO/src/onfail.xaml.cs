@@ -77,11 +77,10 @@ namespace SPO
 		#region ISave Members
 		public RecentFileInfo SaveToFile(string APath, bool SaveAs)
 		{
-			SI.IsCNOTBOE = SaveAs;
 			RecentFileInfo o = Const.SaveToFile(new saveToFile
 			{
 				Path = APath,
-				SourceFile = FSourceFile,
+				SourceFile = SaveAs ? null : FSourceFile,
 				SourcePage = oST,
 				Code = FormCode.failform,
 				Page = this,

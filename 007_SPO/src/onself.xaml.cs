@@ -347,12 +347,9 @@ namespace SPO
         //Сохранение ввденных данных в файл
         public RecentFileInfo SaveToFile(string APath, bool SaveAs)
         {
-            // The SaveAs flag travels to the shared save routine inside SI.
-            SI.IsCNOTBOE = SaveAs;
-
             RecentFileInfo fileInfo = Const.SaveToFile(new saveToFile()
             { 
-                Path = APath, SourceFile = FSourceFile, SourcePage = oST, Code = FormCode.fReferOnFL, Page = this, SI = SI
+                Path = APath, SourceFile = SaveAs ? null : FSourceFile, SourcePage = oST, Code = FormCode.fReferOnFL, Page = this, SI = SI
             });
             if (fileInfo != null)
             {
