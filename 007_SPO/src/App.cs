@@ -13,9 +13,7 @@ namespace SPO
 
         public string CSSFilePath
         {
-            // Resolved against the current working directory, which can differ from the
-            // executable's folder.
-            get { return Path.Combine(Environment.CurrentDirectory, CSSFile); }
+            get { return Const.PathCSS; }
         }
 
         private void Application_DispatcherUnhandledException( object sender, DispatcherUnhandledExceptionEventArgs e )
