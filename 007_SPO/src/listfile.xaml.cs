@@ -356,7 +356,7 @@ namespace SPO
                 try
                 {  
                     Model data = new Model();
-                    data = (Model)data.Load(File.ReadAllText(fileName));
+                    data = PersonSelectData.LoadModel(fileName);
                     if (data.FailData != null)
                     {
                         typeSpr = string.Empty;
@@ -416,7 +416,7 @@ namespace SPO
                 try
                 {
                     Model data = new Model();
-                    data = (Model)data.Load(File.ReadAllText(fileName));
+                    data = PersonSelectData.LoadModel(fileName);
                     if (data.FailData != null)
                     {
                         // Replaced at the end of the try block unless reading the sections below
@@ -658,7 +658,7 @@ namespace SPO
                 String FileName = fd.FileName;
                 try
                 {
-                    SPO.DataClass.Model model = (SPO.DataClass.Model)new SPO.DataClass.Model().Load(File.ReadAllText(FileName));
+                    SPO.DataClass.Model model = PersonSelectData.LoadModel(FileName);
                     // Form must convert to an integer form code, or the catch below reports the
                     // file as unreadable.
                     ButtonData bt_info = new ButtonData(1, FileName, Convert.ToInt32(model.Form));

@@ -769,7 +769,7 @@ namespace SPO
                 // Setting SourceFile reads and parses the whole file and puts it into every
                 // section. The changed flag is then cleared, so a file just loaded does not count
                 // as modified.
-                SPO.DataClass.Model m = (SPO.DataClass.Model) new SPO.DataClass.Model().Load(File.ReadAllText(this.FSourceFile));
+                SPO.DataClass.Model m = PersonSelectData.LoadModel(this.FSourceFile);
                 this.SetModel(m);
                 foreach (Page page in this.FormList)
                 {

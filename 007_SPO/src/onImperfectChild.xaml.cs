@@ -49,7 +49,7 @@ namespace SPO
                 // Loading a file replaces every section's data; the setter needs PWin to be set
                 // first, so callers go through SetSourceFile rather than assigning the property
                 // directly.
-                SPO.DataClass.Model TempData = (SPO.DataClass.Model)new DataClass.Model().Load(File.ReadAllText(this.FSourceFile));
+                SPO.DataClass.Model TempData = PersonSelectData.LoadModel(this.FSourceFile);
 
                 this.SetModel(TempData);
                 // Advances the progress window once per section page, so the progress total is

@@ -32,7 +32,7 @@ namespace SPO
 				FSourceFile = value;
 				// Reading the file and building the model happen before anything else, so a
 				// missing or unreadable file throws before the page state changes.
-				Model M = (Model)new Model().Load(File.ReadAllText(FSourceFile));
+				Model M = Main.PersonSelectData.LoadModel(FSourceFile);
 				SetModel(M);
 				// PWin must already be set, as SetSourceFile does, or DoStep fails on null.
 				foreach (Page p in FormList)

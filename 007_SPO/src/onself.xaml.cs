@@ -50,7 +50,7 @@ namespace SPO
                 FSourceFile = value;
                 // The file text is parsed into a Model and handed to SetModel before the per-page
                 // loop, so every page already holds its loaded data when progress is reported.
-                SPO.DataClass.Model m = (SPO.DataClass.Model)(new SPO.DataClass.Model().Load(File.ReadAllText(FSourceFile)));
+                SPO.DataClass.Model m = PersonSelectData.LoadModel(FSourceFile);
                 SetModel(m);
                 foreach (Page page in FormList)
                 {

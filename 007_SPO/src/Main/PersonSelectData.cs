@@ -3,6 +3,7 @@ using SPO.DataClass;
 using System;
 using System.IO;
 using System.Windows;
+using System.Xml.Linq;
 namespace SPO.Main
 {
 	/// <summary>
@@ -11,6 +12,21 @@ namespace SPO.Main
 	public class PersonSelectData
 	{
 		public event EventHandler<PersonSelectDataEventArgs> OnSelect;
+
+		/// <summary>
+		/// Reads a declaration file. A file of an older version (its V below Const.VersionMain, the
+		/// test the sections make with Const.VersionFile; no V is the model's default version) goes
+		/// through the upgrade steps of 003 before Model.Load.
+		/// </summary>
+		public static Model LoadModel(string path)
+		{
+			string xml = File.ReadAllText(path);
+			XElement v = XElement.Parse(xml).Element("V");
+			VersionNumber version = v == null ? new VersionNumber() : new VersionNumber((int)v.Attribute("N"), (int)v.Attribute("I"), (int)v.Attribute("B"), (int)v.Attribute("R"));
+			if (version < Const.VersionMain)
+				xml = RALVOTRO.Transform.ModelVersionTransformer.Transform(xml);
+			return (Model)new Model().Load(xml);
+		}
 
 		// Диалог для выбора файла из которго нужно загрузить данные для дальнейшего формирования хранилища
 		public void Select()
@@ -26,7 +42,7 @@ namespace SPO.Main
 				string path = ofd.FileName;
 				try
 				{
-					Model model = (Model)new Model().Load(File.ReadAllText(path));
+					Model model = LoadModel(path);
 					// The flag is raised only by the supported form codes, so OnSelect never fires
 					// for an unsupported form; the default branch just informs the user.
 					bool event_has_invoked = false; // Если не будет вызвано событие, значит выбранный файл не является подходящим для данного хранилища
