@@ -375,6 +375,7 @@ namespace SPO
             // LoadVersion is set before any section data is assigned, so the sections can read
             // which version they are loading.
             this.gData.LoadVersion = m.Version;
+            Const.VersionFile = m.Version;
             this.onself.TLData = m.SelfTitleData;
             this.oST.FamilyTLData = m.FamilyMemberData;
             this.oSI.Data = m.IncomeData;

@@ -463,6 +463,7 @@ namespace SPO
                 m.Version = new VersionNumber();
             }
             gData.LoadVersion = m.Version;
+            Const.VersionFile = m.Version;
 
             this.onself.TLData = m.SelfTitleData;
             this.oST.FamilyTLData = m.FamilyMemberData;

@@ -235,6 +235,8 @@ namespace SPO
                 m.Version = new DataClass.VersionNumber();
             }
             gData.LoadVersion = m.Version;
+            // Stored globally before the sections load: their rows test it for an older file.
+            Const.VersionFile = m.Version;
             oST.TLData           = m.SelfTitleData;
             oSI.Data             = m.IncomeData;
             IOTC.Data            = m.ExpencesData;
@@ -245,9 +247,6 @@ namespace SPO
             objIS52.Data         = m.OtherSecuritiesData;
             P61.Data             = m.ObligationsRealEstatesData;
             P62.Data             = m.ObligationsFinance;
-            // The loaded file's version is stored globally, so it also affects code outside this
-            // page.
-            Const.VersionFile = m.Version;
         }
 
         public void handlerMouseUp(object sender, NavMenuItemMouseUp e)
