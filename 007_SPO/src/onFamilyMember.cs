@@ -292,11 +292,9 @@ namespace SPO
 
         public RecentFileInfo SaveToFile(string APath, bool SaveAs)
         {
-            // The save-as flag goes into the settings that are written with the file.
-            this.SI.IsCNOTBOE = SaveAs;
             RecentFileInfo info = Const.SaveToFile(new saveToFile {
                 Path = APath,
-                SourceFile = this.FSourceFile,
+                SourceFile = SaveAs ? null : this.FSourceFile,
                 SourcePage = this.oST,
                 Code = SPO.DataClass.FormCode.onFamilyMember,
                 Page = this,
@@ -377,6 +375,7 @@ namespace SPO
             // LoadVersion is set before any section data is assigned, so the sections can read
             // which version they are loading.
             this.gData.LoadVersion = m.Version;
+            Const.VersionFile = m.Version;
             this.onself.TLData = m.SelfTitleData;
             this.oST.FamilyTLData = m.FamilyMemberData;
             this.oSI.Data = m.IncomeData;
@@ -771,7 +770,7 @@ namespace SPO
                 // Setting SourceFile reads and parses the whole file and puts it into every
                 // section. The changed flag is then cleared, so a file just loaded does not count
                 // as modified.
-                SPO.DataClass.Model m = (SPO.DataClass.Model) new SPO.DataClass.Model().Load(File.ReadAllText(this.FSourceFile));
+                SPO.DataClass.Model m = PersonSelectData.LoadModel(this.FSourceFile);
                 this.SetModel(m);
                 foreach (Page page in this.FormList)
                 {

@@ -49,7 +49,7 @@ namespace SPO
                 // Loading a file replaces every section's data; the setter needs PWin to be set
                 // first, so callers go through SetSourceFile rather than assigning the property
                 // directly.
-                SPO.DataClass.Model TempData = (SPO.DataClass.Model)new DataClass.Model().Load(File.ReadAllText(this.FSourceFile));
+                SPO.DataClass.Model TempData = PersonSelectData.LoadModel(this.FSourceFile);
 
                 this.SetModel(TempData);
                 // Advances the progress window once per section page, so the progress total is
@@ -358,14 +358,11 @@ namespace SPO
 
         public RecentFileInfo SaveToFile(string APath, bool SaveAs)
         {
-            // The save-as flag travels inside SI, so it also changes the shared settings object
-            // used later.
-            SI.IsCNOTBOE = SaveAs;
             RecentFileInfo RFI =
                 Const.SaveToFile(new saveToFile()
                 {
                     Path = APath,
-                    SourceFile = this.FSourceFile,
+                    SourceFile = SaveAs ? null : this.FSourceFile,
                     SourcePage = oST,
                     Code = FormCode.OnChild,
                     Page = this,
@@ -466,6 +463,7 @@ namespace SPO
                 m.Version = new VersionNumber();
             }
             gData.LoadVersion = m.Version;
+            Const.VersionFile = m.Version;
 
             this.onself.TLData = m.SelfTitleData;
             this.oST.FamilyTLData = m.FamilyMemberData;

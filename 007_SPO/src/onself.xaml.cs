@@ -50,7 +50,7 @@ namespace SPO
                 FSourceFile = value;
                 // The file text is parsed into a Model and handed to SetModel before the per-page
                 // loop, so every page already holds its loaded data when progress is reported.
-                SPO.DataClass.Model m = (SPO.DataClass.Model)(new SPO.DataClass.Model().Load(File.ReadAllText(FSourceFile)));
+                SPO.DataClass.Model m = PersonSelectData.LoadModel(FSourceFile);
                 SetModel(m);
                 foreach (Page page in FormList)
                 {
@@ -235,6 +235,8 @@ namespace SPO
                 m.Version = new DataClass.VersionNumber();
             }
             gData.LoadVersion = m.Version;
+            // Stored globally before the sections load: their rows test it for an older file.
+            Const.VersionFile = m.Version;
             oST.TLData           = m.SelfTitleData;
             oSI.Data             = m.IncomeData;
             IOTC.Data            = m.ExpencesData;
@@ -245,9 +247,6 @@ namespace SPO
             objIS52.Data         = m.OtherSecuritiesData;
             P61.Data             = m.ObligationsRealEstatesData;
             P62.Data             = m.ObligationsFinance;
-            // The loaded file's version is stored globally, so it also affects code outside this
-            // page.
-            Const.VersionFile = m.Version;
         }
 
         public void handlerMouseUp(object sender, NavMenuItemMouseUp e)
@@ -347,12 +346,9 @@ namespace SPO
         //Сохранение ввденных данных в файл
         public RecentFileInfo SaveToFile(string APath, bool SaveAs)
         {
-            // The SaveAs flag travels to the shared save routine inside SI.
-            SI.IsCNOTBOE = SaveAs;
-
             RecentFileInfo fileInfo = Const.SaveToFile(new saveToFile()
             { 
-                Path = APath, SourceFile = FSourceFile, SourcePage = oST, Code = FormCode.fReferOnFL, Page = this, SI = SI
+                Path = APath, SourceFile = SaveAs ? null : FSourceFile, SourcePage = oST, Code = FormCode.fReferOnFL, Page = this, SI = SI
             });
             if (fileInfo != null)
             {
