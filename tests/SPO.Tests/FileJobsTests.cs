@@ -1,7 +1,10 @@
+extern alias app;
+
 using System;
 using System.IO;
 using SPO.DataClass;
-using SPO.Main;
+using app::SPO;
+using app::SPO.Main;
 using Xunit;
 
 namespace SPO.Tests
