@@ -28,8 +28,7 @@ namespace SPO
         {
             get
             {
-                // Throws when no tooltip has been set yet.
-                return BtAdd.ToolTip.ToString();
+                return Convert.ToString(BtAdd.ToolTip);
             }
             set
             {

@@ -32,8 +32,7 @@ namespace SPO
         {
             get
             {
-                // Throws NullReferenceException if no tooltip has been set.
-                return img.ToolTip.ToString();
+                return Convert.ToString(img.ToolTip);
             }
             set
             {
