@@ -218,7 +218,7 @@ namespace SPO
         }
         private void MetodInfo_Click(object sender, RoutedEventArgs e)
         {
-            gData.ParentPage.ShowMethodWin((int)SectionType.T10);
+            gData.ParentPage.ShowMethodWin((int)MethodList.Part62);
         }
         private void MethodInfoClickHeader(object sender, RoutedEventArgs e)
         {

@@ -259,7 +259,7 @@ namespace SPO
 
         void MetodInfo_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            gData.ParentPage.ShowMethodWin((int)section);
+            gData.ParentPage.ShowMethodWin((int)MethodList.Part31);
         }
 
         private void MethodInfoClick1(object sender, System.Windows.RoutedEventArgs e)
