@@ -9,7 +9,7 @@ namespace SPO.Controls
 	/// </summary>
 	public partial class RadioButtons : UserControl
 	{
-		public EventHandler<RoutedEventArgs> OnChanged; 
+		public event EventHandler<RoutedEventArgs> OnChanged; 
         
 		public RadioButtons()
 		{
