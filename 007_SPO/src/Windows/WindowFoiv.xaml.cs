@@ -137,6 +137,7 @@ namespace SPO.Windows
         private void btFind_Click(object sender, RoutedEventArgs e)
         {
             DoSearch();
+            textBox.IsEnabled = true;
         }
 
         private void btClear_Click(object sender, RoutedEventArgs e)
@@ -152,7 +153,7 @@ namespace SPO.Windows
             treeView.Items.Clear();
             if (textBox.Text.Length >= 3)
             {
-                // Re-enabled by textBox_KeyDown after this returns.
+                // Re-enabled by its callers (Enter in the box, Find) after this returns.
                 textBox.IsEnabled = false;
 
                 //Поиск должностей

@@ -263,6 +263,7 @@ namespace SPO.Windows
         private void btFind_Click(object sender, RoutedEventArgs e)
         {
             DoSearch();
+            textBox.IsEnabled = true;
         }
 
         private void DoSearch()
@@ -272,7 +273,7 @@ namespace SPO.Windows
             // it is reloaded.
             if (textBox.Text.Length >= 3)
             {
-                // Re-enabled by textBox_KeyDown after this returns.
+                // Re-enabled by its callers (Enter in the box, Find) after this returns.
                 textBox.IsEnabled = false;
                 m_listSelectAll = new List<Position>();
 
