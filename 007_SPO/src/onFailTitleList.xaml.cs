@@ -392,7 +392,7 @@ namespace SPO
 
                 SelfInfo.Data = PersonData;
 
-                Statement.Text = e.Model.SelfTitleData.HelpAvailable.To;
+                Statement.Text = e.Model.CurrentPersonData.HelpAvailable.To;
 
                 PersonDataIsEnabled();
 

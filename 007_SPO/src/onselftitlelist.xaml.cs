@@ -691,9 +691,10 @@ namespace SPO
         public void OnSelectDataSelf(object sender, PersonSelectDataEventArgs e)
         {
             // The help data is replaced by a new object built from only Period, StateOn and To of
-            // the selected model. Other help fields take whatever a new HelpAvailableData holds,
-            // and the other sections stay as they are. IsLoading brackets the assignment so the
-            // fill check runs once, at the end.
+            // the selected model's help, the one its declaration is about (the relative's in a
+            // spouse or child declaration, where the filer's sheet has none). Other help fields
+            // take whatever a new HelpAvailableData holds, and the other sections stay as they are.
+            // IsLoading brackets the assignment so the fill check runs once, at the end.
             if (e.Model != null)
             {
                 // старт загрузки данных
@@ -701,9 +702,9 @@ namespace SPO
 
                 helpAvailabe.Data = new HelpAvailableData()
                 {
-                    Period = e.Model.SelfTitleData.HelpAvailable.Period,
-                    StateOn = e.Model.SelfTitleData.HelpAvailable.StateOn,
-                    To = e.Model.SelfTitleData.HelpAvailable.To,
+                    Period = e.Model.CurrentPersonData.HelpAvailable.Period,
+                    StateOn = e.Model.CurrentPersonData.HelpAvailable.StateOn,
+                    To = e.Model.CurrentPersonData.HelpAvailable.To,
                 };
                 // конец загрузки данных
                 IsLoading = false;
