@@ -28,15 +28,10 @@ namespace SPO.Main
 				{
 					Model model = (Model)new Model().Load(File.ReadAllText(path));
 					// The flag is raised only by the supported form codes, so OnSelect never fires
-					// for an unsupported form; the default branch just informs the user.
+					// for an unsupported form; any other form just informs the user.
 					bool event_has_invoked = false; // Если не будет вызвано событие, значит выбранный файл не является подходящим для данного хранилища
-					switch (model.Form)
-					{
-						case FormCode._1T: event_has_invoked = true; break;
-						case FormCode._0THAH:  event_has_invoked = true; break;
-						case FormCode._19: event_has_invoked = true; break;
-						default: MessageBox.Show("Unknow form code!", "Информация", MessageBoxButton.OK, MessageBoxImage.Information); break;
-					}
+					if (IsPersonForm(model.Form)) event_has_invoked = true;
+					else MessageBox.Show("Unknow form code!", "Информация", MessageBoxButton.OK, MessageBoxImage.Information);
 
 					if (event_has_invoked && OnSelect != null)
 						OnSelect(this, new PersonSelectDataEventArgs() { Model = model });
@@ -46,6 +41,16 @@ namespace SPO.Main
 					MessageBox.Show("Не удалось считать данные из файла: " + path, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The forms whose title sheet (SelfTitleData) is the filer's full sheet, which a title sheet
+		/// takes: own (_1T), spouse (_0THAH) and child (_19) declarations. A statement of inability
+		/// keeps there only the name and passport.
+		/// </summary>
+		public static bool IsPersonForm(FormCode form)
+		{
+			return form == FormCode._1T || form == FormCode._0THAH || form == FormCode._19;
 		}
 	}
 }
