@@ -132,15 +132,20 @@ namespace SPO
 		}
 		public void ShowMethodWin(int PartId)
 		{
+			// The statement has only its title sheet.
+			new TitleListMethodWindow().Show();
 		}
 		public void ShowInfoWin(Block e)
 		{
+			ParentPage.ShowInfoWin(e);
 		}
 		public void ShowInfoWin(string ATitle, string AText)
 		{
+			ParentPage.ShowInfoWin(ATitle, AText);
 		}
 		public void SetInfoWinCaption(string ACaption)
 		{
+			ParentPage.SetInfoWinCaption(ACaption);
 		}
 		#endregion
 		#region ISave Members
@@ -168,6 +173,7 @@ namespace SPO
 		#region IHelp Members
 		public void AppendToInfoWin(Block e)
 		{
+			ParentPage.AppendToInfoWin(e);
 		}
 
 		#endregion
