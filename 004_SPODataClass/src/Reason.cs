@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using SPO.Validation;
 using System.Xml.Serialization;
@@ -151,21 +152,21 @@ namespace SPO.DataClass
         [XmlIgnore]
         public DateTime? DateRegNum
         {
-            get { return CertificateOfRegistrations.Items.Count == 0 ? null : CertificateOfRegistrations.Items[0].DateRegNum; }
+            get { return CertificateOfRegistrations.Items.FirstOrDefault()?.DateRegNum; }
             set { FirstCertificate.DateRegNum = value; }
         }
 
         [XmlIgnore]
         public string SerRegNum
         {
-            get { return CertificateOfRegistrations.Items.Count == 0 ? null : CertificateOfRegistrations.Items[0].SerRegNum; }
+            get { return CertificateOfRegistrations.Items.FirstOrDefault()?.SerRegNum; }
             set { FirstCertificate.SerRegNum = value; }
         }
 
         [XmlIgnore]
         public string RegNum
         {
-            get { return CertificateOfRegistrations.Items.Count == 0 ? null : CertificateOfRegistrations.Items[0].RegNum; }
+            get { return CertificateOfRegistrations.Items.FirstOrDefault()?.RegNum; }
             set { FirstCertificate.RegNum = value; }
         }
 
