@@ -1,5 +1,12 @@
+extern alias app;
+
+using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Resources;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using Xunit;
 
 namespace SPO.Tests
@@ -19,6 +26,24 @@ namespace SPO.Tests
                 if (Directory.Exists(Path.Combine(d.FullName, "007_SPO", "src")))
                     return Path.Combine(d.FullName, "007_SPO", "src");
             throw new DirectoryNotFoundException("007_SPO/src");
+        }
+
+        /// <summary>
+        /// WPF resolves App.xaml's StartupUri against App.xaml's own place only when App.xaml is
+        /// compiled to BAML, else against the application root, and loads that window's BAML
+        /// from SPO.g.resources.
+        /// </summary>
+        [Fact]
+        public void StartupUriNamesTheCompiledMainWindow()
+        {
+            var keys = new List<string>();
+            using (var r = new ResourceReader(typeof(app::SPO.Const).Assembly.GetManifestResourceStream("SPO.g.resources")))
+                foreach (DictionaryEntry e in r)
+                    keys.Add((string)e.Key);
+            var start = XDocument.Load(Path.Combine(Src(), "App.xaml")).Root.Attribute("StartupUri").Value;
+            var root = new Uri(keys.Contains("src/app.baml") ? "http://app/src/App.xaml" : "http://app/");
+
+            Assert.Contains(Path.ChangeExtension(new Uri(root, start).AbsolutePath.TrimStart('/').ToLowerInvariant(), ".baml"), keys);
         }
 
         /// <summary>
