@@ -109,9 +109,17 @@ namespace SPO
             return dt.ToShortDateString();
         }
 
+        /// <summary>
+        /// The addressee, the applicant's surname and name, the reasons, the specified information
+        /// and each listed person's whose-data, surname and name; patronymics and the additional
+        /// materials may stay empty.
+        /// </summary>
         public bool IsGoodFill()
         {
-            return false;
+            FailData d = Data;
+            return new[] { d.Statement, d.SelfInfo.surname, d.SelfInfo.name, d.Reason, d.SpecifiedInformation }
+                .Concat(d.Persons.SelectMany(p => new[] { p.whose_data, p.surname, p.name }))
+                .All(s => !string.IsNullOrWhiteSpace(s));
         }
 
         /// <summary>
