@@ -199,14 +199,15 @@ namespace SPO
                 // The child's birth date is checked against the start of the reporting period, so
                 // the age limit moves whenever that date changes.
                 this.oST.personaInfo.datebirth.SetCheckDateToAgeMore18YearToFixDayHint(e.date);
-                // Reads Value directly, so this throws if the child's birth date is still empty
-                // when the period start changes.
-                var temp = oST.personaInfo.datebirth.SelectedDate.Value;
+                var temp = oST.personaInfo.datebirth.SelectedDate;
                 // Setting a different date and then restoring the old one forces the picker to
                 // re-run its validation against the new age limit; assigning the same value alone
-                // would not raise a change.
-                this.oST.personaInfo.datebirth.SelectedDate = DateTime.Now;
-                this.oST.personaInfo.datebirth.SelectedDate = temp;
+                // would not raise a change. An empty birth date has nothing to re-check.
+                if (temp != null)
+                {
+                    this.oST.personaInfo.datebirth.SelectedDate = DateTime.Now;
+                    this.oST.personaInfo.datebirth.SelectedDate = temp;
+                }
             }
         }
 
