@@ -520,76 +520,84 @@ namespace SPO
             progress.Show();
             progress.DoStep();
 
-            switch ((FormCode)ABtInfo.FormCode)
+            // Whatever happens while the page loads, the progress window closes and the main
+            // window is enabled again; an error still goes on to Bt_Open_Click's message or the
+            // unhandled-error notice.
+            try
             {
-                case FormCode.FormCodeOnSelf:
-                    oS = new onSelf(this);
-                    break;
-                case FormCode.FormCodeFamilyMember:
-                    oS = new onFamilyMember(this);
-                    break;
-                case FormCode.FormCodeOnImperfectChild:
-                    oS = new onImperfectChild(this);
-                    break;
-                case FormCode.FormCodeFail:
-                    oS = new onFail(this);
-                    break;
-                // No page is opened, and the method returns null.
-                default:
-                    oS = null;
-
-                    //Unknow
-                    MessageBox.Show("Unknow form code!", "Информация", MessageBoxButton.OK, MessageBoxImage.Information);
-                    break;
-            }
-            progress.DoStep();
-
-            // Load file
-            if (oS != null)
-            {
-                this.HideToolBts(false);
-                onSave = oS as ISave;
-
-                // Update Form
-                progress.AddMax(onSave.CountPage());
-                // The source file is loaded before settings are applied and before navigation.
-                onSave.SetSourceFile(ABtInfo.FileName, progress);
-
-                // Config
-                switch ((ButtonAction)ABtInfo.Action)
+                switch ((FormCode)ABtInfo.FormCode)
                 {
-                    case ButtonAction.Open:
-                        // Only a plain open puts the file name in the window title.
-                        this.ParentWin.SetTitle(ABtInfo.FileName);
-                        onSave.SetSettings(new SettingsInfo());
+                    case FormCode.FormCodeOnSelf:
+                        oS = new onSelf(this);
                         break;
-                    case ButtonAction.Clarify:
-                        onSave.SetSettings(new SettingsInfo() { IsClarify = true });
+                    case FormCode.FormCodeFamilyMember:
+                        oS = new onFamilyMember(this);
                         break;
-                    case ButtonAction.CNOTBOE:
-                        onSave.SetSettings(new SettingsInfo() { IsCNOTBOE = true });
+                    case FormCode.FormCodeOnImperfectChild:
+                        oS = new onImperfectChild(this);
+                        break;
+                    case FormCode.FormCodeFail:
+                        oS = new onFail(this);
+                        break;
+                    // No page is opened, and the method returns null.
+                    default:
+                        oS = null;
+
+                        //Unknow
+                        MessageBox.Show("Unknow form code!", "Информация", MessageBoxButton.OK, MessageBoxImage.Information);
                         break;
                 }
+                progress.DoStep();
 
-                //update global
-                ((App)Application.Current).Global.Page = oS as IParentPage;
+                // Load file
+                if (oS != null)
+                {
+                    this.HideToolBts(false);
+                    onSave = oS as ISave;
+
+                    // Update Form
+                    progress.AddMax(onSave.CountPage());
+                    // The source file is loaded before settings are applied and before navigation.
+                    onSave.SetSourceFile(ABtInfo.FileName, progress);
+
+                    // Config
+                    switch ((ButtonAction)ABtInfo.Action)
+                    {
+                        case ButtonAction.Open:
+                            // Only a plain open puts the file name in the window title.
+                            this.ParentWin.SetTitle(ABtInfo.FileName);
+                            onSave.SetSettings(new SettingsInfo());
+                            break;
+                        case ButtonAction.Clarify:
+                            onSave.SetSettings(new SettingsInfo() { IsClarify = true });
+                            break;
+                        case ButtonAction.CNOTBOE:
+                            onSave.SetSettings(new SettingsInfo() { IsCNOTBOE = true });
+                            break;
+                    }
+
+                    //update global
+                    ((App)Application.Current).Global.Page = oS as IParentPage;
                 
-                //Navigate
-                NavigationService.Navigate(oS);
+                    //Navigate
+                    NavigationService.Navigate(oS);
 
-                //Ready
-                result = new RecentFileInfo(
-                    ABtInfo.FileName,
-                    (onSave.PageInfo() as IFIOInfo),
-                    ABtInfo.FormCode,
-                    true);
+                    //Ready
+                    result = new RecentFileInfo(
+                        ABtInfo.FileName,
+                        (onSave.PageInfo() as IFIOInfo),
+                        ABtInfo.FormCode,
+                        true);
+                }
+                progress.DoStep();
             }
-            progress.DoStep();
+            finally
+            {
+                progress.Close();
 
-            progress.Close();
-
-            //Enable window
-            ParentWin.EnableWin();
+                //Enable window
+                ParentWin.EnableWin();
+            }
 
             return result;
         }
