@@ -335,8 +335,8 @@ namespace SPO
         }
 
         /// <summary>
-        /// Later sections win: FamilyMemberData overrides SelfTitleData, and a file with only
-        /// FailData gets an empty string.
+        /// The type on the sheet of the form's person (Model.CurrentPersonData); a statement of
+        /// inability's sheet has no type chosen, so its label stays empty.
         /// </summary>
         private string GetTypeSpr(XElement xElement)
         {
@@ -361,13 +361,10 @@ namespace SPO
                     {
                         typeSpr = string.Empty;
                     }
-                    if (data.SelfTitleData != null && data.SelfTitleData.Type != null)
+                    // The sheet of the form's person: the model writes both sheets in every file.
+                    if (data.CurrentPersonData != null && data.CurrentPersonData.Type != null)
                     {
-                        typeSpr = Enum.GetName(typeof(ReferenceType), data.SelfTitleData.Type.Type);
-                    }
-                    if (data.FamilyMemberData != null && data.FamilyMemberData.Type != null)
-                    {
-                        typeSpr = Enum.GetName(typeof(ReferenceType), data.FamilyMemberData.Type.Type);
+                        typeSpr = Enum.GetName(typeof(ReferenceType), data.CurrentPersonData.Type.Type);
                     }
                 }
                 catch (Exception)
@@ -425,15 +422,10 @@ namespace SPO
                     }
 
                     DateTime? reportDate = reportDateDefault;
-                    if (data.SelfTitleData != null && data.SelfTitleData.HelpAvailable != null && data.SelfTitleData.IsHelpAvailable)
+                    TitleList_Data sheet = data.CurrentPersonData;
+                    if (sheet != null && sheet.HelpAvailable != null && sheet.IsHelpAvailable)
                     {
-                        reportDate = data.SelfTitleData.HelpAvailable.Period.DateTo;
-                    }
-                    // Checked after SelfTitleData, so family-member data overrides it. Unlike the
-                    // self case, IsHelpAvailable is not required.
-                    if (data.FamilyMemberData != null && data.FamilyMemberData.HelpAvailable != null)
-                    {
-                        reportDate = data.FamilyMemberData.HelpAvailable.Period.DateTo;
+                        reportDate = sheet.HelpAvailable.Period.DateTo;
                     }
 
                     // Stored with the current culture's short date format. Filtering parses it
