@@ -362,10 +362,6 @@ namespace SPO
 
                 if (string.IsNullOrEmpty(sTF.SourceFile) || sTF.SI.IsClarify || sTF.SI.IsCNOTBOE)
                 {
-                    // Both flags are reset before the dialog opens, so the next save of this
-                    // declaration can go straight to its file even if this dialog is cancelled.
-                    sTF.SI.IsCNOTBOE = false;
-
                     SaveFileDialog sfd = new SaveFileDialog();
                     var iSave = sTF.SourcePage as ISaveList;
 
@@ -388,7 +384,6 @@ namespace SPO
                         // A clarifying declaration gets the "Ут_" prefix in front of the template
                         // name.
                         sfd.FileName = "Ут_" + sfd.FileName;
-                        sTF.SI.IsClarify = false;
                     }
 
                     sfd.DefaultExt = ext;
@@ -397,6 +392,9 @@ namespace SPO
                     if (sfd.ShowDialog() == true)
                     {
                         fileNameSave = sfd.FileName; //полный путь до выбранного файла
+                        // Both flags are reset only once a name is chosen: after a cancel the next
+                        // save asks again instead of overwriting the base file.
+                        sTF.SI.IsCNOTBOE = sTF.SI.IsClarify = false;
                     }
                 }
                 else
