@@ -132,8 +132,8 @@ namespace SPO
 		}
 		public void ShowMethodWin(int PartId)
 		{
-			// The statement has only its title sheet.
-			new TitleListMethodWindow().Show();
+			// The statement has only its title sheet. Owned by the main window, it closes with it.
+			new TitleListMethodWindow { Owner = ParentPage.ParentWin }.Show();
 		}
 		public void ShowInfoWin(Block e)
 		{
