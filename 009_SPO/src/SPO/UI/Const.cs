@@ -493,11 +493,12 @@ namespace SPO
         public static VersionNumber VersionFile { get; set; }
 
         /// <summary>
-        /// Fills the list of a combo box with the "value" column of a directory table, in row
+        /// Refills the list of a combo box with the "value" column of a directory table, in row
         /// order.
         /// </summary>
         public static void FillComboBox(Controls.comboBox combo, DataTable table)
         {
+            combo.Clear();
             foreach (DataRow row in table.Rows)
             {
                 combo.ItemsAdd(new ComboBoxItem { Content = row["value"].ToString() });
