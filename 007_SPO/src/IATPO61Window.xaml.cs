@@ -74,6 +74,10 @@ namespace SPO
             SetCheckDateFixControl();
             if (Item != null)
             {
+                // A change of the property's type refills the kind's list, so the type comes
+                // first.
+                CB_Type.Text = Item.Data.Type;
+                CB_Type.SelectedIndex = Item.Data.TypeIndex.GetHashCode();
                 CB_TB_Type_of_property.Text = Item.Data.PropertyType;
                 CB_TB_Type_of_property.SelectedIndex = Item.Data.PropertyTypeIndex;
                 // Only TypeIndex 1 means free use; every other stored index opens the dialog with
@@ -86,8 +90,6 @@ namespace SPO
                 TB_Number.Text = Item.Data.ReasonOfUsing.Number;
                 TB_Place.Text = Item.Data.ReasonOfUsing.Place;
                 TB_Area.Text = Item.Data.Area;
-                CB_Type.Text = Item.Data.Type;
-                CB_Type.SelectedIndex = Item.Data.TypeIndex.GetHashCode();
                 TB_Rooms.Text = Item.Data.Rooms;
                 addrSys.Data = Item.Data.Address;
             }
