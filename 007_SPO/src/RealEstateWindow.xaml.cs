@@ -354,6 +354,7 @@ namespace SPO
                     Area = TB_Area.Text,
                     PurchaseReason = new Reason
                     {
+                        IsBasePurchase = IsBasePurchase,
                         DocumentType = (IsBasePurchase ? CB_TOD.Text : null),
                         DocumentTypeIndex = (IsBasePurchase ? CB_TOD.SelectedIndex : -1),
                         Date = (IsBasePurchase ? DP_Date.SelectedDate : null),

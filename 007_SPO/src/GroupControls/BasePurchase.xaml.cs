@@ -224,6 +224,7 @@ namespace SPO.GroupControls
                 // still hold.
                 return new DataClass.Reason()
                 {
+                    IsBasePurchase = IsBasePurchase,
                     DocumentType = IsBasePurchase ? BasePurchaseTypeDoc.Text : null,
                     DocumentTypeIndex = IsBasePurchase ? BasePurchaseTypeDoc.SelectedIndex : -1,
                     Date = IsBasePurchase ? BasePurchaseDate.SelectedDate : null, 
