@@ -222,6 +222,7 @@ namespace SPO
                 // the document type itself is still kept.
                 x.ReasonOfUsing = new Reason()
                 {
+                    IsBasePurchase = true,
                     Date = DP_Date.IsEnabled ? DP_Date.SelectedDate : null,
                     DocumentType = CB_TOD.Text,
                     DocumentTypeIndex = CB_TOD.SelectedIndex,

@@ -254,6 +254,7 @@ namespace SPO
                     },
                     MembershipReason = new Reason
                     {
+                        IsBasePurchase = true,
                         DocumentType = this.CB_TOD.Text,
                         DocumentTypeIndex = this.CB_TOD.SelectedIndex,
                         Date = this.DP_Date2.SelectedDate,

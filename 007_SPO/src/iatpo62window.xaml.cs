@@ -299,6 +299,7 @@ namespace SPO
                     },
                     CreationReason = new Reason()
                     {
+                        IsBasePurchase = true,
                         DocumentType = CB_TOD.Text,
                         DocumentTypeIndex = CB_TOD.SelectedIndex,
                         Date = DP_Date.SelectedDate,
