@@ -24,7 +24,8 @@ namespace SPO.Tests
         /// <summary>
         /// Back/Next, the recommendations and Add of the section pages; Edit/Delete of their items;
         /// Save/Cancel and the field checks of the item windows. A private handler can be hooked
-        /// only by its own XAML or code.
+        /// only by its own XAML or code. The pages also hook their item windows' hint buttons to
+        /// their own hint handlers, so each hint button of a page needs its own Click.
         /// </summary>
         [Theory]
         [InlineData("Vehicles RealEstate InformationOnTheCosts IS52 InformationSecurities_5_1 IBAOCI IATPO61 IATPO62 onSelfIncome")]
@@ -44,6 +45,9 @@ namespace SPO.Tests
                     Assert.True(xaml.Contains("\"" + h + "\"") || Regex.IsMatch(code, @"\b" + h + @"\b(?!\s*\()"),
                         name + "." + h + " is hooked nowhere");
                 }
+                if (xaml.StartsWith("<Page"))
+                    foreach (Match b in Regex.Matches(xaml, @"<\w+:Button(?:Info|Question)\b[^>]*>"))
+                        Assert.True(b.Value.Contains(" Click="), name + ": " + b.Value + " has no Click");
             }
         }
     }
