@@ -375,7 +375,7 @@ namespace SPO {
         private void CopyInformationVehicleData(InformationVehicleData informationVehicleData) {
             if (informationVehicleData != null) {
                 CarItemData carItemData = new CarItemData {
-                    Class = GetClassCar(informationVehicleData.TypeIndex),                   
+                    Class = GetClassVehicle(informationVehicleData.TypeIndex),                   
                     Vehicle = informationVehicleData,
                     Property = new TypePropertyData()
                 };
@@ -406,6 +406,26 @@ namespace SPO {
                 default :
                     return CarItemCls.Other;
                    
+            }
+        }
+
+        /// <summary>
+        /// Maps an index of the income's TypeVehicle list onto the car classes; no choice gives Other.
+        /// </summary>
+        private CarItemCls GetClassVehicle(int p) {
+            switch((TypeVehicle)p) {
+                case TypeVehicle.МоскоеРечноеСудно :
+                    return CarItemCls.Морские_суда;
+                case TypeVehicle.ВоздушноеСудно :
+                    return CarItemCls.Воздушные_суда;
+                case TypeVehicle.АвтомобильныйТранспорт :
+                    return CarItemCls.ТС;
+                case TypeVehicle.СельхозТехника :
+                    return CarItemCls.Сельхоз_техника;
+                case TypeVehicle.ДорожнаяТехника :
+                    return CarItemCls.Дорожно_строительная_техника;
+                default :
+                    return CarItemCls.Иные_ТС;
             }
         }
 
