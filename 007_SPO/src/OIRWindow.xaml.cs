@@ -256,8 +256,9 @@ namespace SPO
          personReleasedSecurity.addrSys.IsDopInfoRequild = false;
          // Index 0 shows property and 1 shows vehicle, both with the sale/rent choice. Index 2
          // shows securities and issuer with the ViewIncome2 list. Index 3 shows only the
-         // ViewIncome3 list. Anything else, including -1, shows the sale/rent choice and no
-         // section.
+         // ViewIncome3 list. Indexes 4 and 5 show the payer, kept in ReleasedSecurity, with no
+         // list of kinds; 4 has no kind at all. Anything else, including -1, shows the sale/rent
+         // choice and no section.
          switch ( TypeIncome.SelectedIndex )
          {
             case 0:
@@ -284,6 +285,19 @@ namespace SPO
                {
                   ShowSelectViewIncome( false );
                   Const.FillComboBox( ViewIncome, gData.DataSetSprs.ViewIncome3 );
+                  break;
+               }
+            case 4:
+            case 5:
+               {
+                  ViewIncome.Clear();
+                  ShowSelectViewIncome( false );
+                  ShowHidePersonReleasedSecurity( true );
+                  if ( TypeIncome.SelectedIndex == 4 )
+                  {
+                     ViewIncomeRowGrid.Height = new GridLength( 0, GridUnitType.Pixel );
+                     ViewIncome.Visibility    = Visibility.Collapsed;
+                  }
                   break;
                }
             default:
