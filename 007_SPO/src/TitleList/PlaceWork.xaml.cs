@@ -555,8 +555,10 @@ namespace SPO.TitleList
                     }
 
                     // Each lookup gets the field by ref and keeps its current value when the
-                    // stored code is empty. Reloading a record without a code can therefore keep a
-                    // reference entry from an earlier load.
+                    // stored code is empty, so the entries of an earlier pick are cleared first.
+                    m_foiv = null;
+                    m_typePost1 = m_typePost2 = null;
+                    m_post1 = m_post2 = null;
                     IS_orgname.text = GetNameJob(value.PublicService, ref m_foiv);
                     placework.Text = Get(value.PublicService, j => j.Subdivision);
                     TypeOfPositions1.Text = GetNameTypePost(value.PublicService, ref m_typePost1);
