@@ -323,7 +323,7 @@ namespace SPO.Print
             this.wb.NavigateToString("<Html><body></body></Html>");
         }
 
-        int content_count = 1;
+        int content_count = 0;
 
         DateTime dt;
 
@@ -359,7 +359,7 @@ namespace SPO.Print
 
             object doc = wb.Document;
             // The ids use the same counter GetPageBegin uses, so the div measured is the one
-            // opened last. A missing element counts as zero height.
+            // opened last, with its own footer. A missing element counts as zero height.
             dynamic content_element = ((dynamic)doc).getElementById(string.Format("{0}_{1}", "content_id", content_count));
             dynamic footer_element = ((dynamic)doc).getElementById(string.Format("{0}_{1}", "footer_id", content_count));
 
@@ -1339,8 +1339,8 @@ namespace SPO.Print
         }
 
         /// <summary>
-        /// The counter is incremented before use, so starting from 1 the first page is
-        /// content_id_2.
+        /// The counter is incremented before use, so starting from 0 the first page is
+        /// content_id_1, the number of its footer_id_1 and of its QR images.
         /// </summary>
         private string GetPageBegin()
         {
