@@ -1,3 +1,5 @@
+using SPO.Main;
+
 namespace SPO.UI
 {
     public class BaseView
@@ -11,7 +13,7 @@ namespace SPO.UI
             {
                 // Assumes the running WPF application is of type App; any other type throws on the
                 // cast.
-                return ( (App)System.Windows.Application.Current ).Globals;
+                return ( (App)System.Windows.Application.Current ).Global;
             }
         }
     }
