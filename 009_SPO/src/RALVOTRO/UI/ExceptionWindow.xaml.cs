@@ -4,6 +4,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
+using SPO;
+using SPO.UI;
 
 
 namespace RALVOTRO.UI

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Navigation;
 
-using SPO.ControlLibraryGreen;
+using RALVOTRO.ControlLibraryGreen;
 using System.Diagnostics;
 
 namespace SPO.UI
@@ -44,7 +44,7 @@ namespace SPO.UI
 
             // This must be created before InitializeComponent. CloseCommand raises no change
             // notification, so a binding that read it while it was null would never refresh.
-            m_closeCommand = new SPO.ControlLibraryGreen.RelayCommand(new Action(Close));
+            m_closeCommand = new RALVOTRO.ControlLibraryGreen.RelayCommand(new Action(Close));
 
             InitializeComponent();
         }
@@ -216,9 +216,9 @@ namespace SPO.UI
         }
         #endregion
         #region Commands
-        private SPO.ControlLibraryGreen.RelayCommand m_closeCommand;
+        private RALVOTRO.ControlLibraryGreen.RelayCommand m_closeCommand;
 
-        public SPO.ControlLibraryGreen.RelayCommand CloseCommand
+        public RALVOTRO.ControlLibraryGreen.RelayCommand CloseCommand
         {
             get { return m_closeCommand; }
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using SPO.ControlLibraryGreen;
+using RALVOTRO.ControlLibraryGreen;
 using System.Windows.Controls;
 using System.Windows.Media;
 
