@@ -43,12 +43,13 @@ namespace SPO.Logic
                 // ch1 and ch2 are the entered 11th and 12th digits. sum1 and sum2 become the
                 // computed ones.
                 int sum1 = 0, sum2 = 0, ch1 = 0, ch2 = 0;
+                bool digits = inn.All(c => c >= '0' && c <= '9');
 
                 // весовые коэффициенты
                 int[] NN1 = new int[] { 7, 2, 4, 10, 3, 5, 9, 4, 6, 8 };
                 int[] NN2 = new int[] { 3, 7, 2, 4, 10, 3, 5, 9, 4, 6, 8 };
 
-                if (inn.Length == 12)
+                if (digits)
                 {
                     ch1 = int.Parse(inn.Substring(10, 1));
                     ch2 = int.Parse(inn.Substring(11, 1));
@@ -66,7 +67,7 @@ namespace SPO.Logic
                     sum2 = (sum2 % 11) != 10 ? sum2 % 11 : 0;
                 }
                 // An all-zero first 10 digits is rejected even when both control digits match.
-                if ((inn.Length == 12 && (ch1 != sum1 || ch2 != sum2)) || inn.Length != 12 || (long.Parse(inn.Substring(0, 10)) == 0))
+                if (!digits || (inn.Length == 12 && (ch1 != sum1 || ch2 != sum2)) || inn.Length != 12 || (long.Parse(inn.Substring(0, 10)) == 0))
                 {
                     msg = "Проверьте корректность введенного значения";
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Error, msg, "INN", person);
