@@ -42,7 +42,8 @@ namespace SPO.Logic
             else if (cb != null)
             {
                 passport = cb.Parent as PassportData;
-                person = (passport.Parent as TitleList_Data != null ? (passport.Parent as TitleList_Data).PersonalInfo : null);
+                person = (passport.Parent is PassportData ? passport.Parent.Parent : passport.Parent) as TitleList_Data != null ?
+                    ((passport.Parent is PassportData ? passport.Parent.Parent : passport.Parent) as TitleList_Data).PersonalInfo : null;
             }
 
             string msg = string.Empty;
