@@ -23,6 +23,7 @@ namespace SPO.QREncoder
             QrCodeEncodingOptions options = new QrCodeEncodingOptions
                 {
                     DisableECI = true,
+                    CharacterSet = m_Settings.Charset,
                     ErrorCorrection = GetErrorCorrection(m_Settings.ErrorCorrection),
                     Height = m_Settings.Height,
                     Width = m_Settings.Width,
@@ -108,6 +109,7 @@ namespace SPO.QREncoder
                     Height = m_Settings.Height,
                     Width = m_Settings.Width,
                     PureBarcode = true,
+                    CharacterSet = m_Settings.Charset,
                     Margin = 0
                 };
 
@@ -141,7 +143,7 @@ namespace SPO.QREncoder
 
         public QREncoderSettings()
         {
-            // Defaults are level L on a 290 by 290 picture; Charset is not passed to the writer.
+            // Defaults are level L on a 290 by 290 picture; Charset is passed to the writer.
             ErrorCorrection = ErrorCorrectionLevel.L;
             Width = 290;
             Height = 290;
