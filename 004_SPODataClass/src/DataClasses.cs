@@ -193,9 +193,9 @@ namespace SPO.DataClass
         {
             StringBuilder resultString = new StringBuilder();
             resultString.Append(Name);
-            // Throws NullReferenceException when Address is null; Address is validated but not
-            // marked Required.
-            resultString.AppendWith(String.Format("Адрес: {0}", Address.ToString()), ". ");
+            // Address is validated but not marked Required, so it is skipped when null.
+            if (Address != null)
+                resultString.AppendWith(String.Format("Адрес: {0}", Address.ToString()), ". ");
 
             return resultString.ToString();
         }
@@ -241,8 +241,8 @@ namespace SPO.DataClass
         {
             StringBuilder resultInfo = new StringBuilder();
 
-            // Throws if RecievedFunds is null. A total of 0 or less prints only a dash.
-            if (RecievedFunds.GetTotal() > 0)
+            // A missing RecievedFunds or a total of 0 or less prints only a dash.
+            if (RecievedFunds != null && RecievedFunds.GetTotal() > 0)
             {
                 // The format uses group separators and two decimals, e.g. 1234567.5 becomes
                 // "1,234,567.50" in an invariant-style culture.
