@@ -171,8 +171,7 @@ namespace SPO.DataClass
         public decimal GetSum()
         {
             // An explicit ShareSum wins. Otherwise the sum is derived from the property type, and
-            // any failure (for example a zero authorized capital, which makes decimal division
-            // throw) returns 0.
+            // any failure (for example a decimal overflow) returns 0.
             decimal _sum = new decimal(0);
             try
             {
@@ -188,9 +187,8 @@ namespace SPO.DataClass
                     {
                         decimal.TryParse(Count, out _cur_count);
                         decimal.TryParse(NominalCost, out _cur_nominalCost);
-                        // Index 0: count × (nominal / capital) × 100. For example, 10 × (100 /
-                        // 10000) × 100 = 10.
-                        _sum = _cur_count * (_cur_nominalCost / GetAuthorizedCapital()) * 100;
+                        // Index 0: count × nominal. For example, 10 × 100 = 1000.
+                        _sum = _cur_count * _cur_nominalCost;
                     }
                     else
                     {
