@@ -58,9 +58,10 @@ namespace SPO.DataClass
 			}
 			set
 			{
-				// Takes the list as is and replaces nothing; the typed fields pick it up on the
+				// Takes the list as is and clears the typed fields; they pick it up on the
 				// next getter of a single income.
 				m_IncomeData = value;
+				m_Work = m_Science = m_Art = m_BankAccount = m_Securities = null;
 			}
 		}
 
@@ -88,6 +89,7 @@ namespace SPO.DataClass
 			}
 			set
 			{
+				if (m_IncomeData != null) InitStaticItems();
 				m_Work = value;
 				// The Type tag is how InitStaticItems finds this item again after a round trip, so
 				// the setter always stamps it.
@@ -110,6 +112,7 @@ namespace SPO.DataClass
 			}
 			set 
 			{ 
+				if (m_IncomeData != null) InitStaticItems();
 				m_Science = value;
 				if (m_Science != null)
 					m_Science.Type = StaticIncomeType.Science;
@@ -130,6 +133,7 @@ namespace SPO.DataClass
 			}
 			set
 			{
+				if (m_IncomeData != null) InitStaticItems();
 				m_Art = value;
 				if (m_Art != null)
 					m_Art.Type = StaticIncomeType.Art;
@@ -150,6 +154,7 @@ namespace SPO.DataClass
 			}
 			set
 			{
+				if (m_IncomeData != null) InitStaticItems();
 				m_BankAccount = value;
 				if (m_BankAccount != null)
 					m_BankAccount.Type = StaticIncomeType.BankAccounts;
@@ -170,6 +175,7 @@ namespace SPO.DataClass
 			}
 			set
 			{
+				if (m_IncomeData != null) InitStaticItems();
 				m_Securities = value;
 				if (m_Securities != null)
 					m_Securities.Type = StaticIncomeType.Securities;
