@@ -104,10 +104,15 @@ namespace SPO.DataClass
         /// </summary>
         public override string ToString()
         {
-            // Area is parsed in the current culture and throws on text that is not a number;
-            // "45.678" shows as "Площадь: 45.68 м2".
+            // Area is parsed in the current culture; text that is not a number there is shown as
+            // entered. "45,678" shows as "Площадь: 45,68 м2" in a culture with a decimal comma.
             if (!String.IsNullOrEmpty(Area))
-                return string.Format("Площадь: {0} м2", Math.Round(Double.Parse(Area), 2));
+            {
+                double area;
+                if (Double.TryParse(Area, out area))
+                    return string.Format("Площадь: {0} м2", Math.Round(area, 2));
+                return string.Format("Площадь: {0} м2", Area);
+            }
 
             // With no area the summary is empty, even when the address or rooms are filled.
             return String.Empty;
