@@ -47,6 +47,7 @@ namespace SPO.DataClass.Mergers
 				if (titleListData.IsHelpAvailable && !IsEmptyHelpAvailable(titleListData.HelpAvailable))
 				{
 					result.HelpAvailable = titleListData.HelpAvailable;
+					result.IsHelpAvailable = titleListData.IsHelpAvailable;
 				}
 				else if (!titleListData.IsHelpAvailable)
                 {
