@@ -55,10 +55,11 @@ namespace SPO.DataClass
         {
             var l_String = new System.Text.StringBuilder();
 
-            // AnnualRate is parsed with Double.Parse in the current culture, so text that is not a
-            // number throws here; 12.345 shows as "Годовая ставка: 12.35%".
+            // AnnualRate is parsed with Double.TryParse in the current culture, so text that is not a
+            // number is shown as entered; 12.345 shows as "Годовая ставка: 12.35%".
+            double l_Rate;
             if (!String.IsNullOrEmpty(AnnualRate))
-                l_String.AppendFormat("Годовая ставка: {0}%", Math.Round(Double.Parse(AnnualRate), 2));
+                l_String.AppendFormat("Годовая ставка: {0}%", Double.TryParse(AnnualRate, out l_Rate) ? (object)Math.Round(l_Rate, 2) : AnnualRate);
 
             // Pawn and Guarantees skip whitespace-only values, while Coborrowers and
             // OtherConditions skip only null or empty ones.
