@@ -120,8 +120,8 @@ namespace SPO.DataClass
 			}
 			else
 			{
-				// SN must not be null for a standard passport.
-				builder.AppendWith(SN.ToString(), ", ");
+				// SN may be null for an unfilled standard passport.
+				if (SN != null) builder.AppendWith(SN.ToString(), ", ");
 				if (!string.IsNullOrEmpty(GetDate()))
 					builder.AppendFormat(", выдан {0} г.", GetDate());
 				builder.AppendWith(IssuingAuthority, ", ");
