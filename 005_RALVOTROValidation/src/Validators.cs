@@ -376,7 +376,7 @@ namespace SPO.Validation
 
 	/// <summary>
 	/// Compares the value of a property on the owning object with a constant. A dotted name follows
-	/// nested properties and gives false when any step is null.
+	/// nested properties, and a null step is compared as the value.
 	/// </summary>
 	public class IfPropertyAttribute : ConditionAttribute
 	{
@@ -550,11 +550,11 @@ namespace SPO.Validation
 					tempObjInstance = findedProperty.GetValue(temp, null);
 					temp = findedProperty.GetValue(temp, null);
 
-					// A null anywhere on the path makes the condition false even for IsNull, so
-					// IsNull is true only when _PropertyName is empty.
+					// A null anywhere on the path ends the walk and the condition is checked
+					// against null.
 					if (temp == null)
 					{
-						return false;
+						return GetConditionPredicate()(null);
 					}
 				}
 			}
@@ -640,6 +640,7 @@ namespace SPO.Validation
 			{
 				if (objInstance == null)
 				{
+					objInstance = parentValue;
 					return null;
 				}
 
