@@ -153,6 +153,8 @@ namespace RALVOTRO.ControlLibraryGreen
         private static void OnSelectedItemSearchChangedHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ComboBoxSearchWatermark cmbx = (ComboBoxSearchWatermark)d;
+            if (e.NewValue != null)
+                cmbx.IsSelected = true;
             if (e.NewValue is ListViewItem)
                 cmbx.Text = (e.NewValue as ListViewItem).Content.ToString();
             else if (e.NewValue != null)
