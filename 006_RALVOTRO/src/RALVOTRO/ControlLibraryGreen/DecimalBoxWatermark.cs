@@ -91,22 +91,22 @@ namespace RALVOTRO.ControlLibraryGreen
 
         /// <summary>
         /// Group spaces are removed before parsing. Parsing uses the current culture, so a comma
-        /// counts as the separator only where that culture says so. Text that does not parse leaves
-        /// Decimal unchanged.
+        /// counts as the separator only where that culture says so. Empty text or a lone comma sets
+        /// Decimal to 0; other text that does not parse leaves Decimal unchanged.
         /// </summary>
         private static void TextChangedHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             DecimalBoxWatermark decimalBox = (DecimalBoxWatermark)d;
             string notStringSpase = decimalBox.Text.Replace('\u00A0'.ToString(), "");
             decimal decimalT;
+            if (string.IsNullOrWhiteSpace(notStringSpase) || notStringSpase == ",")
+            {
+                decimalBox.Decimal = 0;
+                return;
+            }
+
             if (decimal.TryParse(notStringSpase, out decimalT))
             {
-                if (string.IsNullOrWhiteSpace(notStringSpase) || notStringSpase == ",")
-                {
-                    decimalBox.Decimal = 0;
-                    return;
-                }
-
                 decimalBox.Decimal = decimal.Parse(notStringSpase);
             }
         }
@@ -247,27 +247,27 @@ namespace RALVOTRO.ControlLibraryGreen
         }
 
         /// <summary>
-        /// Text is rewritten only when it parses to a different number. This stops the
-        /// Text→Decimal→Text loop and keeps the user's own spelling of an equal value.
+        /// Text is rewritten only when its number differs, with empty or unparseable text counted
+        /// as 0. This stops the Text→Decimal→Text loop and keeps the user's own spelling of an
+        /// equal value.
         /// </summary>
         private static void OnDecimalChangedHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             DecimalBoxWatermark decimalBox = (DecimalBoxWatermark)d;
             decimal decimalT;
 
-            if (decimal.TryParse(decimalBox.Text.Replace('\u00A0'.ToString(), ""), out decimalT))
+            // A failed parse leaves decimalT at 0.
+            decimal.TryParse(decimalBox.Text.Replace('\u00A0'.ToString(), ""), out decimalT);
+            if (decimalT != decimalBox.Decimal)
             {
-                if (decimalT != decimalBox.Decimal)
+                string textH = decimalBox.Decimal.ToString("#,##0.00#########################", CultureInfo.CreateSpecificCulture("ru-RU"));
+                if (textH != "")
                 {
-                    string textH = decimalBox.Decimal.ToString("#,##0.00#########################", CultureInfo.CreateSpecificCulture("ru-RU"));
-                    if (textH != "")
-                    {
-                        // A value that formats with a leading comma gets a 0 in front.
-                        if (textH[0] == ',')
-                            textH = '0' + textH;
+                    // A value that formats with a leading comma gets a 0 in front.
+                    if (textH[0] == ',')
+                        textH = '0' + textH;
 
-                        decimalBox.Text = textH;
-                    }
+                    decimalBox.Text = textH;
                 }
             }
         }
@@ -446,7 +446,7 @@ namespace RALVOTRO.ControlLibraryGreen
                             this.Text = this.Text.Substring(0, pos);
                     }
                     else
-                        this.Text = this.Text.Remove(this.SelectionStart, this.SelectionLength);
+                        this.Text = this.Text.Remove(pos, select);
                 }
 
                 // Across the separator, the integer head (or 0) is joined by a comma to what
