@@ -242,15 +242,16 @@ namespace RALVOTRO.ControlLibraryGreen
             var numberSpace = (NumberBoxWatermark)d;
             var testText = numberSpace.Text.Replace("\u00A0", "");
             Int64 testNumber;
-            if (Int64.TryParse(testText, out testNumber))
+            if (!Int64.TryParse(testText, out testNumber) || testNumber != numberSpace.Number)
             {
                 // This guard stops the Text and Number callbacks from endlessly re-setting each
-                // other: text is rewritten only when its parsed value differs from Number.
+                // other: text is rewritten only when its parsed value, 0 for text that does not
+                // parse, differs from Number.
                 if (testNumber != numberSpace.Number)
                 {
-                    // With this pattern zero formats to an empty string, so setting Number to 0
-                    // leaves the text unchanged, because of the empty check below.
+                    // With this pattern zero formats to an empty string, so it is shown as "0".
                     string val = numberSpace.Number.ToString("#,###.###########################", CultureInfo.CreateSpecificCulture("ru-RU"));
+                    if (val == "") val = "0";
                     if (val != "")
                     {
                         if (val[0] == ',') val = "0" + val;
@@ -350,11 +351,12 @@ namespace RALVOTRO.ControlLibraryGreen
         /// </summary>
         private void RemoveSelectedText()
         {
-            // Clearing everything leaves empty text, which does not parse, so Number keeps its
-            // last value.
+            // Clearing everything leaves empty text, which does not parse, so Number is reset to
+            // 0 here.
             if (SelectionLength == Text.Length)
             {
                 Text = "";
+                Number = 0;
                 return;
             }
 
