@@ -141,7 +141,7 @@ namespace RALVOTRO.ControlLibraryGreen
                     // A SNILS paste that the mask rejects is still pushed through the mask and
                     // written to Text. The paste is then cancelled so it is not inserted a second
                     // time.
-                    if (!flag)
+                    if (!flag && !string.IsNullOrWhiteSpace(Mask))
                     {
                         MaskedTextProvider mProvider = new MaskedTextProvider(Mask);
                         mProvider.Set(text);
@@ -185,7 +185,7 @@ namespace RALVOTRO.ControlLibraryGreen
             if (!string.IsNullOrWhiteSpace(control.Mask))
             {
                 var maskProvider = new MaskedTextProvider(control.Mask);
-                maskProvider.Set((string)baseValue);
+                maskProvider.Set((string)baseValue ?? string.Empty);
                 return maskProvider.ToDisplayString();
             }
             else if (control.IsFirstSymbolUpper)
@@ -555,11 +555,11 @@ namespace RALVOTRO.ControlLibraryGreen
 
         /// <summary>
         /// Inserts a digit into a number shown with digit grouping. Nothing is inserted unless the
-        /// result fits MaxLength, so with MaxLength at 0 no digit gets in.
+        /// result fits MaxLength; a MaxLength of 0 means no limit.
         /// </summary>
         private void CustomInput(TextCompositionEventArgs e)
         {
-            if (this.Text.Length + e.Text.Length <= MaxLength)
+            if (MaxLength == 0 || this.Text.Length + e.Text.Length <= MaxLength)
             {
                 // This is the position of the decimal separator: a comma past position 0, else a
                 // dot, else -1. With -1, only the two append branches below can match.
