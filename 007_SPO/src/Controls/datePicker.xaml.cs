@@ -91,6 +91,7 @@ namespace SPO.Controls
         private void UserControl_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             CheckIsFill();
+            if (this.IsEnabled) DateOnChanged();
         }
 
         /// <summary>
