@@ -68,7 +68,7 @@ namespace SPO
                 // A trailing comma is kept as typed so the user can go on entering decimals.
                 if (!s.EndsWith(",") && decimal.TryParse(s, out num))
                 {
-                    return new object[] { string.Format(culture, "{0}", num), NumberFormat.None };
+                    return new object[] { string.Format(CultureInfo.CurrentCulture, "{0}", num), NumberFormat.None };
                 }
                 return new object[] { value, NumberFormat.None };
             }
