@@ -508,9 +508,9 @@ namespace SPO.GroupControls
             get
             {
                 // The comparison ignores case here, while SelectionChanged compares the country
-                // name with plain equality. A selected item that is null throws at the ToLower
-                // call.
-                bool countryFlag = gData.Countries.DefaultCountry.ToLower() == ((string)country.SelectedItem).ToLower();
+                // name with plain equality. A selected item that is null is treated as an empty
+                // name.
+                bool countryFlag = gData.Countries.DefaultCountry.ToLower() == ((string)country.SelectedItem ?? string.Empty).ToLower();
                 AddressSystemData asd = new AddressSystemData
                 {
                     Country = (string)country.SelectedItem,
@@ -599,6 +599,14 @@ namespace SPO.GroupControls
                             asr.Index = addrElements.Count;
                             addrElements.Add(asr);
                         }
+                    }
+                    else
+                    {
+                        addrElements.Clear();
+                        GridAddr.Children.Clear();
+                        GridAddr.RowDefinitions.Clear();
+                        BeginAddr();
+                        addrElements[0].InputEnable = (gData.Countries.DefaultCountry == (string)country.SelectedItem);
                     }
                     // заполняем поля ввода данными из класса AddressSystemData
                 }
