@@ -245,7 +245,7 @@ namespace SPO.GroupControls
             g.Children.Remove(this.cb);
             g.Children.Remove(this.deletebtn);
             
-            g.RowDefinitions.RemoveAt(Index - 1);
+            g.RowDefinitions.RemoveAt(Index);
         }
 
         AddressSystemRowViewModel m_Data;
