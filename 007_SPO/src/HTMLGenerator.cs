@@ -92,6 +92,7 @@ namespace SPO
       // duplicate actions.
       Actions.Clear();
       RegisterActions();
+      IsNextPageRequired = true;
 
       // Основной HTML-код
       TagBuilder builder = new TagBuilder();
@@ -152,6 +153,7 @@ namespace SPO
             // Закроем текущую страницу и приступим к следующей
             AppendFooterInternal(builder);
             AppendHeaderInternal(builder);
+            func(builder);
           }
         }
       }
