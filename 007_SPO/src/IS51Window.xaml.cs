@@ -432,7 +432,7 @@ namespace SPO
                 }
                 catch
                 {
-                    MessageBox.Show("Не удалось конвертировать валюту в рубли!");
+                    dResult = 0;
                 }
 
             }
