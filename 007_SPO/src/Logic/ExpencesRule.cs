@@ -117,11 +117,11 @@ namespace SPO.Logic
             var expencesOther = expencesOthers.Where(oe => oe.TypePropertyIndex == IOEItemData.TypeProperties.Other.GetHashCode() || oe.TypePropertyIndex == IOEItemData.TypeProperties.UserValue.GetHashCode()); //имеем объекты, описывающие инвестицию на 4 вида (сл.ручн.)
             //все объекты иного недвижимого имущества сравниваем со значенями инвестиций, если какой-то объект не совпал, то это означает, что данные указаны не верно
             if (expencesOther.Count() > 0 && estateOthers.Count() > 0)
-                foreach (var o in estateOthers)
+                foreach (var o in expencesOther)
                 {
                     // The message for this case is worded as a possibility, because a user-entered
                     // value may legitimately describe something not listed in 3.1.
-                    if (expencesOther.Count(a => Comparers.CompareExpenceRealEstate(o, a)) == 0) { messages.Add("Вы указали собственное значение при заполнении данных в поле «Иное недвижимое имущество» в разделе 2. Сведения о расходах. Возможно, вы не указали сведения о данном имуществе в разделе 3.1 Недвижимое имущество"); break; }
+                    if (estateOthers.Count(a => Comparers.CompareExpenceRealEstate(a, o)) == 0) { messages.Add("Вы указали собственное значение при заполнении данных в поле «Иное недвижимое имущество» в разделе 2. Сведения о расходах. Возможно, вы не указали сведения о данном имуществе в разделе 3.1 Недвижимое имущество"); break; }
                 }
 
             #endregion
