@@ -124,7 +124,7 @@ namespace SPO.Main
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
             // If the clipboard has no text, GetData returns null and the "as" cast yields null,
             // which Regex.Match does not accept.
-            if (!Regex.Match(obj, pattern).Success)
+            if (obj == null || !Regex.Match(obj, pattern).Success)
                 e.CancelCommand();
         }
 
@@ -223,10 +223,11 @@ namespace SPO.Main
         /// <param name="e">аргументы</param>
         private void FloatMax100PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // The candidate is the current text with the new input appended at the end. The caret
-            // position and any selection are ignored, so "5|0" plus "1" is judged as "501".
-            string prev = (sender as TextBox).Text;
-            string s = prev + e.Text;
+            // The candidate is the current text with any selection replaced by the new input at
+            // the caret, so "5|0" plus "1" is judged as "510".
+            TextBox tb = sender as TextBox;
+            string prev = tb.Text.Remove(tb.SelectionStart, tb.SelectionLength);
+            string s = prev.Insert(tb.SelectionStart, e.Text);
             double tmp;
             // Parsing uses the current culture. The "0" rule forces a comma after a leading zero:
             // with "0", typing "7" is refused and typing "," is allowed, so "0,5" can be entered
@@ -280,7 +281,7 @@ namespace SPO.Main
         /// <param name="e">аргументы</param>
         private void FloatPreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // As in FloatMax100, the new text is assumed to be appended at the end. Partial input
+            // Unlike FloatMax100, the new text is assumed to be appended at the end. Partial input
             // such as "-" or "1e" fails TryParse and is blocked.
             string s = (sender as TextBox).Text + e.Text;
             double tmp;
@@ -336,7 +337,7 @@ namespace SPO.Main
         {
             // Whitespace is allowed only on paste, not when typing.
             string pattern = "^([а-я]|[А-Я]|-|\\s)*$";
-            string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
+            string obj = e.SourceDataObject.GetData(DataFormats.Text) as string ?? string.Empty;
             if (!Regex.Match(obj, pattern).Success) 
                 e.CancelCommand();
         }
@@ -475,7 +476,7 @@ namespace SPO.Main
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
             // Paste requires a complete parseable date. No padding is applied here, so "12.0" is
             // refused on paste though it can be typed.
-            if (!Regex.Match(obj, pattern).Success || !IsDate(obj))
+            if (obj == null || !Regex.Match(obj, pattern).Success || !IsDate(obj))
                  e.CancelCommand();
         }
 
@@ -608,9 +609,9 @@ namespace SPO.Main
         /// <param name="e">аргументы</param>
         private void OnlyNumPreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // The pattern is unanchored: it passes if any digit appears anywhere, so a paste of
-            // "a1b" is accepted.
-            string pattern = @"([0-9])";
+            // The pattern is anchored: every character must be a digit, so a paste of
+            // "a1b" is refused.
+            string pattern = @"^([0-9])+$";
             e.Handled = !Regex.Match(e.Text, pattern).Success;
         }
 
@@ -621,7 +622,7 @@ namespace SPO.Main
         /// <param name="e">аргументы</param>
         private void OnlyNumPasteHandler(object sender, DataObjectPastingEventArgs e)
         {
-            string pattern = @"([0-9])";
+            string pattern = @"^([0-9])+$";
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
             if (!Regex.Match(obj, pattern).Success)
                 e.CancelCommand();
