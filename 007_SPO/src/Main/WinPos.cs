@@ -11,15 +11,16 @@ namespace SPO.Main
             h = r.Height;
             wh = SystemParameters.WorkArea.Width;
             {
-                // Top ignores the window's height: a 1040-pixel area gives 520 - 350 = 170. A
-                // window taller than the area is pinned to 0.
-                if (w.Height > h)
+                // Top centers the window vertically in the work area by its rendered height, as
+                // Height is unset on windows sized to their content. A window taller than the area
+                // is pinned to 0.
+                if (w.ActualHeight > h)
                 {
                     w.Top = 0;
                 }
                 else
                 {
-                    w.Top = h / 2 - 350;
+                    w.Top = h / 2 - w.ActualHeight / 2;
                 }
 
                 if (w.Width > wh)
