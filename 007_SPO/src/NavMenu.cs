@@ -127,6 +127,14 @@ namespace SPO
           // both share one index.
           NavMenuItem item = items[MainListView.Items.IndexOf(sender)];
           LastItem = item;
+          NavMenu SubMenu = this;
+          NavMenuItem Section = item.ParentItem;
+          while (SubMenu.ParentMenu != null && Section != null)
+          {
+            SubMenu.ParentMenu.LastItem = Section;
+            SubMenu = SubMenu.ParentMenu;
+            Section = Section.ParentItem;
+          }
           NavMenu TopMenu = this;
           // Climbs to the nearest menu with a handler; some menu up the chain must have one. The
           // sender is this sub-menu, not the top menu.
