@@ -113,10 +113,10 @@ namespace SPO
             {
                 if (FData.Date!= null)
                 {
-                    // Both bounds are exclusive: a date equal to the start or the end of the
-                    // period is flagged. With start 01.01 and end 31.12, a date of 31.12 shows the
+                    // Both bounds are inclusive: a date equal to the start or the end of the
+                    // period is accepted. With start 01.01 and end 31.12, a date of 31.12 shows no
                     // mark.
-                    if (!(FData.Date.Value > this.StartDateValidate && FData.Date.Value < this.EndDateValidate))
+                    if (!(FData.Date.Value >= this.StartDateValidate && FData.Date.Value <= this.EndDateValidate))
                     {
                         
                         this.I_errDate.Visibility = Visibility.Visible;
