@@ -123,10 +123,10 @@ namespace SPO
             //То поднять брошку - error
             if (FData != null && FData.Currency.Date != null)//Если выбран период
             {
-                // The range is exclusive at both ends: a date equal to StartDateValidate or
-                // EndDateValidate still shows the date error mark.
-                if (FData.Currency.Date > this.StartDateValidate &&
-                    FData.Currency.Date < this.EndDateValidate)//И если выбранный период нормальный
+                // The range is inclusive at both ends: a date equal to StartDateValidate or
+                // EndDateValidate hides the date error mark.
+                if (FData.Currency.Date >= this.StartDateValidate &&
+                    FData.Currency.Date <= this.EndDateValidate)//И если выбранный период нормальный
                 {
                     I_errDate.Visibility = Visibility.Hidden;//скрыть брооошку
                 }
