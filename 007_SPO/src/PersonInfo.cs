@@ -148,13 +148,14 @@ namespace SPO
 			}
 		}
 		/// <summary>
-		/// Does nothing until Data has been set; ismale is not restored here, so the sex keeps its
-		/// current value.
+		/// Does nothing until Data has been set; ismale is restored before the names, so the
+		/// name lists match the record's sex.
 		/// </summary>
 		public void InitData()
 		{
 			if (FData == null) return;
 			WhoseData.Text = FData.whose_data;
+			SelectedSex.Value = FData.ismale;
 			surname.Text = FData.surname;
 			name.Text = FData.name;
 			patronymic.Text = FData.patronymic;
