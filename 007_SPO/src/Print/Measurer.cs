@@ -13,10 +13,10 @@ namespace SPO.Print
     {
         private WebBrowser m_Browser;
         /// <summary>
-        /// Without RegexOptions.Singleline the dot stops at line breaks, so a body spanning several
-        /// lines does not match and the whole input is measured instead.
+        /// RegexOptions.Singleline lets the dot match line breaks, so a body spanning several lines
+        /// matches too and only its content is measured.
         /// </summary>
-        private Regex m_Content = new Regex(@"\<body\>(?<content>.*)\<\/body\>", RegexOptions.Compiled);
+        private Regex m_Content = new Regex(@"\<body\>(?<content>.*)\<\/body\>", RegexOptions.Compiled | RegexOptions.Singleline);
 
         public Measurer()
         {
