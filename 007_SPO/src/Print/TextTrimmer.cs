@@ -66,8 +66,8 @@ namespace SPO.Print
                         i = 0;
                         continue;
                     }
-                    tmp.AppendWith(p[n], " ");
-                    i++;
+                    // Steps back so the word is measured again on the new line.
+                    n--;
                 }
             }
             if (i > 0)
