@@ -575,6 +575,7 @@ namespace SPO
                 }
                 catch
                 {
+                    str1 = string.Empty;
                 }
             }
             return str1;
