@@ -56,7 +56,7 @@ namespace SPO
                     {
                         if (Item.IsExpand)
                         {
-                            Result = Result && Item.IsExpand;
+                            Result = Result || Item.IsExpand;
                         }
                     }
                 }
