@@ -68,7 +68,10 @@ namespace SPO
         {
             foreach (var child in m_Hierarchy[parent])
             {
-                RemoveSubTree(child);
+                if (m_Hierarchy.ContainsKey(child))
+                {
+                    RemoveSubTree(child);
+                }
             }
 
             if (m_Hierarchy[parent].Count == 0)
