@@ -206,7 +206,10 @@ namespace SPO.TitleList
             else
             {
                 // The certificate path does not check oldpassport.
-                fields &= Main.Check.CheckUIElementList(new List<UIElement>() { this.CertificateDate, this.CertificateAuthority });
+                if (!this.CertificateOtherFormat.Data.Use)
+                {
+                    fields &= Main.Check.CheckUIElementList(new List<UIElement>() { this.CertificateDate, this.CertificateAuthority });
+                }
                 fields &= this.CertificateSeries.IsGoodFill();
                 fields &= this.CertificateOtherFormat.IsGoodFill();
             }
