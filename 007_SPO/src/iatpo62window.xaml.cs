@@ -129,20 +129,22 @@ namespace SPO
             DP_Date1.SetCheckDateToDay();
             DP_Date2.SetCheckDateToDay();
 
-            // Only new records get the default currency. An existing record keeps the
-            // CurrencyIndex loaded above.
+            // Only new records get the default currency and the creditor default of
+            // ObligationCreditor. An existing record keeps the values loaded above.
             if (Item == null)
             {
                 CB_Currencies1.SelectedIndex = 0;
                 CB_Currencies2.SelectedIndex = 0;
+                SelectCreditorDebitor.Value = true;
             }
         }
         #endregion
 
         #region Event Handlers
         /// <summary>
-        /// Until OnChanged fires, creditorDebitor stays null and creditorDebitorIndex stays 0, and
-        /// Data returns them as they are. Value true gives index 0 and false gives index 1.
+        /// The constructor sets Value for both loaded and new records, so OnChanged always fires
+        /// at least once and Data never returns an empty name. Value true gives index 0 and false
+        /// gives index 1.
         /// </summary>
         private void SelectCreditorDebitorOnChange(object sender, RoutedEventArgs e)
         {
