@@ -361,14 +361,13 @@ namespace SPO
                 // курса валюты (графа 3 раздела 2.2. Сведения об эмиссионной стоимости ценных бумаг).
                 try
                 {
-                    // If the rate fails to parse, a message is shown and the unconverted amount is
-                    // returned. This runs on every change of TB_Rate while calculation index 2 is
-                    // selected.
+                    // If the rate fails to parse, the exception reaches the caller. This runs on
+                    // every change of TB_Rate while calculation index 2 is selected.
                     v = Convert.ToDouble(TB_amount_of_the_obligation.Text) * Convert.ToDouble(TB_Rate.Text);
                 }
                 catch
                 {
-                    MessageBox.Show("Не удалось конвертировать валюту в рубли!");
+                    throw;
                 }
             }
             return v;
