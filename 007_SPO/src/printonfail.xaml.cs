@@ -139,6 +139,7 @@ namespace SPO
                     TB.Text = ss[0];
                     count = 1;
                 }
+                flag = false;
                 for (int i = count; i < ss.Count(); i++)
                 {
                     if (flag)
@@ -201,10 +202,11 @@ namespace SPO
             string xpsFileName = string.Empty;
             if (!IsFail)
             {
+                FlowDocument flowDocument = null;
                 try
                 {
                     xpsFileName = Const.GetTempDir() + "\\" + Guid.NewGuid().ToString() + ".xps";
-                    FlowDocument flowDocument = docViewer.Document as FlowDocument;
+                    flowDocument = docViewer.Document as FlowDocument;
                     // A FlowDocument can belong to only one owner, so it is taken out of the
                     // viewer before the paginator uses it. It is put back after saving.
                     docViewer.Document = null;
@@ -231,6 +233,9 @@ namespace SPO
                 }
                 catch
                 {
+                    xpsFileName = string.Empty;
+                    if (flowDocument != null)
+                        docViewer.Document = flowDocument;
                 }
 
             }
