@@ -11,6 +11,7 @@ namespace SPO
 	public partial class PrintView : Window
 	{
 		string XpsFile;
+		XpsDocument xpsDoc;
 
 		public PrintView(string AXpsFile)
 		{
@@ -26,11 +27,10 @@ namespace SPO
 			}
 			XpsFile = AXpsFile;
 
-			// The sequence is taken before the package is closed, because the viewer is given only
-			// the sequence and the file is deleted when the window closes.
-			XpsDocument xpsDoc = new XpsDocument(XpsFile, System.IO.FileAccess.Read);
+			// The package stays open while the viewer loads pages lazily; it is closed before the
+			// file is deleted when the window closes.
+			xpsDoc = new XpsDocument(XpsFile, System.IO.FileAccess.Read);
 			docViewer.Document = xpsDoc.GetFixedDocumentSequence();
-			xpsDoc.Close();
 		}
 
 		private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -38,6 +38,8 @@ namespace SPO
 			try
 			{
 				// Delete failures are ignored, so a locked temp file stays on disk.
+				if (xpsDoc != null)
+					xpsDoc.Close();
 				File.Delete(XpsFile);
 			}
 			catch { }
