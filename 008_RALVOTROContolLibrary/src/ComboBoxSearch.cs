@@ -392,8 +392,8 @@ namespace SPO.ContolLibrary
         private void ShowHideWatermarkIfTextEpmty()
         {
             // PART_WatermarkHost PART_EditableTextBox
-            TextBox CbSearchBox = this.Template.FindName("PART_EditableTextBox", this) as TextBox;
-            ContentPresenter ContreltWatermarkHost = this.Template.FindName("PART_WatermarkHost", this) as ContentPresenter;
+            TextBox CbSearchBox = this.Template != null ? this.Template.FindName("PART_EditableTextBox", this) as TextBox : null;
+            ContentPresenter ContreltWatermarkHost = this.Template != null ? this.Template.FindName("PART_WatermarkHost", this) as ContentPresenter : null;
             if (ContreltWatermarkHost != null && CbSearchBox != null)
             {
                 if (string.IsNullOrEmpty(CbSearchBox.Text))
