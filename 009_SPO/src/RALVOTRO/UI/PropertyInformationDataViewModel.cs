@@ -201,6 +201,7 @@ namespace RALVOTRO.UI
                     this.realtyAddressMatchTypesViewModel.IsCheckedNone = true;
                     //Обновляем представление о данных об имуществе
                     this.SelectView(Item.TypeIndex);
+                    this.NotifyPropertyChanged("IsShowCountRooms");
                     base.IsModifed = true;
                 }
             }
@@ -357,6 +358,9 @@ namespace RALVOTRO.UI
                     this.IsViewEnabled = true;
                     break;
             }
+
+            if (value != 2)
+                this.realtyAddressMatchTypesViewModel.IsRequaredAparetment = false;
 
             // When an address is matched, the house, building and apartment layout is always used,
             // whatever the type.
