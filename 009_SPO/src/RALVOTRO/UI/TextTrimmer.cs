@@ -60,15 +60,14 @@ namespace RALVOTRO.UI
                         // A single word too wide on its own is cut in proportion: a 20-character
                         // word measuring 200 against maxSize 100 keeps its first 10 characters,
                         // and the rest is retried via i--.
-                        var n1 = Convert.ToInt32(Math.Floor(s1[i].Length * maxSize / size));
+                        var n1 = Math.Max(1, Convert.ToInt32(Math.Floor(s1[i].Length * maxSize / size)));
                         rets.Add(s1[i].Substring(0, n1));
                         s1[i] = s1[i].Substring(n1);
                         i--;
                         count = 0;
                         continue;
                     }
-                    sb.AppendWith(s1[i], " ");
-                    count++;
+                    i--;
                 }
             }
             // Words still in the buffer form the final line.
