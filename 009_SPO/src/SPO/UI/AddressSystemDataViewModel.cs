@@ -27,10 +27,10 @@ namespace SPO.UI
 
         private ControlLibraryGreen.RelayCommand textChangedCountryCommand;
         /// <summary>
-        /// Static, so it is shared by every instance, and each new instance replaces it in its
-        /// constructor. The Elapsed handler runs on a thread-pool thread, not the UI thread.
+        /// Each instance has its own timer, created in its constructor. The Elapsed handler runs
+        /// on a thread-pool thread, not the UI thread.
         /// </summary>
-        private static System.Timers.Timer countryTimer;
+        private System.Timers.Timer countryTimer;
 
         #endregion
 
@@ -427,8 +427,7 @@ namespace SPO.UI
         }
 
         /// <summary>
-        /// Reading returns true only when every control is enabled. If any control is disabled, the
-        /// getter itself assigns false, which disables every control and runs CheckCountry again.
+        /// Reading returns true only when every control is enabled.
         /// </summary>
         public bool IsEnabled
         {
@@ -442,10 +441,6 @@ namespace SPO.UI
                         IsHouseNumberControlEnabled &&
                         IsIndexControlEnabled &&
                         IsObjectNumberControlEnabled;
-                if (!s)
-                {
-                    IsEnabled = false;
-                }
 
                 return s;
             }
