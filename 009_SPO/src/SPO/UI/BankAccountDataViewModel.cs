@@ -587,6 +587,7 @@ namespace SPO.UI
         /// </summary>
         private void SelectCurrencySource(int p)
         {
+            var previousSource = sourceAccountCurrency;
             if (p == 6)
             {
                 sourceAccountCurrency = Globals.DataSetSprs.UnallocatedMetalAccounts;
@@ -601,6 +602,11 @@ namespace SPO.UI
             }
             NotifyPropertyChanged("SourceAccountCurrency");
             // при смене справочника обнуляем выбор в валюте
+            if (previousSource != null && !ReferenceEquals(previousSource, sourceAccountCurrency))
+            {
+                AccountCurrencyIndex = null;
+                AccountCurrency = string.Empty;
+            }
             if (Item.AccountCurrencyIndex == -1 && String.IsNullOrWhiteSpace(AccountCurrency))
             {
                 AccountCurrencyIndex = 0;
