@@ -66,13 +66,13 @@ namespace SPO.UI
             // parts are ignored, e.g. available 1.2.3 with requested 1.2 passes.
             for (j = 0; j < list2.Count; j++)
             {
-                // The requested version has more parts than the available one. This always fails,
-                // but shows a message only for a non-zero part, so 1.2 against 1.2.0 fails
-                // silently.
+                // The requested version has more parts than the available one. Extra zero parts
+                // count as equal, so 1.2 against 1.2.0 passes; a non-zero extra part fails.
                 if (j >= list.Count)
                 {
-                    if (list2[j] != 0)
-                        Message.ShowAsync("Необходимая версия больше доступной", "Ошибка");
+                    if (list2[j] == 0)
+                        continue;
+                    Message.ShowAsync("Необходимая версия больше доступной", "Ошибка");
                     return false;
                 }
                 if (list2[j] > list[j])
