@@ -72,8 +72,8 @@ namespace SPO.UI
         /// <returns></returns>
         public FIASCollection Load(string[] files)
         {
-            // Load only starts one task per file and returns the shared collection straight away,
-            // without waiting for the tasks, so the returned collection may still be filling.
+            // Load starts one task per file and waits for all of them before returning the
+            // shared collection.
             m_Total = files.Length;
             m_Step = 0;
             
@@ -83,6 +83,8 @@ namespace SPO.UI
             {
                 tasks.Add(LoadFile(file));
             }
+
+            Task.WaitAll(tasks.ToArray());
 
             return this.collection;
         }
