@@ -353,7 +353,7 @@ namespace SPO.UI
         {
             // Runs on a timer thread; the filter runs as a task and its continuation writes the
             // field and raises the change without returning to the UI thread.
-            Task.Factory.StartNew(() => FuncDirs.FindFiltredText(GetSelectedSecondNameCollection(), FirstName)).ContinueWith((t) =>
+            Task.Factory.StartNew(() => FuncDirs.FindFiltredText(GetSelectedSecondNameCollection(), SecondName)).ContinueWith((t) =>
                 {
                     secondNamesCollection = t.Result;
                     NotifyPropertyChanged("SecondNamesCollection");
