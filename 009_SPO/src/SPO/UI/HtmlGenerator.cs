@@ -110,6 +110,7 @@ namespace SPO.UI
             // Clearing first keeps a second Generate from running every action twice.
             Actions.Clear();
             RegisterActions();
+            IsNextPageRequired = true;
             TagBuilder builder = new TagBuilder();
             Generate(builder);
             return builder.Render();
@@ -122,6 +123,7 @@ namespace SPO.UI
             {
                 AppendHeaderInternal(builder);// добавление HTML кода заголовка страницы
                 GeneratePage(builder);// Генерация страницы
+                AppendFooterInternal(builder);// добавление НTML кода "ПОДВАЛА" страниицы
             }
         }
         /// <summary>
