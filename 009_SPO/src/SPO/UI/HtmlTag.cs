@@ -101,8 +101,9 @@ namespace SPO.UI
             {
                 RemoveSubTree( child );
             }
-            // Only an entry with no children is removed, and the removed tag is not taken out of
+            // The child list is emptied and the entry removed; the tag itself is not taken out of
             // its parent's child list.
+            m_Hierarchy[parent].Clear( );
             if ( m_Hierarchy[parent].Count == 0 )
                 m_Hierarchy.Remove( parent );
         }
