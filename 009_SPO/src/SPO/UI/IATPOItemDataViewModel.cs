@@ -377,6 +377,7 @@ namespace SPO.UI
                     }
 
                     IsPropertyKindEnabled = true;
+                    realtyAddressMatchTypesViewModel.IsRequaredAparetment = false;
                     // Land plots and garages are offered only the BasisUse entries whose keys are
                     // not 2, 3, 4, 5, 7, 8 or 9.
                     reasonViewModelReason.SourceDocumentType = Globals.DataSetSprs.BasisUse.Where(i =>
@@ -400,6 +401,7 @@ namespace SPO.UI
                     }
 
                     IsPropertyKindEnabled = true;
+                    realtyAddressMatchTypesViewModel.IsRequaredAparetment = false;
                     reasonViewModelReason.SourceDocumentType = Globals.DataSetSprs.BasisUse;
                     break;
                 case (int)TypesModels.SPO31TypeObject.ЖилПомещение:
@@ -422,9 +424,8 @@ namespace SPO.UI
                     // is locked, which keeps IsShowCountRooms true for this type.
                     this.PropertyKindIndex = 0;
 
-                    // Only residential premises set the apartment as required; the default branch
-                    // clears the flag, while the land, house and garage branches leave it
-                    // unchanged.
+                    // Only residential premises set the apartment as required; every other branch
+                    // clears the flag.
                     this.realtyAddressMatchTypesViewModel.IsRequaredAparetment = true;
                     IsPropertyKindEnabled = false;
                     reasonViewModelReason.SourceDocumentType = Globals.DataSetSprs.BasisUse;
@@ -446,6 +447,7 @@ namespace SPO.UI
                     }
 
                     IsPropertyKindEnabled = true;
+                    realtyAddressMatchTypesViewModel.IsRequaredAparetment = false;
                     reasonViewModelReason.SourceDocumentType = Globals.DataSetSprs.BasisUse.Where(i =>
                                 i.Key != 2 && i.Key != 3 && i.Key != 4 && i.Key != 5
                              && i.Key != 7 && i.Key != 8 && i.Key != 9);
