@@ -316,6 +316,7 @@ namespace SPO.UI
         public void SetTypeIndex(int typeIndex)
         {
             this.typeIndex = typeIndex;
+            realtyAddressMatchTypesViewModel.IsRequaredAparetment = false;
             // Field visibility follows the object type only while no match is chosen. A chosen
             // match overrides it below.
             switch (this.typeIndex)
@@ -344,8 +345,8 @@ namespace SPO.UI
                         addressSystemDataViewModel.IsObjectNumberVisible = false;
                         addressSystemDataViewModel.IsAreaNumberVisible = false;
                     }
-                    // Only the apartment case sets this. The other cases leave whatever value it
-                    // had before.
+                    // Only the apartment case requires this. It is cleared above for the other
+                    // cases.
                     realtyAddressMatchTypesViewModel.IsRequaredAparetment = true;
                     break;
                 case 2: // Гараж
