@@ -22,10 +22,12 @@ namespace SPO.UI {
                 throw new ArgumentNullException("InformationSecurities2DataViewModel.InformationSecurities2Data not to be null");
             }
 
-            // This starts on Securities3, which matches what SelectViewSource picks for any
-            // TransactionType other than 1. A loaded item with TransactionType 1 still shows
-            // Securities3 until the type is changed.
-            sourceView = Globals.DataSetSprs.Securities3;
+            // The starting list matches what SelectViewSource picks for the item's TransactionType.
+            if (informationSecurities2Data.TransactionType == 1) {
+                sourceView = Globals.DataSetSprs.Securities;
+            } else {
+                sourceView = Globals.DataSetSprs.Securities3;
+            }
         }
 
         /// <summary>
