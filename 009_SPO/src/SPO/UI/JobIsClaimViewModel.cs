@@ -20,11 +20,9 @@ namespace SPO.UI
         #region Fields
 
         /// <summary>
-        /// Static, so every instance shares one timer; the latest InitializeCollections replaces
-        /// it, and earlier instances then start that timer, whose handler belongs to the newest
-        /// instance.
+        /// Each instance owns its timer, so the handler filters this instance's tree.
         /// </summary>
-        private static Timer timerPosition;
+        private Timer timerPosition;
         private Boolean isOnSelf;
 
         #endregion Fields
@@ -39,9 +37,9 @@ namespace SPO.UI
         {
             sourcePostType = Globals.DataSetSprs.TypeOfPositions.ToList();
             // The tree loads in the background; until the task ends SourceTreeViewPost is null,
-            // and this continuation raises no change.
+            // and this continuation announces the loaded tree.
             Task.Factory.StartNew<List<IHierarchicalItem>>(() => PositionCollection.Instance.GetListPositionOnPart(PostTypeCode))
-                .ContinueWith((t) => sourceTreeViewPost = t.Result);
+                .ContinueWith((t) => { sourceTreeViewPost = t.Result; NotifyPropertyChanged("SourceTreeViewPost"); });
             timerPosition = new Timer(1500);
             timerPosition.Elapsed += timerPositionElapsed;
             timerPosition.AutoReset = false;
