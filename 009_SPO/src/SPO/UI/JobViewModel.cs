@@ -18,13 +18,12 @@ namespace SPO.UI
         #region Constant
 
         /// <summary>
-        /// Static, so every JobViewModel shares one organization timer; the latest instance to run
-        /// InitializeCollections adds another Elapsed handler, and one firing runs the search in
-        /// each subscribed instance.
+        /// Each JobViewModel has its own organization timer, so one firing runs the search only
+        /// in the instance that started it.
         /// </summary>
-        private static Timer timerfoiv;
+        private Timer timerfoiv;
 
-        private static Timer timerPosition;
+        private Timer timerPosition;
 
         #endregion
 
