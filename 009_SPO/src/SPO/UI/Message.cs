@@ -47,12 +47,12 @@ namespace SPO.UI
 
             ButtonSimple okBtn = new ButtonSimple();
             okBtn.Content = trueBtnName;
-            okBtn.Click += dialog.btnRight_Click;
+            okBtn.Click += dialog.btnLeft_Click;
             dialog.gRightPlace.Children.Add(okBtn);
 
             ButtonSimple closeBtn = new ButtonSimple();
             closeBtn.Content = falseBtnName;
-            closeBtn.Click += dialog.btnLeft_Click;
+            closeBtn.Click += dialog.btnRight_Click;
             dialog.gLeftPlace.Children.Add(closeBtn);
 
             // The type is set to None so the click handlers and ConvertToTrueFalse take their None
