@@ -72,10 +72,9 @@ namespace SPO.UI {
                 return ConvertNameToBool(Item.Name);
             }
             set {
-                // Selecting true while the item text is empty leaves it unset, because the
-                // converted value is already true. In that case the text is only written once the
-                // choice goes to false and then back.
-                if (ConvertNameToBool(Item.Name) != value) {
+                // Selecting a value while the item text is empty always stores the text, even
+                // though the converted value may already be true.
+                if (string.IsNullOrEmpty(Item.Name) || ConvertNameToBool(Item.Name) != value) {
                     Item.Name = ConvertBoolToName(value);
                     NotifyPropertyChanged("Name");
                     Validate();
