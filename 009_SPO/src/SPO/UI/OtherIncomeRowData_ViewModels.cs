@@ -411,8 +411,14 @@ namespace SPO.UI
             }
             set
             {
+                bool changed = value != IsViewIncomeSaleOrRent;
                 SetViewIncomeSaleOrRent(value);
                 NotifyPropertyChanged("IsViewIncomeSaleOrRent");
+                Validate();
+                if (changed)
+                {
+                    IsModifed = true;
+                }
             }
         }
 
@@ -432,8 +438,8 @@ namespace SPO.UI
         }
 
         /// <summary>
-        /// The fields are written directly without the ViewIncome setter, so no Validate or
-        /// IsModifed happens at this point.
+        /// The fields are written directly without the ViewIncome setter; the caller handles
+        /// Validate and IsModifed.
         /// </summary>
         private void SetViewIncomeSaleOrRent(bool value)
         {
