@@ -215,7 +215,7 @@ namespace SPO.UI
 
         /// <summary>
         /// Rebuilds all collections from the model after a copy, then tells the view that the
-        /// commands and the lands and cottages lists have changed, and revalidates.
+        /// commands and all five lists have changed, and revalidates.
         /// </summary>
         public void CopyRealEstateHandler(object sender, CopyEventRealEstateDataArg args)
         {
@@ -231,6 +231,15 @@ namespace SPO.UI
 
             NotifyPropertyChanged("SourceViewItemCollectionCottages");
             NotifyPropertyChanged("IsShowViewItemsCottages");
+
+            NotifyPropertyChanged("SourceViewItemCollectionApartments");
+            NotifyPropertyChanged("IsShowViewItemsApartments");
+
+            NotifyPropertyChanged("SourceViewItemCollectionGarages");
+            NotifyPropertyChanged("IsShowViewItemsGarages");
+
+            NotifyPropertyChanged("SourceViewItemCollectionOther");
+            NotifyPropertyChanged("IsShowViewItemsOther");
             Validate();
         }
 
