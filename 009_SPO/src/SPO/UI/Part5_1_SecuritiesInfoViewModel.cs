@@ -59,6 +59,10 @@ namespace SPO.UI {
 
 		public void CopySecuritiesInformationDataHandler(object sender, CopyEventSecuritiesInformationDataArg args) {
 			Initialize();
+			NotifyPropertyChanged("AddItemCommand");
+			NotifyPropertyChanged("SourceViewItemCollectionItem");
+			NotifyPropertyChanged("IsShowViewItemCollectionItem");
+			NotifyPropertyChanged("IsOddViewItemsItem");
 
 			Validate();
 		}
