@@ -189,7 +189,7 @@ namespace SPO.UI
             // known value is returned, which is -1 before any match.
             get
             {
-                var found = FamilyMemberCollection.Where(i => i.Value.ToLower() == FamilyMember);
+                var found = FamilyMemberCollection.Where(i => i.Value.ToLower() == FamilyMember.ToLower());
                 if (found.Count() > 0)
                 {
                     familyMemberIndex = found.First().Key;
@@ -239,7 +239,7 @@ namespace SPO.UI
         private void secondNameTimerElapsed(object sender, ElapsedEventArgs e)
         {
             Task.Factory.StartNew(() =>
-                FuncDirs.FindFiltredText(this.GetSelectedSecondNameCollection(), FirstName)
+                FuncDirs.FindFiltredText(this.GetSelectedSecondNameCollection(), SecondName)
                 ).ContinueWith(t =>
                     {
                         this.secondNamesCollection = t.Result;
