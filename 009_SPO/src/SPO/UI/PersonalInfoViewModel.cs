@@ -269,6 +269,7 @@ namespace SPO.UI {
         private void OnTextFindSecondNamesCommand() {
             // Each text change calls Start on the one-shot timer; filtering waits until the timer
             // fires 1.5 s later.
+            this.secondNameTimer.Stop();
             this.secondNameTimer.Start();
         }
 
@@ -486,8 +487,10 @@ namespace SPO.UI {
                 return (this.Item.Sex == SPO.DataClass.Sex.male);
             }
             set {
-                // There is no equality check here: setting the same value still marks the data as
-                // modified and runs the whole save-and-restore in SetNameCollection.
+                // Setting the same value does nothing, so the save-and-restore in SetNameCollection
+                // runs only on a real change.
+                if (this.Sex == value)
+                    return;
                 this.Item.Sex = value ? SPO.DataClass.Sex.male : SPO.DataClass.Sex.female;
                 this.NotifyPropertyChanged("Sex");
                 this.SetIsModifedTrue();
