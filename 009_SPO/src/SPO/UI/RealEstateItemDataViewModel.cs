@@ -137,9 +137,10 @@ namespace SPO.UI
     private void OnChangedRealtyAddressMatchTypesViewModelHandler(object sender, EventArgs e)
     {
       // A new address view model is built on every switch change, so the flags below apply to a
-      // fresh instance; the old one keeps its OnCountryChanged subscription while the new one gets
-      // none, so country changes made afterwards no longer refresh IsSourceOfFundEnabled.
+      // fresh instance; the OnCountryChanged subscription moves from the old one to the new one.
+      this.addressSystemDataViewModel.OnCountryChanged -= this.CountryChanged;
       this.addressSystemDataViewModel = new AddressSystemDataViewModel(this.Item.Address);
+      this.addressSystemDataViewModel.OnCountryChanged += this.CountryChanged;
       this.SelectShowItemClass(base.Item.Class);
       // The new instance has to be laid out by SelectShowItemClass before Validate, so hidden
       // fields are set first.
