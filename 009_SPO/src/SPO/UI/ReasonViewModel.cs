@@ -82,8 +82,9 @@ namespace SPO.UI
             // collection therefore never auto-expand the single-reason panel.
             CheckIfShowBasePurchase();
 
-            // The date is marked as a required error from the start, before any validation runs.
-            Item.Date_errorType = ErrorType.Required;
+            // An empty date is marked as a required error from the start.
+            if (Item.Date == null)
+                Item.Date_errorType = ErrorType.Required;
         }
 
         public bool IsRequiredReason
