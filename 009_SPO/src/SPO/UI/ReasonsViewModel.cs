@@ -404,6 +404,7 @@ namespace SPO.UI
             // Removal is by the event's Item reference, so the sender and e.Item must refer to the
             // same entry.
             Item.Items.Remove(e.Item);
+            IsModifed = true;
             foreach (ReasonsItem data in Item.Items)
             {
                 AddItemDataViewModel(data);
