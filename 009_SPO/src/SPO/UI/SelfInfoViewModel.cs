@@ -212,6 +212,7 @@ namespace SPO.UI
                 {
                     // The value is stored and announced before the names are swapped, because
                     // SetNameCollection reads the new Sex.
+                    if (selfInfo.ismale == value) return;
                     selfInfo.ismale = value; NotifyPropertyChanged("Sex"); IsModifed = true; SetNameCollection(); 
                 } 
             }
