@@ -249,6 +249,7 @@ namespace SPO.UI
             sourceOfFundData.Items.Remove(e.Item);
             foreach (var x in sourceOfFundData.Items)
                 AddSourceOfFundItemDataViewModel(x);
+            base.IsModifed = true;
             // Deleting the last source leaves a fresh blank one, which is also added to the data.
             if (sourceSourceOfFundData.Count == 0)
                 OnAddCommand();
