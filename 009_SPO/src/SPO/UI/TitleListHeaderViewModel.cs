@@ -14,7 +14,7 @@ namespace SPO.UI {
         /// Конструктор по умолчанию
         /// </summary>
         protected TitleListHeaderViewModel() {
-            // This runs before Data is assigned; once Data is assigned, the Type setter overwrites
+            // This runs before Data is assigned; once Data is assigned, the Data setter overwrites
             // this field from data.Type.
             this.type = true; //По умолчанию отображаем ведомость
         }
@@ -46,9 +46,10 @@ namespace SPO.UI {
             set {
                 this.data = value;
                 if (this.data != null) {
-                    // This goes through the Type setter, which writes data.Type back and marks the
-                    // view model as modified. So merely assigning Data flags a change.
-                    this.Type = this.data.Type == ReferenceType.FormList;
+                    // This sets the type field directly, so data.Type is kept as it is and merely
+                    // assigning Data does not flag a change.
+                    this.type = this.data.Type == ReferenceType.FormList;
+                    this.NotifyPropertyChanged("Type");
                 }
                 this.NotifyPropertyChanged("Data");
             }
