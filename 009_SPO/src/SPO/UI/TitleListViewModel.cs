@@ -594,7 +594,7 @@ namespace SPO.UI
 
         /// <summary>
         /// Mirror of IsPeramanentAddress. Clearing temporary forces permanent on and drops "actual
-        /// equals temporary". Unlike the permanent setter, it does not set IsModifed itself.
+        /// equals temporary". Like the permanent setter, it sets IsModifed itself.
         /// </summary>
         public bool IsTemporaryAddress
         {
@@ -606,6 +606,7 @@ namespace SPO.UI
                 NotifyPropertyChanged("IsTemporaryAddress");
                 NotifyPropertyChanged("IsEnabledTemporaryAdress");
                 NotifyPropertyChanged("IsEnabledActualAddress");
+                base.IsModifed = true;
 
                 Validate();
                 NotifyPropertyChanged("IsShowErrorUnfilledHeaderTemporaryAddress");
