@@ -97,6 +97,7 @@ namespace SPO.Tests
         [InlineData("500100732250", Incorrect)]
         [InlineData("500100732269", Incorrect)]
         [InlineData("000000000000", Incorrect)]
+        [InlineData("500100-73225", Incorrect)]
         public void INNRuleChecksTwelveDigitControlNumbers(string inn, string message)
         {
             var info = new AdditionalInformation { INN = inn };
