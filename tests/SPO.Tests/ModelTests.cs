@@ -85,6 +85,33 @@ namespace SPO.Tests
             Assert.All(parts, p => Assert.Equal(SectionType.BankAccountsData, p.Section));
         }
 
+        /// <summary>
+        /// Without a share sum typed in, a share's sum is its money value, as for the other kinds
+        /// of participation, so that it can be added to the part 5 total.
+        /// </summary>
+        [Fact]
+        public void ShareSumIsMoneyWhenNotTypedIn()
+        {
+            var capital = new CurrencyData { Sum = "10000", Currency = "Рубль", CurrencyIndex = 0 };
+            var shares = new IS51ItemData { PropertyTypeIndex = 0, Count = "10", NominalCost = "100", SharePercentage = "10", AuthorizedCapital = capital };
+            var stake = new IS51ItemData { PropertyTypeIndex = 1, SharePercentage = "10", AuthorizedCapital = capital };
+
+            Assert.Equal(1000m, shares.GetSum());
+            Assert.Equal(1000m, stake.GetSum());
+        }
+
+        /// <summary>
+        /// A number written with a point, as a file from a point culture holds it, is shown as
+        /// entered.
+        /// </summary>
+        [Fact]
+        public void SummariesShowNumbersTheyCannotReadAsEntered()
+        {
+            Assert.Equal("Площадь: 45,68 м2", new InformationAreaData { Area = "45,678" }.ToString());
+            Assert.Equal("Площадь: 45.5 м2", new InformationAreaData { Area = "45.5" }.ToString());
+            Assert.Equal("Годовая ставка: 7.5%", new ObligationConditions { AnnualRate = "7.5" }.ToString());
+        }
+
         [Fact]
         public void AddressDirectoryGivesChildrenParentsAndFilter()
         {
