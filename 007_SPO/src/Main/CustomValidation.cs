@@ -376,7 +376,7 @@ namespace SPO.Main
             // Same as 304 with Latin letters added. Whitespace is allowed only on paste.
             string pattern = "^([а-я]|[А-Я]|[a-z]|[A-Z]|-|\\s)*$";
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
-            if (!Regex.Match(obj, pattern).Success)
+            if (obj == null || !Regex.Match(obj, pattern).Success)
                 e.CancelCommand();
         }
 
@@ -586,7 +586,7 @@ namespace SPO.Main
         {
             string pattern = "^([0-9]|\\/|\\,|\\.)*$";
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
-            if (!Regex.Match(obj, pattern).Success)
+            if (obj == null || !Regex.Match(obj, pattern).Success)
                 e.CancelCommand();
         }
         #endregion
@@ -624,7 +624,7 @@ namespace SPO.Main
         {
             string pattern = @"^([0-9])+$";
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
-            if (!Regex.Match(obj, pattern).Success)
+            if (obj == null || !Regex.Match(obj, pattern).Success)
                 e.CancelCommand();
         }
         #endregion
