@@ -60,5 +60,43 @@ namespace SPO.Tests
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        /// <summary>
+        /// Section 2's expenses on other real estate are each looked for in section 3.1, not the
+        /// other way round: a property bought in an earlier year has no expense.
+        /// </summary>
+        [Fact]
+        public void OtherRealEstateExpenseIsReportedOnlyWhenItsPropertyIsMissing()
+        {
+            const string Missing = "Вы указали собственное значение при заполнении данных в поле «Иное недвижимое имущество» в разделе 2. Сведения о расходах. Возможно, вы не указали сведения о данном имуществе в разделе 3.1 Недвижимое имущество";
+            var m = Declarations.Sample();
+            m.RealEstate.Other.Add(Shed("7"));
+            m.RealEstate.Other.Add(Shed("9"));
+            m.ExpencesData.OtherEstates.Add(Expense("7"));
+            Assert.DoesNotContain(Missing, new LogicalControl(ControlType.OnSelf).Check(m)[RuleBlock.DifferencesSections]);
+
+            m.ExpencesData.OtherEstates.Add(Expense("11"));
+            Assert.Contains(Missing, new LogicalControl(ControlType.OnSelf).Check(m)[RuleBlock.DifferencesSections]);
+        }
+
+        static RealEstateItemData Shed(string house)
+        {
+            var shed = new RealEstateItemData { Class = REIItemCls.Other, ProcessionType = "Сарай", Area = "10" };
+            shed.Address = new AddressSystemData { Country = "Россия", HouseNumber = house };
+            shed.PropertyType.TypeName = "Индивидуальная";
+            return shed;
+        }
+
+        /// <summary>
+        /// An expense of 100 000 on an "other" property at the given house.
+        /// </summary>
+        static IOEItemData Expense(string house)
+        {
+            var expense = new IOEItemData { Class = IOEItemCls.Property, TypeProperty = "Иное недвижимое имущество", TypePropertyIndex = (int)IOEItemData.TypeProperties.Other, AmountTransaction = "100000" };
+            expense.AreaDataInfo.Type = "Сарай";
+            expense.AreaDataInfo.Address = new AddressSystemData { Country = "Россия", HouseNumber = house };
+            expense.SourceFunds.Items.Add(new SourceOfFundItemData { Text = "Доход по основному месту работы" });
+            return expense;
+        }
     }
 }
