@@ -33,8 +33,8 @@ namespace SPO
         public IOEItem()
         {
             InitializeComponent();
-            // With these defaults, any date strictly between the two extremes passes until the
-            // period handlers supply real bounds.
+            // With these defaults, any date passes until the period handlers supply real
+            // bounds.
             this.StartDateValidate = DateTime.MinValue;
             this.EndDateValidate = DateTime.MaxValue;
         }
@@ -131,12 +131,12 @@ namespace SPO
         public IOEItemCls Cls { get; set; }
 
         /// <summary>
-        /// проверяет что заполненая дата находится в периоде дат [StartDate < FData.PurchaseReason.Date < EndDate]
+        /// проверяет что заполненая дата находится в периоде дат [StartDate <= FData.PurchaseReason.Date <= EndDate]
         /// </summary>
         public DateTime StartDateValidate { get; set; }
 
         /// <summary>
-        /// проверяет что заполненая дата находится в периоде дат [StartDate < FData.PurchaseReason.Date < EndDate]
+        /// проверяет что заполненая дата находится в периоде дат [StartDate <= FData.PurchaseReason.Date <= EndDate]
         /// </summary>
         public DateTime EndDateValidate { get; set; }
 
@@ -165,7 +165,7 @@ namespace SPO
         #region процедуры и функции класса
 
         /// <summary>
-        /// Проверяет что заполненая дата находится в периоде дат [StartDate < FData.PurchaseReason.Date < EndDate]
+        /// Проверяет что заполненая дата находится в периоде дат [StartDate <= FData.PurchaseReason.Date <= EndDate]
         /// </summary>
         private void CheckDates()
         {
@@ -176,9 +176,9 @@ namespace SPO
             && FData.PurchaseReason.Date != null
             && FData.PurchaseReason.Date.HasValue)
             {
-                // Both bounds are exclusive, so a purchase dated exactly StartDateValidate or
-                // EndDateValidate shows the icon.
-                if (StartDateValidate < FData.PurchaseReason.Date.Value && EndDateValidate > FData.PurchaseReason.Date.Value)
+                // Both bounds are inclusive, so a purchase dated exactly StartDateValidate or
+                // EndDateValidate hides the icon.
+                if (StartDateValidate <= FData.PurchaseReason.Date.Value && EndDateValidate >= FData.PurchaseReason.Date.Value)
                 {
                     this.I_errDate.Visibility = Visibility.Hidden;
                 }
