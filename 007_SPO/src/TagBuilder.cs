@@ -74,6 +74,7 @@ namespace SPO
                 }
             }
 
+            m_Hierarchy[parent].Clear();
             if (m_Hierarchy[parent].Count == 0)
             {
                 m_Hierarchy.Remove(parent);
