@@ -115,6 +115,7 @@ namespace SPO
       {
         AppendHeaderInternal(builder);
         GeneratePage(builder);
+        AppendFooterInternal(builder);
       }
     }
 
