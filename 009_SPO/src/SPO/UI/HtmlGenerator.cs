@@ -151,10 +151,11 @@ namespace SPO.UI
                     if (this.Measurer.Measure(builder.Render()).Height >= Settings.PageHeight)
                     {
                         // The overflowing section's children are dropped and a new page starts,
-                        // but the section is not added again on that page.
+                        // where the section is added again.
                         builder.RemoveSubTree(lastTag);// удаление части контента переносимого на следующую страницу
                         AppendFooterInternal(builder);// добавление НTML кода "Подвала" страницы
                         AppendHeaderInternal(builder);// добавление НTML кода "Заголовка" страницы
+                        action(builder);
                     }
                 }
             }
