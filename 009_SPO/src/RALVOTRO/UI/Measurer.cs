@@ -14,7 +14,7 @@ namespace RALVOTRO.UI
     {
         private WebBrowser m_Browser;
         private static LoadCompletedEventHandler dg;
-        private Regex m_Content = new Regex(@"\<body\>(?<content>.*)\<\/body\>", RegexOptions.Compiled);
+        private Regex m_Content = new Regex(@"\<body\>(?<content>.*)\<\/body\>", RegexOptions.Compiled | RegexOptions.Singleline);
 
         public Measurer()
         {
