@@ -58,10 +58,9 @@ namespace SPO.UI
 
             // The organization and position sources load in the background, so
             // SourceTreeViewOrganization and SourceTreeViewPost return null until their tasks
-            // finish; the first load raises no change notification, so a view bound earlier keeps
-            // its empty list until a later search replaces it.
+            // finish; each load announces its list when it is done.
             Task.Factory.StartNew(()=> FoivCollection.Instance.TreeItems)
-               .ContinueWith(t => sourceTreeViewOrganization = t.Result);
+               .ContinueWith(t => { sourceTreeViewOrganization = t.Result; NotifyPropertyChanged("SourceTreeViewOrganization"); });
 
             sourcePostType = Globals.DataSetSprs.TypeOfPositions.ToList();
 
@@ -69,7 +68,7 @@ namespace SPO.UI
             // evaluates to -1, so the initial position list is the one the collection gives for
             // -1.
             Task.Factory.StartNew(() => PositionCollection.Instance.GetListPositionOnPart(PostTypeCode))
-                .ContinueWith(t => sourceTreeViewPost = t.Result);         
+                .ContinueWith(t => { sourceTreeViewPost = t.Result; NotifyPropertyChanged("SourceTreeViewPost"); });         
            
             
             // Each timer waits 1.5 s after the last keystroke before searching; with AutoReset
