@@ -341,6 +341,7 @@ namespace SPO.UI
                     // layout is rebuilt, so the per-type field set applies.
                     this.realtyAddressMatchTypesViewModel.IsCheckedNone = true;
                     SelectView(Item.TypeIndex);
+                    NotifyPropertyChanged("IsShowCountRooms");
 
                     base.IsModifed = true;
                 }
