@@ -346,6 +346,7 @@ namespace SPO.UI
         }
         private void OnTextFindSecondNamesCommand()
         {
+            secondNameTimer.Stop();
             secondNameTimer.Start();
         }
 
