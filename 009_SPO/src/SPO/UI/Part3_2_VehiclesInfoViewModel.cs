@@ -179,12 +179,39 @@ namespace SPO.UI
 
         /// <summary>
         /// Rebuilds all seven collections over the current Item after the vehicle data is copied,
-        /// then revalidates. The old collections and their commands are replaced, so views must
-        /// read the properties again.
+        /// then tells the view that the commands and lists have changed, and revalidates.
         /// </summary>
         public void CopyVechicleDataHandler(Object sender, CopyEventVehiclesDataArg args)
         {
             Initialize();
+            NotifyPropertyChanged("AddCarsCommand");
+            NotifyPropertyChanged("AddTrucksCommand");
+            NotifyPropertyChanged("AddBikesCommand");
+            NotifyPropertyChanged("AddAgriculturalCommand");
+            NotifyPropertyChanged("AddWaterTransportCommand");
+            NotifyPropertyChanged("AddAirTransportCommand");
+            NotifyPropertyChanged("AddOtherCommand");
+
+            NotifyPropertyChanged("SourceViewItemCollectionCars");
+            NotifyPropertyChanged("IsShowViewItemsCars");
+
+            NotifyPropertyChanged("SourceViewItemCollectionTrucks");
+            NotifyPropertyChanged("IsShowViewItemsTrucks");
+
+            NotifyPropertyChanged("SourceViewItemCollectionBikes");
+            NotifyPropertyChanged("IsShowViewItemsBikes");
+
+            NotifyPropertyChanged("SourceViewItemCollectionAgricultural");
+            NotifyPropertyChanged("IsShowViewItemsAgricultural");
+
+            NotifyPropertyChanged("SourceViewItemCollectionWaterTransport");
+            NotifyPropertyChanged("IsShowViewItemsWaterTransport");
+
+            NotifyPropertyChanged("SourceViewItemCollectionAirTransport");
+            NotifyPropertyChanged("IsShowViewItemsAirTransport");
+
+            NotifyPropertyChanged("SourceViewItemCollectionOther");
+            NotifyPropertyChanged("IsShowViewItemsOther");
             Validate();
         }
 
