@@ -229,6 +229,7 @@ namespace SPO.UI
         public RelayCommand TextFindSecondNamesCommand { get { return textFindSecondNamesCommand; } }
         private void OnTextFindSecondNamesCommand()
         {
+            secondNameTimer.Stop();
             secondNameTimer.Start();
         }
 
