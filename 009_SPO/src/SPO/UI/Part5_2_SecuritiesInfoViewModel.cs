@@ -52,6 +52,11 @@ namespace SPO.UI
 		public void CopyOtherSecuritiesInformationDataHandler(object sender, CopyEventOtherSecuritiesInformationDataArg args)
 		{
 			Initialize();
+			NotifyPropertyChanged("AddItemCommand");
+			NotifyPropertyChanged("SourceViewItemCollectionItem");
+			NotifyPropertyChanged("IsShowViewItemCollectionItem");
+			NotifyPropertyChanged("IsOddViewItemsItem");
+
 			Validate();
 		}
 
