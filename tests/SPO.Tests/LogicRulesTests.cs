@@ -275,6 +275,19 @@ namespace SPO.Tests
             Assert.Equal(message == null ? ErrorType.None : ErrorType.Validation, passport.Date_errorType);
         }
 
+        [Fact]
+        public void PassportInfoRuleReachesThePersonFromThePreviousPassportsBirthCertificate()
+        {
+            var model = Declarations.Sample();
+            model.SelfTitleData.PersonalInfo.DateOfBirth = Day("2000-05-10");
+            var previous = (PassportData)model.SelfTitleData.PassportInfo.PreviousPassport;
+            previous.Date = Day("2014-05-09");
+
+            PassportInfoRule.Instance.Evaluate(previous.CertificateOfBirth, "Date");
+
+            Assert.Equal(ErrorType.Validation, previous.Date_errorType);
+        }
+
         /// <summary>
         /// Section 1 bank income and section 4 accounts must come together; accounts of type index 6
         /// do not count.
