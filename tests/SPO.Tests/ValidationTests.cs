@@ -23,6 +23,16 @@ namespace SPO.Tests
             Assert.Equal(message, address.HouseNumber_errorMessage);
         }
 
+        [Fact]
+        public void AddressWithoutCountryNeedsTheOtherFormatText()
+        {
+            var address = new AddressSystemData { Country = null, IsDopInfoRequired = true };
+
+            AttrValidator.Instance.Validate(address);
+
+            Assert.Equal(ErrorType.Error, address.AdditionalInfo_errorType);
+        }
+
         /// <summary>
         /// Rate and date are required only for a currency other than the ruble (index 0).
         /// </summary>
