@@ -18,7 +18,7 @@ namespace SPO.Logic
         public bool Evaluate(BaseData Item, string PropertyName)
         {
             TitleList_Data titleData = Item.Model.CurrentPersonData;            
-            DateTime? stateOn = (DateTime?)titleData.HelpAvailable.StateOn;
+            DateTime? stateOn = titleData.HelpAvailable.StateOn;
 
             if (stateOn.HasValue && titleData.PlaceWork.IsClaim && DateIsStratPreviewMonth(stateOn.Value))
             {

@@ -25,7 +25,7 @@ namespace SPO.Logic
             DateTime? value = (DateTime?)p.GetValue(Item, null);
 
             TitleList_Data titleData = Item.Model.CurrentPersonData;
-            DateTime? stateOn = (DateTime?)titleData.HelpAvailable.StateOn;
+            DateTime? stateOn = titleData.HelpAvailable.StateOn;
 
             // Skipped when either the value or the reporting date is missing.
             if (value.HasValue && stateOn.HasValue && stateOn.Value != value.Value)

@@ -26,7 +26,7 @@ namespace SPO.Logic
             DateTime? value = (DateTime?)p.GetValue(Item, null);
 
             TitleList_Data titleData = Item.Model.CurrentPersonData;
-            TermsData period = (TermsData)titleData.HelpAvailable.Period;
+            TermsData period = titleData.HelpAvailable.Period;
 
             if (value.HasValue && !period.IsInRange(value.Value))
             {

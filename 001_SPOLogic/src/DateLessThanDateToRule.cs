@@ -22,7 +22,7 @@ namespace SPO.Logic
             if (p == null) { return false; }
             DateTime? value = (DateTime?)p.GetValue(Item, null);
             TitleList_Data titleData = Item.Model.CurrentPersonData;
-            DateTime? dateTo = (DateTime?)titleData.HelpAvailable.Period.DateTo;
+            DateTime? dateTo = titleData.HelpAvailable.Period.DateTo;
 
             // Skipped when either date is missing.
             if (value.HasValue && dateTo.HasValue && dateTo < value)

@@ -22,7 +22,7 @@ namespace SPO.Logic
             if (p == null) { return false; }
             DateTime? value = (DateTime?)p.GetValue(Item, null);
             TitleList_Data titleData = Item.Model.CurrentPersonData;
-            DateTime? stateOn = (DateTime?)titleData.HelpAvailable.StateOn;
+            DateTime? stateOn = titleData.HelpAvailable.StateOn;
 
             // Skipped when either date is missing.
             if (value.HasValue && stateOn.HasValue && stateOn < value)

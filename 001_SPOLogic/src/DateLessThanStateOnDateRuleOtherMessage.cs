@@ -23,7 +23,7 @@ namespace SPO.Logic
             if (p == null) { return false; }
             DateTime? value = (DateTime?)p.GetValue(Item, null);
             TitleList_Data titleData = Item.Model.CurrentPersonData;
-            DateTime? stateOn = (DateTime?)titleData.HelpAvailable.StateOn;
+            DateTime? stateOn = titleData.HelpAvailable.StateOn;
 
             // Equal dates pass. A missing value or reporting date skips the check.
             if (value.HasValue && stateOn.HasValue && stateOn < value)

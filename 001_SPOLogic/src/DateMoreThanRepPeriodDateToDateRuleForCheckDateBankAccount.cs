@@ -26,7 +26,7 @@ namespace SPO.Logic
 
             TitleList_Data titleData = Item.Model.CurrentPersonData;
             //дата конца отчетного периода
-            DateTime? repPeriodDateTo = (DateTime?)titleData.HelpAvailable.Period.DateTo;
+            DateTime? repPeriodDateTo = titleData.HelpAvailable.Period.DateTo;
 
             // A date equal to the period end is flagged too, because of the >= comparison.
             if (value.HasValue && repPeriodDateTo.HasValue && repPeriodDateTo.Value >= value.Value)

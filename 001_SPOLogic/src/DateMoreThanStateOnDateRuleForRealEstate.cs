@@ -23,7 +23,7 @@ namespace SPO.Logic
             if (p == null) { return false; }
             DateTime? value = (DateTime?)p.GetValue(Item, null);
             TitleList_Data titleData = Item.Model.CurrentPersonData;
-            DateTime? stateOn = (DateTime?)titleData.HelpAvailable.StateOn;
+            DateTime? stateOn = titleData.HelpAvailable.StateOn;
 
             // An end date equal to the reporting date passes. A missing value skips the check.
             if (value.HasValue && stateOn.HasValue && stateOn.Value > value.Value)

@@ -53,7 +53,7 @@ namespace SPO.Logic
             // Dates of documents marked as another format or a birth certificate are left out of
             // every comparison.
             DateTime? rcdcRealValue = (passport.IsAnotherFormatOrIsCertificateOfBirth ? (DateTime?)null : passport.Date);
-            DateTime? rcdcOldRealValue = (passport.PreviousPassport != null && ((PassportData)passport.PreviousPassport).IsAnotherFormatOrIsCertificateOfBirth == false ? ((PassportData)passport.PreviousPassport).Date : (DateTime?)null);
+            DateTime? rcdcOldRealValue = (passport.PreviousPassport != null && passport.PreviousPassport.IsAnotherFormatOrIsCertificateOfBirth == false ? passport.PreviousPassport.Date : (DateTime?)null);
             // The birth certificate date is checked only on form SZ65.
             DateTime? rcrcbRealValue = (!passport.IsCertificateOfBirth || passport.CertificateOfBirth.IsOtherFormat || passport.Model.Form != FormCode.SZ65 ? (DateTime?)null : passport.CertificateOfBirth.Date);
 
