@@ -29,9 +29,7 @@ namespace SPO.Logic
             // AddValidateMessages call.
             var Errors = new List<string>();
 
-            // This is an "as" cast, so an Item whose Model is not a Model leaves this null and the
-            // next line throws.
-            var Model = Item.Model as Model;
+            var Model = Item.Model;
 
             // When NoLegalFields is set, the expense section is skipped and nothing is reported.
             if (!Model.ExpencesData.NoLegalFields)
