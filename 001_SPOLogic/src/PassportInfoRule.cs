@@ -52,22 +52,22 @@ namespace SPO.Logic
 
             // Dates of documents marked as another format or a birth certificate are left out of
             // every comparison.
-            DateTime? rcdcRealValue = (passport.IsAnotherFormatOrIsCertificateOfBirth ? (DateTime?)null : passport.Date);
-            DateTime? rcdcOldRealValue = (passport.PreviousPassport != null && passport.PreviousPassport.IsAnotherFormatOrIsCertificateOfBirth == false ? passport.PreviousPassport.Date : (DateTime?)null);
+            DateTime? passportDate = (passport.IsAnotherFormatOrIsCertificateOfBirth ? (DateTime?)null : passport.Date);
+            DateTime? previousPassportDate = (passport.PreviousPassport != null && passport.PreviousPassport.IsAnotherFormatOrIsCertificateOfBirth == false ? passport.PreviousPassport.Date : (DateTime?)null);
             // The birth certificate date is checked only on form SZ65.
-            DateTime? rcrcbRealValue = (!passport.IsCertificateOfBirth || passport.CertificateOfBirth.IsOtherFormat || passport.Model.Form != FormCode.SZ65 ? (DateTime?)null : passport.CertificateOfBirth.Date);
+            DateTime? birthCertificateDate = (!passport.IsCertificateOfBirth || passport.CertificateOfBirth.IsOtherFormat || passport.Model.Form != FormCode.SZ65 ? (DateTime?)null : passport.CertificateOfBirth.Date);
 
             if (birthRealValue.HasValue)
             {
                 // msg is set before the checks so that both the current and the previous passport
                 // share the text.
                 msg = messages[0];
-                if (rcdcRealValue.HasValue && rcdcRealValue.Value < birthRealValue.Value)
+                if (passportDate.HasValue && passportDate.Value < birthRealValue.Value)
                 {
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport);
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "DateOfBirth", person);
                 }
-                if (rcdcOldRealValue.HasValue && rcdcOldRealValue.Value < birthRealValue.Value)
+                if (previousPassportDate.HasValue && previousPassportDate.Value < birthRealValue.Value)
                 {
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport.PreviousPassport);
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "DateOfBirth", person);
@@ -76,14 +76,14 @@ namespace SPO.Logic
                 msg = messages[1];
                 // A passport issued before the 14th birthday is flagged. Example: born 2000-05-10,
                 // issued 2014-05-09.
-                if (rcdcRealValue.HasValue
-                    && (birthAdulValue > rcdcRealValue.Value))
+                if (passportDate.HasValue
+                    && (birthAdulValue > passportDate.Value))
                 {
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport);
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "DateOfBirth", person);
                 }
-                if (rcdcOldRealValue.HasValue
-                    && (rcdcOldRealValue.Value < birthAdulValue))
+                if (previousPassportDate.HasValue
+                    && (previousPassportDate.Value < birthAdulValue))
                 {
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport.PreviousPassport);
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "DateOfBirth", person);
@@ -91,24 +91,24 @@ namespace SPO.Logic
             }
 
             // The new passport must not be dated earlier than the previous one.
-            if (rcdcRealValue.HasValue
-                && rcdcOldRealValue.HasValue
-                && rcdcRealValue < rcdcOldRealValue)
+            if (passportDate.HasValue
+                && previousPassportDate.HasValue
+                && passportDate < previousPassportDate)
             {
                 msg = messages[2];
                 CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport);
                 CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport.PreviousPassport);
             }
 
-            if (rcrcbRealValue.HasValue && birthRealValue.HasValue)
+            if (birthCertificateDate.HasValue && birthRealValue.HasValue)
             {
-                if (rcrcbRealValue < birthRealValue.Value) //дата выдачи св-ва о рождении < даты рождения
+                if (birthCertificateDate < birthRealValue.Value) //дата выдачи св-ва о рождении < даты рождения
                 {
                     msg = messages[3];
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport.CertificateOfBirth);
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "DateOfBirth", person);
                 }
-                else if (birthAdulValue < rcrcbRealValue.Value)
+                else if (birthAdulValue < birthCertificateDate.Value)
                 {
                     msg = messages[4];
                     CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, msg, "Date", passport.CertificateOfBirth);
