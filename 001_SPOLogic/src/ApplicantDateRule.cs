@@ -20,7 +20,7 @@ namespace SPO.Logic
             TitleList_Data titleData = Item.Model.CurrentPersonData;            
             DateTime? stateOn = titleData.HelpAvailable.StateOn;
 
-            if (stateOn.HasValue && titleData.PlaceWork.IsClaim && DateIsStratPreviewMonth(stateOn.Value))
+            if (stateOn.HasValue && titleData.PlaceWork.IsClaim && DateIsNotStartOfPreviousMonth(stateOn.Value))
             {
                 CommonOperations.SetSimplePropErrorStatus(ErrorType.Validation, "Для граждан, представляющих сведения в связи с назначением на должность, отчетной датой для представления сведений о праве собственности, ценных бумагах и обязательствах имущественного характера является первое число месяца, предшествующего месяцу подачи документов", "StateOn", titleData.HelpAvailable);
             }
@@ -32,7 +32,7 @@ namespace SPO.Logic
         /// Returns true when the date is not that 1st. Example: in March 2024 only 2024-02-01
         /// passes.
         /// </summary>
-        private bool DateIsStratPreviewMonth(DateTime untilDate)
+        private bool DateIsNotStartOfPreviousMonth(DateTime untilDate)
         {
             DateTime nowDate = DateTime.Now;
             // January wraps to 1 December of the previous year.
