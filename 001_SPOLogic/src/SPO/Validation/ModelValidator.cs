@@ -208,7 +208,7 @@ namespace SPO.Validation
 		/// Stack of captions of nested objects and lists from the section down to the current
 		/// object; pushed before recursing and removed after.
 		/// </summary>
-		List<string> stringErrorDifferencesDateLevel2 = new List<string>();
+		List<string> displayNamePathLevel2 = new List<string>();
 		StringBuilder stringErrorUnfilledLevel1 = new StringBuilder();
 
 		/// <summary>
@@ -291,7 +291,7 @@ namespace SPO.Validation
 						// without a display name only the path prefix is quoted.
 						stringErrorUnfilledLevel3.AppendFormat(string.IsNullOrWhiteSpace(displayNameProperty) ? "\"{1}\"" :
 							"\"{1}{0}\"", displayNameProperty,
-							GetStringFromList(stringErrorDifferencesDateLevel2, "{0} - "));
+							GetStringFromList(displayNamePathLevel2, "{0} - "));
 					}
 					else if (errorType == ErrorType.PreviousPassport)
 					{
@@ -301,7 +301,7 @@ namespace SPO.Validation
 							!ContainEndSubtringMessagePassport(objInst, errorType, errorMsg))
 						{
 							var message = string.Format("{0}. {1}{2}", displayNamePropertyLevel1,
-								GetStringFromList(stringErrorDifferencesDateLevel2,
+								GetStringFromList(displayNamePathLevel2,
 								"{0}. "), errorMsg);
 							if (!objInst.Model.ContainValidateMessages(errorType, message))
 								objInst.Model.AddValidateMessages(errorType, message);
@@ -314,7 +314,7 @@ namespace SPO.Validation
 							!ContainErrorYearInncorrect(displayNameProperty, errorMsg))
 
 						{
-							var message = string.Format("{0} - {1}{2}. {3}", displayNamePropertyLevel1, GetStringFromList(stringErrorDifferencesDateLevel2,
+							var message = string.Format("{0} - {1}{2}. {3}", displayNamePropertyLevel1, GetStringFromList(displayNamePathLevel2,
 								"{0} - "), displayNameProperty, errorMsg);
 
 							if (!objInst.Model.ContainValidateMessages(errorType, message))
@@ -340,14 +340,14 @@ namespace SPO.Validation
 				// Empty captions are not pushed, and Remove of a missing or null entry does
 				// nothing, keeping push and pop balanced.
 				if (!string.IsNullOrWhiteSpace(displayNameProperty))
-					stringErrorDifferencesDateLevel2.Add(displayNameProperty);
+					displayNamePathLevel2.Add(displayNameProperty);
 				
 				if (val != null)
 				{
 					GetAllEmptyObjectMessages((BaseData)val, -1);
 				}
 
-				stringErrorDifferencesDateLevel2.Remove(displayNameProperty);
+				displayNamePathLevel2.Remove(displayNameProperty);
 			}
 
 			foreach (string item in objInst.ListOfObjectsPropertyNames)
@@ -360,7 +360,7 @@ namespace SPO.Validation
 				displayNameProperty = SimpleDisplayNameGetter.GetDisplayName(member);
 
 				if (!string.IsNullOrWhiteSpace(displayNameProperty))
-					stringErrorDifferencesDateLevel2.Add(displayNameProperty);
+					displayNamePathLevel2.Add(displayNameProperty);
 				
 
 				if (val != null)
@@ -377,7 +377,7 @@ namespace SPO.Validation
 					}
 				}
 
-				stringErrorDifferencesDateLevel2.Remove(displayNameProperty);
+				displayNamePathLevel2.Remove(displayNameProperty);
 			}
 		}
 
@@ -472,7 +472,7 @@ namespace SPO.Validation
 
 				// Clears the path stack so a section never inherits prefixes from the one before
 				// it.
-				stringErrorDifferencesDateLevel2.Clear();
+				displayNamePathLevel2.Clear();
 				if (val != null)
 				{
 					GetAllEmptyObjectMessages((BaseData)val, -1);
