@@ -476,7 +476,7 @@ namespace RALVOTRO.ControlLibraryGreen
         {
             get
             {
-                return (object)GetValue(SelectedItemIdProperty);
+                return GetValue(SelectedItemIdProperty);
             }
 
             set

@@ -174,7 +174,7 @@ namespace RALVOTRO.ControlLibraryGreen
         {
             get
             {
-                return (object)this.GetValue(WatermarkProperty);
+                return this.GetValue(WatermarkProperty);
             }
             set
             {

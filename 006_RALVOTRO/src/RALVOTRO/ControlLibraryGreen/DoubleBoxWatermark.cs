@@ -207,7 +207,7 @@ namespace RALVOTRO.ControlLibraryGreen
         }
         public object ShowErrorTooltip
         {
-            get { return (object)GetValue(ShowErrorTooltipProperty); }
+            get { return GetValue(ShowErrorTooltipProperty); }
             set { SetValue(ShowErrorTooltipProperty, value); }
         }
         public bool CheckTextIsEmpty

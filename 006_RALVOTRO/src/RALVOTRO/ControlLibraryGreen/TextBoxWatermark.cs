@@ -391,7 +391,7 @@ namespace RALVOTRO.ControlLibraryGreen
         /// </summary>
         public object ShowErrorTooltip
         {
-            get { return (object)GetValue(ShowErrorTooltipProperty); }
+            get { return GetValue(ShowErrorTooltipProperty); }
             set { SetValue(ShowErrorTooltipProperty, value); }
         }
 

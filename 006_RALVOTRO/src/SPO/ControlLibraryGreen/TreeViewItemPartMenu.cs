@@ -18,8 +18,8 @@ namespace RALVOTRO.ControlLibraryGreen
             "ContentPart", typeof(object), typeof(TreeViewItemPartMenu), new PropertyMetadata(null)); 
         public object ContentPart
         {
-            get { return (object)this.GetValue(ContentPartProperty); }
-            set { this.SetValue(ContentPartProperty, (object)value); }
+            get { return this.GetValue(ContentPartProperty); }
+            set { this.SetValue(ContentPartProperty, value); }
         }
         
         /// <summary>
