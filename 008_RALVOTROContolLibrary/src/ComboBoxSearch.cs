@@ -189,7 +189,7 @@ namespace SPO.ContolLibrary
             this.previewSelectedChanged = null;
             if (this.SelectedIndex != -1 || this.SelectedItem != null)
             {
-                this.previewSelectedChanged = this.SelectedItem as object;
+                this.previewSelectedChanged = this.SelectedItem;
             }
 
             if (this.ItemsSource == null && ItemsArray != null)
