@@ -49,8 +49,8 @@ namespace RALVOTRO.ControlLibraryGreen
         private static void OnChangeTooltip(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var watermark = d as ComboBoxWatermark;
-            // The direct cast to ComboBoxWatermark would fail if the property were set on another
-            // type.
+            // The as cast would give null, and the next line would throw, if the property were
+            // set on another type.
             watermark.ToolTip = watermark.ShowErrorTooltip;
         }
         public object ShowErrorTooltip

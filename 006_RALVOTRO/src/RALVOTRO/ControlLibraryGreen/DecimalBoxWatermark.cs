@@ -126,12 +126,13 @@ namespace RALVOTRO.ControlLibraryGreen
         }
 
         /// <summary>
-        /// The built-in paste is always cancelled at the end, so pasted text only gets in through
-        /// the assignments below. OnCheckIsDecimalOnly returns true to reject.
+        /// Past the blank-text return, the built-in paste is cancelled at the end, so pasted text
+        /// only gets in through the assignments below. OnCheckIsDecimalOnly returns true to reject.
         /// </summary>
         private void OnPasteHandler(object sender, DataObjectPastingEventArgs e)
         {
-            // Data that is not text gives null and is dropped by the next check.
+            // Data that is not text gives null and, like blank text, returns at the next check,
+            // leaving the built-in paste uncancelled.
             string pasteData = e.SourceDataObject.GetData(DataFormats.Text) as string;
 
             if (string.IsNullOrWhiteSpace(pasteData)) return;

@@ -115,8 +115,8 @@ namespace RALVOTRO.ControlLibraryGreen
 
         
         /// <summary>
-        /// Pasting is always cancelled at the end of this method. Any accepted text is applied by
-        /// hand, so the normal paste never runs.
+        /// Blank or non-text data returns first and is left to the normal paste. Anything else is
+        /// cancelled at the end of this method, and any accepted text is applied by hand.
         /// </summary>
         private void OnPasteHandler(object sender, DataObjectPastingEventArgs e)
         {

@@ -84,8 +84,8 @@ namespace RALVOTRO.ControlLibraryGreen
         /// <param name="e"></param>
         private void OnPasteHandler(object sender, DataObjectPastingEventArgs e)
         {
-            // Only plain text from the clipboard is considered; anything else is null and falls
-            // through to the cancel at the end.
+            // Only plain text from the clipboard is considered; anything else is null and, like
+            // blank text, returns before the cancel at the end and is left to the built-in paste.
             string pastingText = e.SourceDataObject.GetData(DataFormats.Text) as string;
             if (string.IsNullOrWhiteSpace(pastingText)) return;
 
@@ -118,8 +118,8 @@ namespace RALVOTRO.ControlLibraryGreen
                 }
 
             }
-            // The built-in paste is always cancelled. Any change has already been made above, or
-            // the paste is dropped.
+            // Past the blank-text return, the built-in paste is always cancelled. Any change has
+            // already been made above, or the paste is dropped.
             e.CancelCommand();
         }
 
