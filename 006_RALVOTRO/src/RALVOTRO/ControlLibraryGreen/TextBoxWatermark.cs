@@ -223,7 +223,6 @@ namespace RALVOTRO.ControlLibraryGreen
         /// </summary>
         private static void MaskChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var textBox = (TextBoxWatermark)d;
             d.CoerceValue(TextProperty);
         }
 
