@@ -332,8 +332,8 @@ namespace SPO.DataClass
         byteindex = new Dictionary<byte, string>();
         for (int i = 0; i <= 255; i++)
         {
-            hexindex.Add(((int)i).ToString("X2"), (byte)i);
-            byteindex.Add((byte)i, ((int)i).ToString("X2"));
+            hexindex.Add(i.ToString("X2"), (byte)i);
+            byteindex.Add((byte)i, i.ToString("X2"));
         }
     }
   }

@@ -85,7 +85,7 @@ namespace SPO.DataClass
 			if (obj == null) return false;
 
 			VersionNumber vn = obj as VersionNumber;
-			if ((VersionNumber)vn == null) return false;
+			if (vn == null) return false;
 
 			return (vn.Number == Number && vn.Intermediate == Intermediate && vn.Build == Build && vn.Revision == Revision);
 		}

@@ -168,7 +168,7 @@ namespace SPO.DataClass
             {
                 // The cast implies that PublicServiceData is a JobData; whichever one is chosen
                 // must not be null, because Organization is read without a check.
-                JobData j = IsPublicService ? (JobData)PublicService : (JobData)Job;
+                JobData j = IsPublicService ? (JobData)PublicService : Job;
 
                 StringBuilder str = new StringBuilder();
                 str.Append(j.Organization);

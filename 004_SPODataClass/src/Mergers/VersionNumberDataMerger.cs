@@ -16,7 +16,7 @@ namespace SPO.DataClass.Mergers
 			{
 				if (item != null && item > result)
 				{
-					result = (VersionNumber)item;
+					result = item;
 				}
 			}
 
