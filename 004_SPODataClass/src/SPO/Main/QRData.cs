@@ -196,8 +196,7 @@ namespace SPO.Main
                 {
                     stream.Write(source, 0, source.Length);
                 }
-                string targetString = Convert.ToBase64String(ms.ToArray());
-                return targetString;
+                return Convert.ToBase64String(ms.ToArray());
             }
         }
     }
