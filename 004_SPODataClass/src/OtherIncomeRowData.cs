@@ -226,8 +226,7 @@ namespace SPO.DataClass
             get; set;
         }
         /// <summary>
-        /// These indexes pick the tab whose data is validated and used in GetTitle; they must match
-        /// the case numbers 0, 1 and 2 there.
+        /// These indexes pick the tab whose data is validated and used in GetTitle.
         /// </summary>
         private const int TypeIncomeIndex_Property = 0;
         private const int TypeIncomeIndex_Vehicle = 1;
@@ -259,7 +258,7 @@ namespace SPO.DataClass
             sb.AppendWith(ViewIncome, ". ");
             switch (TypeIncomeIndex)
             {
-                case 0:
+                case TypeIncomeIndex_Property:
                     if (!string.IsNullOrEmpty(Property.Type))
                         sb.AppendWith(Property.Type.Trim(), ". ");
                     // Property.Address.ToString() is empty when no address is filled, which is how
@@ -285,7 +284,7 @@ namespace SPO.DataClass
                             sb.AppendWith($"({sbProperty.ToString()})", " ");
                     }
                     break;
-                case 1:
+                case TypeIncomeIndex_Vehicle:
                     if (!string.IsNullOrEmpty(Vehicle.Type))
                         sb.AppendWith(Vehicle.Type.Trim(), ". ");
                     var sbVehicle = new StringBuilder();
@@ -304,7 +303,7 @@ namespace SPO.DataClass
                     if (sbVehicle.Length > 0)
                         sb.AppendWith($"({sbVehicle.ToString()})", " ");
                     break;
-                case 2:                    
+                case TypeIncomeIndex_Securities:                    
                     if (!string.IsNullOrEmpty(Securities.Type))
                         sb.AppendWith(Securities.Type.Trim(), ". ");
                     var sbSecurities = new StringBuilder();
