@@ -65,7 +65,7 @@ namespace SPO.DataClass
     /// Starts with no class selected; the setter runs here too, so Vehicle.TypeIndex becomes -1 as
     /// well.
     /// </summary>
-    public CarItemData() : base() { this.Class = (CarItemCls)(-1); }
+    public CarItemData() : base() { this.Class = CarItemCls.None; }
 
     /// <summary>
     /// Maps the item class to a TypeVehicle index; Мототранспортное and any unlisted value,
