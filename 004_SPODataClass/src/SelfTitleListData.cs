@@ -24,7 +24,7 @@ namespace SPO.DataClass
 			IsHelpAvailable = true;
 			IsPermanentAddress = true;
 			IsTemporaryAddress = false;
-			MatchesActualAddress = -1;
+			MatchesActualAddress = (int)ActualAddressMatchTypes.NoOne;
         }
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace SPO.DataClass
 		/// ActualAddress is checked only when MatchesActualAddress is 2; -1 and other values skip
 		/// it.
 		/// </summary>
-		[ValidateIfProperty("MatchesActualAddress", Condition.Equal, 2, DisplayAs = "Адрес фактического проживания")]
+		[ValidateIfProperty("MatchesActualAddress", Condition.Equal, (int)ActualAddressMatchTypes.Different, DisplayAs = "Адрес фактического проживания")]
 		public AddressSystemData ActualAddress { get; set; }
 
 		/// <summary>

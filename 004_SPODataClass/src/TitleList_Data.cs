@@ -108,7 +108,7 @@ namespace SPO.DataClass
 
         private AddressSystemData m_ActualAddress;
         [DisplayingName("Адрес фактического проживания")]
-        [IfProperty("MatchActualAddressType", Condition.In, new[] { -1, 2 })]
+        [IfProperty("MatchActualAddressType", Condition.In, new[] { (int)ActualAddressMatchTypes.NoOne, (int)ActualAddressMatchTypes.Different })]
         [Validate]
         [XmlElement(ElementName = "AA")]
         public AddressSystemData ActualAddress
@@ -151,7 +151,7 @@ namespace SPO.DataClass
 
         private AddressSystemData m_AddressInfo;
         [DisplayingName("Постоянная регистрация")]
-        [IfProperty("MatchAddressInfoType", Condition.NotIn, new[] { 3, 4, 5 })]
+        [IfProperty("MatchAddressInfoType", Condition.NotIn, new[] { (int)ActualAddressMatchTypes.ActualAddress, (int)ActualAddressMatchTypes.PermanentAddress, (int)ActualAddressMatchTypes.TemporaryAddress })]
         [IfProperty("IsPermanentAddress", Condition.Or, true)]
         [Validate]
         [XmlElement(ElementName = "AI")]
@@ -179,7 +179,7 @@ namespace SPO.DataClass
         public ActualAddressMatchTypes MatchTemporaryAddressSwitch { get; set; }
         private AddressSystemData m_TemporaryAddress;
         [DisplayingName("Временная регистрация")]
-        [IfProperty("MatchTemporaryAddressType", Condition.NotIn, new[] { 3, 4, 5 })]
+        [IfProperty("MatchTemporaryAddressType", Condition.NotIn, new[] { (int)ActualAddressMatchTypes.ActualAddress, (int)ActualAddressMatchTypes.PermanentAddress, (int)ActualAddressMatchTypes.TemporaryAddress })]
         [IfProperty("IsTemporaryAddress", Condition.Or, true)]
         [Validate]
         [XmlElement(ElementName = "TA")]

@@ -40,9 +40,9 @@ namespace SPO.DataClass.Mergers
 				}
 			    // A value of -1 means no choice was made, so it does not override an earlier
 			    // choice.
-			    if (title.MatchesActualAddress != -1)
+			    if (title.MatchesActualAddress != (int)ActualAddressMatchTypes.NoOne)
 					result.MatchesActualAddress = title.MatchesActualAddress;
-				if (title.MatchesActualAddress == 2 && title.ActualAddress != null)
+				if (title.MatchesActualAddress == (int)ActualAddressMatchTypes.Different && title.ActualAddress != null)
 					result.ActualAddress = title.ActualAddress;
 				
 				if (title.PassportInfo != null)

@@ -63,7 +63,7 @@ namespace SPO.DataClass.Mergers
 
                 // A MatchAddressInfoType other than -1 copies the switch. Only when it is -1 can
                 // an unset permanent flag clear the result's flag.
-                if (titleListData.MatchAddressInfoType != -1)
+                if (titleListData.MatchAddressInfoType != (int)ActualAddressMatchTypes.NoOne)
                 {
                     result.MatchAddressInfoSwitch = titleListData.MatchAddressInfoSwitch;
                 }
@@ -80,14 +80,14 @@ namespace SPO.DataClass.Mergers
 					result.IsTemporaryAddress = titleListData.IsTemporaryAddress;
 				}
 
-				if (titleListData.MatchActualAddressType != -1)
+				if (titleListData.MatchActualAddressType != (int)ActualAddressMatchTypes.NoOne)
 				{
 					result.MatchActualAddressSwitch = titleListData.MatchActualAddressSwitch;
 				}
 
 				// The actual address is taken only when the match type is -1 or 2 and the copy's
 				// address is filled.
-				if (titleListData.MatchActualAddressType == -1 || titleListData.MatchActualAddressType == 2)
+				if (titleListData.MatchActualAddressType == (int)ActualAddressMatchTypes.NoOne || titleListData.MatchActualAddressType == (int)ActualAddressMatchTypes.Different)
 				{
 					if (!IsEmptyAddressSystemData(titleListData.ActualAddress))
 					{
