@@ -55,7 +55,7 @@ namespace SPO.DataClass
         /// Вид
         /// </summary>
         [DisplayingName("Вид")]
-        [RequiredIfProperty("TypeIndex", Condition.NotIn, new int[] { 0, 1 }, DisplayAs = "Вид")]
+        [RequiredIfProperty("TypeIndex", Condition.NotIn, new int[] { (int)TypeVehicle.МоскоеРечноеСудно, (int)TypeVehicle.ВоздушноеСудно }, DisplayAs = "Вид")]
         [XmlAttribute(AttributeName = "V")]
         public string View { get; set; }
 
@@ -64,7 +64,7 @@ namespace SPO.DataClass
         /// Test for enabled property
         /// </summary>
         [XmlIgnore]
-        public bool IsViewEnabled { get { return TypeIndex != 0 && TypeIndex != 1; } }
+        public bool IsViewEnabled { get { return TypeIndex != (int)TypeVehicle.МоскоеРечноеСудно && TypeIndex != (int)TypeVehicle.ВоздушноеСудно; } }
 
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace SPO.DataClass
                 Type = Type,
                 TypeIndex = TypeIndex,
                 TypeEnabled = TypeEnabled,
-                View = ((TypeIndex == 0 || TypeIndex == 1) ? String.Empty : View),
+                View = ((TypeIndex == (int)TypeVehicle.МоскоеРечноеСудно || TypeIndex == (int)TypeVehicle.ВоздушноеСудно) ? String.Empty : View),
                 Brand = Brand,
                 BrandIndex = BrandIndex,
                 ModelCar = ModelCar,
