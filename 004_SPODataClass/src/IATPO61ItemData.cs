@@ -85,8 +85,8 @@ namespace SPO.DataClass
         [XmlElement(ElementName="ROU")]
         public Reason ReasonOfUsing
         {
-            // Value goes through GetPVal/SetPVal like other nested records, so it can be null on a
-            // fresh instance; GetBase below does not guard for that.
+            // Value goes through GetPVal/SetPVal like other nested records: the first read creates
+            // it, so it is null only once null is set; GetBase below does not guard for that.
             get { return GetPVal<Reason>(); }
             set { SetPVal<Reason>(value); }
         }
@@ -148,7 +148,7 @@ namespace SPO.DataClass
         /// </summary>
         public string GetViewTerms()
         {
-            // Throws when UsingData has not been set, since ToString is called on it directly.
+            // Throws when UsingData was set to null, since ToString is called on it directly.
             return UsingData.ToString();
         }
 

@@ -13,7 +13,7 @@ namespace SPO.DataClass
         /// </summary>
         T Get(Guid id);
         /// <summary>
-        /// Returns the entries above the one with the given id.
+        /// Returns the chain from the root down to the entry with the given id, that entry included.
         /// </summary>
         IEnumerable<T> GetAllParents(Guid id);
     }

@@ -81,8 +81,8 @@ namespace SPO.DataClass
             set
             { 
                  ActualAddressMatchTypes id = ActualAddressMatchTypes.NoOne; 
-                // If the value does not parse, TryParse leaves the default, and the switch ends up
-                // NoOne.
+                // The text of an int always parses, so the switch takes the number as it is, even
+                // one that names no member.
                 Enum.TryParse(value.ToString(), out id);
                 MatchActualAddressSwitch = id;
             }
