@@ -199,7 +199,7 @@ namespace SPO
 
         private void MetodInfo_Click(object sender, RoutedEventArgs e)
 		{
-			gData.ParentPage.ShowMethodWin(9);
+			gData.ParentPage.ShowMethodWin((int)MethodList.Part61);
 		}
 
         private void MethodInfoClickHeader(object sender, RoutedEventArgs e)

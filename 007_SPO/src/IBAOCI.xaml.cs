@@ -200,7 +200,7 @@ namespace SPO
         #region Кнопки Пояснения
         private void MetodInfo_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            gData.ParentPage.ShowMethodWin(6);
+            gData.ParentPage.ShowMethodWin((int)MethodList.Part4);
         }
 
         private void MethodInfoClick1(object sender, System.Windows.RoutedEventArgs e)

@@ -307,7 +307,7 @@ namespace SPO
         /// </summary>
         private void MetodInfo_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            gData.ParentPage.ShowMethodWin(8);
+            gData.ParentPage.ShowMethodWin((int)MethodList.Part52);
         }
 
         /// <summary>

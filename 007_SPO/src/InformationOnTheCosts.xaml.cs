@@ -212,7 +212,7 @@ namespace SPO
 
         private void MetodInfo_Click(object sender, RoutedEventArgs e)
         {
-            gData.ParentPage.ShowMethodWin(3);
+            gData.ParentPage.ShowMethodWin((int)MethodList.Part2);
         }
 
         void MethodInfoClickHeader(object sender, RoutedEventArgs e)

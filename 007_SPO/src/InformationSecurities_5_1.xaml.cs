@@ -237,7 +237,7 @@ namespace SPO
 		#region Info
 		private void MetodInfo_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
-			gData.ParentPage.ShowMethodWin(7);
+			gData.ParentPage.ShowMethodWin((int)MethodList.Part51);
 		}
 		private void MethodInfoClick1(object sender, System.Windows.RoutedEventArgs e)
 		{
