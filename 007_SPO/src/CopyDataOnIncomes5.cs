@@ -101,12 +101,12 @@ namespace SPO {
                 case IOEItemCls.Securities :
                     // Index 0 goes to 5.1 and index 1 to 5.2; any other index, or null data, asks
                     // nothing and copies nothing.
-                    if (arg.IOEItemData != null && arg.IOEItemData.TypeTransactionIndex == 0) {
+                    if (arg.IOEItemData != null && arg.IOEItemData.TypeTransactionIndex == (int)IOEItemData.TypeTransactions.Action) {
                         if (ShowQuestionCopyData(namePart5_1)) {
                             CopySecuritiesExpensesData(arg.IOEItemData);
                         }
                     }
-                    if (arg.IOEItemData != null && arg.IOEItemData.TypeTransactionIndex == 1) {
+                    if (arg.IOEItemData != null && arg.IOEItemData.TypeTransactionIndex == (int)IOEItemData.TypeTransactions.Other) {
                         if (ShowQuestionCopyData(namePart5_2)) {
                             CopyOtherSecuritiesExpensesData(arg.IOEItemData);
                         }
@@ -197,11 +197,11 @@ namespace SPO {
         /// </summary>
         private REIItemCls GetClassRealEstateFrom(int p) {
             switch (p) {
-                case 0 :
+                case (int)IOEItemData.TypeProperties.Cottage :
                     return SPO.DataClass.REIItemCls.Country;
-                case 1 :
+                case (int)IOEItemData.TypeProperties.Apartment :
                     return SPO.DataClass.REIItemCls.Apartment;
-                case 2:
+                case (int)IOEItemData.TypeProperties.Garage:
                     return SPO.DataClass.REIItemCls.GarageOrPlacement;
                 default :
                     return  SPO.DataClass.REIItemCls.Other;
@@ -391,17 +391,17 @@ namespace SPO {
         /// </summary>
         private CarItemCls GetClassCar(int p) {
             switch(p) {
-                case 0 :
+                case (int)IOEItemData.TypeVehicles.Car :
                     return CarItemCls.CarTruck;
-                case 1 :
+                case (int)IOEItemData.TypeVehicles.Truck :
                     return CarItemCls.Aquatic;
-                case 2 :
+                case (int)IOEItemData.TypeVehicles.Bike :
                     return CarItemCls.BusinessExpedition;
-                case 3 :
+                case (int)IOEItemData.TypeVehicles.Agricultural :
                     return CarItemCls.MintonsEquipment;
-                case 4:
+                case (int)IOEItemData.TypeVehicles.Water:
                     return CarItemCls.Trailers;
-                case 5 :
+                case (int)IOEItemData.TypeVehicles.Air :
                     return CarItemCls.TractorsEtc;
                 default :
                     return CarItemCls.Other;
