@@ -342,7 +342,7 @@ namespace SPO
             switch (TypeProperty.SelectedIndex)
             {
                 // Homes: house number only; the type list stays open for choice.
-                case 0: 
+                case (int)IOEItemData.TypeProperties.Cottage: 
                     Const.FillComboBox(infoArea.type, gData.DataSetSprs.HomesSpr31);
                     infoArea.type.IsEnabled = true;
                     infoArea.addrSys.IsKorpusEnabled = false;
@@ -354,7 +354,7 @@ namespace SPO
 
                 // Apartments: the type is fixed to the first entry and locked. Korpus, apartment
                 // and rooms are enabled.
-                case 1:
+                case (int)IOEItemData.TypeProperties.Apartment:
                     Const.FillComboBox(infoArea.type, gData.DataSetSprs.Apartments31);
                     infoArea.type.SelectedIndex = 0;
                     infoArea.type.IsEnabled = false;
@@ -366,7 +366,7 @@ namespace SPO
                     break;
 
                 // Garages use an object number instead of a house number.
-                case 2:
+                case (int)IOEItemData.TypeProperties.Garage:
                     Const.FillComboBox(infoArea.type, gData.DataSetSprs.Garages31);
                     infoArea.type.IsEnabled = true;
                     infoArea.addrSys.IsHouseEnabled = false;
@@ -377,7 +377,7 @@ namespace SPO
                     break;
 
                 // Free type entry; the address flags keep the reset values above.
-                case 3:
+                case (int)IOEItemData.TypeProperties.Other:
                     infoArea.type.IsEnabled = true; infoArea.type.Clear();
                     IsRoomsEnabled = false;
                     break;
@@ -402,7 +402,7 @@ namespace SPO
         {
             if (FCls == IOEItemCls.Psszo34)
             {
-                infoSecurities.EnableCharterCapitalAndShare = TypeTransaction.SelectedIndex != 1;
+                infoSecurities.EnableCharterCapitalAndShare = TypeTransaction.SelectedIndex != (int)IOEItemData.TypeTransactions.Other;
             }
         }
 
