@@ -77,7 +77,7 @@ namespace SPO
                 // A change of the property's type refills the kind's list, so the type comes
                 // first.
                 CB_Type.Text = Item.Data.Type;
-                CB_Type.SelectedIndex = Item.Data.TypeIndex.GetHashCode();
+                CB_Type.SelectedIndex = Item.Data.TypeIndex;
                 CB_TB_Type_of_property.Text = Item.Data.PropertyType;
                 CB_TB_Type_of_property.SelectedIndex = Item.Data.PropertyTypeIndex;
                 // Only TypeIndex 1 means free use; every other stored index opens the dialog with

@@ -335,7 +335,7 @@ namespace SPO
             // Base unit for column widths. GetColWidthByNum uses it for a total of
             // 1+3.4+5.4+3.4+3.4+3.4 = 20 units, so the columns roughly fill page_width. Example:
             // page_width 1000 gives width 50 and columns 50,170,270,170,170,170.
-            width = (int)(print2.page_width / 20);
+            width = print2.page_width / 20;
             blockCount = 0;
 
             if (m_PrintData.Items == null)

@@ -95,7 +95,7 @@ namespace SPO
         {
             // Unlike CheckDates, this does not guard against null, so it must only run once Data
             // has been set.
-            if (((BaseData)FData).Validate())
+            if (FData.Validate())
             {
                 img.Visibility = Visibility.Hidden;
             }

@@ -54,7 +54,7 @@ namespace SPO
                 // above. More than five names would make vL[i] throw.
                 for (int i = 0; i < ListSprs.Count; i++)
                 {
-                    comboBox _vL = vL[i] as comboBox;
+                    comboBox _vL = vL[i];
                     // DataTableCollection returns null for an unknown name, and such a list is
                     // left unfilled.
                     DataTable dt = gData.DataSetSprs.Tables[ListSprs[i]];

@@ -142,7 +142,7 @@ namespace SPO
         public void CheckIsGoodFill()
         {
             // Data must be set first, because a null FData throws here.
-            if (((BaseData)FData).Validate())
+            if (FData.Validate())
             {
                 img.Visibility = Visibility.Collapsed;
             }
