@@ -99,8 +99,7 @@ namespace SPO
       Generate(builder);
 
       // Вернем HTML в виде строки
-      string res = builder.Render();
-      return res;
+      return builder.Render();
     }
 
     #endregion
