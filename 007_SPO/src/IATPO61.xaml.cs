@@ -354,8 +354,7 @@ namespace SPO
 
 		public bool Eof()
 		{
-			var result = blockIndex >= blockCount;
-			return result;
+			return blockIndex >= blockCount;
 		}
 
 		public void Next()
@@ -400,15 +399,13 @@ namespace SPO
 
 		public PrintResult GetBlock(Print2 print2)
 		{
-			PrintResult result = null;
 			// Block 0 always restarts the walk through First. A reprint from the start therefore
 			// needs no separate reset and cannot carry rows left over from an earlier pass.
 			if (blockIndex == 0)
 			{
                 First(print2);
 			}
-            result = GetBlockN(print2);
-			return result;
+            return GetBlockN(print2);
 		}
 
 		int index = 0;
@@ -461,14 +458,12 @@ namespace SPO
 
             // Each block carries the closing tags, so output stopped after any row is still well
             // formed HTML.
-            var printResult = new PrintResult()
+            return new PrintResult()
             {
                 Html = html,
                 PrintModel = new DataClass.Model() { ObligationsRealEstatesData = m_PrintData },
                 ClosingTag = "</table></div>"
             };
-
-			return printResult;
 		}
 
 		public string GetHeader(Print2 print2)
