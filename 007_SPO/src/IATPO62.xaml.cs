@@ -356,8 +356,7 @@ namespace SPO
 
         public bool Eof()
         {
-            bool Result = (blockIndex >= blockCount);
-            return Result;
+            return (blockIndex >= blockCount);
         }
 
         public void Next()
@@ -400,13 +399,11 @@ namespace SPO
         /// </summary>
         public PrintResult GetBlock(Print.Print2 print2)
         {
-            PrintResult Result = null;
             if (blockIndex == 0)
             {
                 First(print2);
             }
-            Result = GetBlockN(print2);
-            return Result;
+            return GetBlockN(print2);
         }
 
         /// <summary>
@@ -479,7 +476,7 @@ namespace SPO
                     html += print2.td(no, htmlAlignType.left, 6);
                     html += "</tr>\n";
                 }
-            PrintResult p = new PrintResult
+            return new PrintResult
             {
                 Html = html,
                 PrintModel = new SPO.DataClass.Model
@@ -488,7 +485,6 @@ namespace SPO
                 },
                 ClosingTag = "</table></div>"
             };
-            return p;
         }
 
         /// <summary>
@@ -597,11 +593,10 @@ namespace SPO
         {
             get
             {
-                Part6_2Data prtdata = new Part6_2Data()
+                return new Part6_2Data()
                 {
                     Items = ItemList.Select(i => i.Data).ToList()
                 };
-                return prtdata;
             }
 
             set
@@ -620,8 +615,7 @@ namespace SPO
         /// </summary>
         public IEnumerable<BaseData> GetPrintData(Print2 print2)
         {
-            var res = new BaseData[] { new SPO.DataClass.Model { ObligationsFinance = m_PrintData } };
-            return res;
+            return new BaseData[] { new SPO.DataClass.Model { ObligationsFinance = m_PrintData } };
         }
         /// <summary>
         /// A new instance is made, so models already handed out by GetBlock keep their own list.
