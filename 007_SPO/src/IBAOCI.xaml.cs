@@ -272,7 +272,6 @@ namespace SPO
         /// </summary>
         public bool IsHaveRecords()
         {
-            bool result = false;
             int count = 0;
             foreach (IBAOCIItem i in ItemList)
             {
@@ -281,8 +280,7 @@ namespace SPO
                     count++;
                 }
             }
-            result = count > 0;
-            return result;
+            return count > 0;
         }
         #endregion
 
@@ -353,8 +351,7 @@ namespace SPO
         /// </summary>
         public bool Eof()
         {
-            bool result = (this.blockIndex >= this.blockCount);
-            return result;
+            return (this.blockIndex >= this.blockCount);
         }
 
         public void Next()
@@ -395,13 +392,11 @@ namespace SPO
 
         public PrintResult GetBlock(SPO.Print.Print2 print2)
         {
-            PrintResult result = null;
             // Each print pass starts here: when blockIndex is 0, First resets the row index, the
             // block count and the collected print data, so a second pass does not append rows to
             // the first.
             if (blockIndex == 0) First(print2);
-            result = GetBlockN(print2);
-            return result;
+            return GetBlockN(print2);
         }
 
         /// <summary>
@@ -456,8 +451,7 @@ namespace SPO
             }
 
             // The ClosingTag closes the table and the div opened in GetHeader.
-            PrintResult result = new PrintResult { Html = strPrintText, PrintModel = new Model { BankAccountsData = m_PrintData }, ClosingTag = "</table></div>" };
-            return result;
+            return new PrintResult { Html = strPrintText, PrintModel = new Model { BankAccountsData = m_PrintData }, ClosingTag = "</table></div>" };
         }
 
         public string GetHeader(SPO.Print.Print2 print2)
