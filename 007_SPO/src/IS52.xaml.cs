@@ -361,7 +361,6 @@ namespace SPO
         /// <returns></returns>
         public bool IsHaveRecords()
         {
-            bool result = false;
             int i=0;
             foreach (IS52Item item in ItemList)
             {
@@ -369,8 +368,7 @@ namespace SPO
                 // no records.
                 if (item.Data.Validate()) i++;
             }
-            result = (i != 0);
-            return result;
+            return (i != 0);
         }
 
         /// <summary>
@@ -448,11 +446,8 @@ namespace SPO
         /// </summary>
         public bool Eof()
         {
-            bool result;
             // Since blockCount is at least 1 after First, at least one block is always printed.
-            result = blockIndex >= blockCount;
-
-            return result;
+            return blockIndex >= blockCount;
         }
 
         /// <summary>
@@ -583,7 +578,7 @@ namespace SPO
             }
 
 
-            PrintResult r = new PrintResult
+            return new PrintResult
             {
                 Html = ResultBlock,
                 PrintModel = new Model
@@ -592,7 +587,6 @@ namespace SPO
                 },
                 ClosingTag = "</table></div>",
             };
-            return r;
         }
 
         /// <summary>
@@ -724,12 +718,10 @@ namespace SPO
                 List<IS52ItemData> _items = (from i in this.ItemList
                            select i.Data).ToList<IS52ItemData>();
 
-                Part5_2Data data = new Part5_2Data
+                return new Part5_2Data
                 {
                     Items = _items,
                 };
-
-                return data;
             }
             set
             {
