@@ -254,13 +254,11 @@ namespace SPO
       }
       public List<BaseAcquisition> other_real_estate_BaseAcquisition(int i)
       {
-        List<BaseAcquisition> result = new List<BaseAcquisition>();
-        return result;
+        return new List<BaseAcquisition>();
       }
         public int IsHaveVehicles(int i)
         {
-            int result = 0;
-            return result;
+            return 0;
         }
         #endregion
 
@@ -359,8 +357,7 @@ namespace SPO
         bool NeedSetRowSpan = false;
         public bool Eof()
         {
-            bool result = blockIndex >= blockCount;
-            return result;
+            return blockIndex >= blockCount;
         }
 
         public void Next()
@@ -641,8 +638,7 @@ namespace SPO
 
         private string SetRowSpan(string s, string id, int c)
         {
-            string result = string.Empty;
-            return result;
+            return string.Empty;
         }
 
         public bool IsTable()
