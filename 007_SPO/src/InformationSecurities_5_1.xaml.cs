@@ -304,8 +304,6 @@ namespace SPO
 		/// </summary>
 		public bool IsHaveRecords()
 		{
-			bool result = false;
-
 			int count = 0;
 			foreach (IS51Item i in ItemList)
 			{
@@ -314,9 +312,7 @@ namespace SPO
 					count++;
 				}
 			}
-			result = count > 0;
-
-			return result;
+			return count > 0;
 		}
 		#endregion
 
@@ -380,8 +376,7 @@ namespace SPO
 		#region Eof
 		public bool Eof()
 		{
-			bool result = blockIndex >= blockCount;
-			return result;
+			return blockIndex >= blockCount;
 		}
 		#endregion
 		#region Next
@@ -422,8 +417,6 @@ namespace SPO
 		#region GetBlock
 		public SPO.Print.PrintResult GetBlock(SPO.Print.Print2 print2)
 		{
-			SPO.Print.PrintResult pr = null;
-
 			// Block zero always starts a fresh pass, so a print begun without First still starts
 			// with index and the collected items reset.
 			if (blockIndex == 0)
@@ -431,8 +424,7 @@ namespace SPO
 				First(print2);
 			}
 
-			pr = GetBlockN(print2);
-			return pr;
+			return GetBlockN(print2);
 		}
 
 		private SPO.Print.PrintResult GetBlockN(SPO.Print.Print2 print2)
