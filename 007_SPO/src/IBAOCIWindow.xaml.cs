@@ -12,7 +12,7 @@ using CB = System.Windows.Controls.CheckBox;
 
 namespace SPO
 {
-    //Окно обработки записи раздела 5 "Сведения об открытых банковских счетах" - "Банковские счета"
+    //Окно обработки записи раздела 4 "Сведения об открытых банковских счетах" - "Банковские счета"
     public partial class IBAOCIWindow : Window
     {
         private GlobalData gData;

@@ -106,8 +106,8 @@ namespace SPO
 			item.OnButtonEditClick += this.OnButtonEditClick;
 			item.OnButtonDeleteClick += this.OnButtonDeleteClick;
 			item.Info = new ItemInfo() { OwneredGrid = g, OwneredTitle = ATitle, OwneredSprs = ListSprs };
-			// The validation state is fetched again on every edit at line 228, so an edited row
-			// gets a fresh handler tied to its change event.
+			// The validation state is fetched again on every edit in OnButtonEditClick, so an
+			// edited row gets a fresh handler tied to its change event.
 			item.ValidateDate = Const.GetStateOnValidate(gData, item.OnChangedStateOnHandler);
 			item.Data = AData;
 
