@@ -103,15 +103,15 @@ namespace SPO
         {
             TableRow tableRow = new TableRow();
             TableCell tableCell1 = new TableCell();
-            tableCell1.BorderBrush = (Brush)Brushes.Black;
+            tableCell1.BorderBrush = Brushes.Black;
             tableCell1.BorderThickness = new Thickness(0.0, 0.0, 0.0, 1.0);
             tableCell1.TextAlignment = TextAlignment.Left;
             tableCell1.ColumnSpan = 2;
             Paragraph paragraph = new Paragraph();
             TextBlock child = new TextBlock();
             child.Text = s;
-            paragraph.Inlines.Add((UIElement)child);
-            tableCell1.Blocks.Add((Block)paragraph);
+            paragraph.Inlines.Add(child);
+            tableCell1.Blocks.Add(paragraph);
             tableRow.Cells.Add(tableCell1);
             TRG.Rows.Add(tableRow);
             return child;
@@ -139,13 +139,13 @@ namespace SPO
             foreach (myCell myCell in List)
             {
                 TableCell tableCell1 = new TableCell();
-                tableCell1.BorderBrush = (Brush)Brushes.Black;
+                tableCell1.BorderBrush = Brushes.Black;
                 tableCell1.BorderThickness = new Thickness(1.0);
                 tableCell1.TextAlignment = myCell.Align;
                 Paragraph paragraph = new Paragraph();
                 paragraph.Margin = new Thickness(5.0);
-                paragraph.Inlines.Add((Inline)new Run(myCell.Text));
-                tableCell1.Blocks.Add((Block)paragraph);
+                paragraph.Inlines.Add(new Run(myCell.Text));
+                tableCell1.Blocks.Add(paragraph);
                 tableRow.Cells.Add(tableCell1);
             }
             TRG.Rows.Add(tableRow);
@@ -523,7 +523,7 @@ namespace SPO
                     FlowDocument document = this.docViewer.Document as FlowDocument;
                     // The document is taken out of the viewer while it is paginated and
                     // serialized, then put back once the package is written.
-                    this.docViewer.Document = (IDocumentPaginatorSource)null;
+                    this.docViewer.Document = null;
                     int num1 = 0;
                     // The large top padding leaves room on each page for the header that the
                     // paginator draws.
@@ -557,19 +557,19 @@ namespace SPO
                     // The package is built in memory and written to disk only once serialization
                     // has committed.
                     MemoryStream memoryStream1 = new MemoryStream();
-                    using (Package Package = Package.Open((Stream)memoryStream1, FileMode.Create, FileAccess.ReadWrite))
+                    using (Package Package = Package.Open(memoryStream1, FileMode.Create, FileAccess.ReadWrite))
                     {
                         using (XpsDocument XpsDocument = new XpsDocument(Package, CompressionOption.Maximum))
                         {
-                            XpsSerializationManager serializationManager = new XpsSerializationManager((BasePackagingPolicy)new XpsPackagingPolicy(XpsDocument), false);
-                            serializationManager.SaveAsXaml((object)documentPaginator);
+                            XpsSerializationManager serializationManager = new XpsSerializationManager(new XpsPackagingPolicy(XpsDocument), false);
+                            serializationManager.SaveAsXaml(documentPaginator);
                             serializationManager.Commit();
                         }
                     }
-                    this.docViewer.Document = (IDocumentPaginatorSource)document;
+                    this.docViewer.Document = document;
                     memoryStream1.Position = 0L;
                     FileStream fileStream = new FileStream(str1, FileMode.Create, FileAccess.Write);
-                    memoryStream1.WriteTo((Stream)fileStream);
+                    memoryStream1.WriteTo(fileStream);
                     fileStream.Close();
                     memoryStream1.Close();
                 }
