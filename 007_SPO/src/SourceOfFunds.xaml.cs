@@ -39,7 +39,7 @@ namespace SPO
             Item.OnButtonDeleteClick += new EventHandler<RoutedEventArgs>(OnButtonDeleteClick);
             Item.HorizontalAlignment = HorizontalAlignment.Stretch;
             Item.HorizontalContentAlignment = HorizontalAlignment.Stretch;
-            Const.AddRowToGrid((Grid)g, Item);
+            Const.AddRowToGrid(g, Item);
 
             Items.Add(Item);
             // Numbering runs after the add so the new item gets the next number and the delete
