@@ -112,12 +112,12 @@ namespace SPO
                     // and its SelectedDate are reset.
                     if (sender == DT_From)
                     {
-                        ((DatePicker)(DT_From.DP_input)).Text = string.Empty;
+                        DT_From.DP_input.Text = string.Empty;
                         DT_From.SelectedDate = null;
                     }
                     if (sender == DT_To)
                     {
-                        ((DatePicker)(DT_To.DP_input)).Text = string.Empty;
+                        DT_To.DP_input.Text = string.Empty;
                         DT_To.SelectedDate = null;
                     }
                 }
