@@ -385,7 +385,7 @@ namespace SPO
                 {
                     new Print2(LC, Guid.NewGuid(), FormCode.fReferOnFL, FormList, null, GetModel())
                     {
-                        Owner = (Window)ParentPage.ParentWin
+                        Owner = ParentPage.ParentWin
                     }.ShowDialog();
                 }
                 catch (Exception EX)
