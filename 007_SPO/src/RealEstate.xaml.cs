@@ -83,7 +83,7 @@ namespace SPO
         {
             //Если для элемента не установлен признак регистрации в реестре, 
             //а признак версии файла старый, проставляем признак регистрации в реестре 
-            if (Const.VersionFile < Const.VersionMain && (int)ACls != (int)REIItemCls.DoNotSelect)
+            if (Const.VersionFile < Const.VersionMain && ACls != REIItemCls.DoNotSelect)
             {
                 AData.PurchaseReason.IsSetRegNum = true; 
                 IsModifed = true;
