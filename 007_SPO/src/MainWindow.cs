@@ -450,8 +450,7 @@ namespace SPO
                 string mypath = Const.GetDirApplicationData();
                 // The path is built by plain concatenation, so the data folder must not end with a
                 // backslash.
-                string fn = mypath + @"\RecentList.xml";
-                return fn;
+                return mypath + @"\RecentList.xml";
             }
         }
 
@@ -505,11 +504,7 @@ namespace SPO
 
         private bool CheckExistsRecent()
         {
-            bool bRet = false;
-
-            bRet = File.Exists(RecentFile) ? true : false;
-
-            return bRet;
+            return File.Exists(RecentFile);
         }
 
         private void Window_Closing(object sender, CancelEventArgs e)
