@@ -168,7 +168,7 @@ namespace SPO
             { 
                 // An empty sum becomes "0" only when the box has CheckOff set; otherwise the text
                 // is returned unchanged, even if blank.
-                OIRStaticData Result = new OIRStaticData() 
+                return new OIRStaticData() 
                 { 
                     
                     Sum   = !String.IsNullOrWhiteSpace(this.TB_TAOI.Text) || this.TB_TAOI.CheckOff == false ? this.TB_TAOI.Text : "0",
@@ -178,7 +178,6 @@ namespace SPO
                     Rate            = this.CB_Currencies.SelectedIndex != 0 ? this.TB_Rate.Text : null
 
                 };
-                return Result;
             }
         }
 
