@@ -503,7 +503,6 @@ namespace SPO
 
         private string GetPost()
         {
-            string empty = string.Empty;
             return this.TLD.PlaceWorkData.ToString();
         }
 
