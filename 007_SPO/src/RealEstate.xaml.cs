@@ -465,8 +465,7 @@ namespace SPO
         /// </summary>
         public bool Eof()
         {
-            bool result = blockIndex >= blockCount;
-            return result;
+            return blockIndex >= blockCount;
         }
 
         public void Next()
