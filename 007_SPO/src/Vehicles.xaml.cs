@@ -518,8 +518,7 @@ namespace SPO
 		/// </summary>
 		public bool Eof()
 		{
-			bool result = blockIndex >= blockCount;
-			return result;
+			return blockIndex >= blockCount;
 		}
 
 		public void Next()
@@ -761,8 +760,7 @@ namespace SPO
 
 			// The model points at the shared m_PrintData, which keeps growing across blocks. Every
 			// result sees the data gathered so far.
-			PrintResult b = new PrintResult {Html = html, PrintModel = new Model {VehiclesData = m_PrintData}, ClosingTag = "</table></div>"};
-			return b;
+			return new PrintResult {Html = html, PrintModel = new Model {VehiclesData = m_PrintData}, ClosingTag = "</table></div>"};
 		}
 
 		/// <summary>
