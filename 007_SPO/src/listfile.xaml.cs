@@ -447,9 +447,7 @@ namespace SPO
 
         private string GetDefaultDate()
         {
-            DateTime resultData, dt = DateTime.Now;
-            resultData = dt.Date.AddYears(-1);
-            return resultData.ToShortDateString();
+            return DateTime.Now.Date.AddYears(-1).ToShortDateString();
         }
 
         /// <summary>
