@@ -76,8 +76,7 @@ namespace SPO
         public string GetFileNameTemplate()
         {
             string date = DateTime.Now.ToShortDateString();
-            string fn = "Заявление о невозможности предоставить сведения на " + date;
-            return fn;
+            return "Заявление о невозможности предоставить сведения на " + date;
         }
 
         public string caption()
@@ -443,8 +442,7 @@ namespace SPO
 
         public bool Eof()
         {
-            bool b = (blockIndex > 3);
-            return b;
+            return blockIndex > 3;
         }
 
         public void Next()
