@@ -498,11 +498,9 @@ namespace SPO
 
         private string GetPlaceOfReg()
         {
-            string str = string.Empty;
             // The result is ToString() of the registration place; an empty string means no place
             // is set.
-            str = this.oST.GetPlaceOfReg().ToString();
-            return str;
+            return this.oST.GetPlaceOfReg().ToString();
         }
 
         public bool IsHavePlaceOfReg()
