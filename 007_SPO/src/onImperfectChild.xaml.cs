@@ -576,13 +576,9 @@ namespace SPO
 
         private string GetPlaceOfReg()
         {
-            string result = string.Empty;
-            
             // Calls ToString on the result, so a null address from oST would throw here rather
             // than count as "no registration".
-            result = this.oST.GetPlaceOfReg().ToString();
-
-            return result;
+            return this.oST.GetPlaceOfReg().ToString();
         }
 
         public bool IsHavePlaceOfReg()
