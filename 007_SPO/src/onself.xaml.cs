@@ -572,11 +572,7 @@ namespace SPO
 
         private string GetPlaceOfReg()
         {
-            string sPlace = null;
-
-            sPlace = oST.GetPlaceOfReg().ToString();
-
-            return sPlace;
+            return oST.GetPlaceOfReg().ToString();
         }
 
         public bool IsHavePlaceOfReg()
