@@ -1501,8 +1501,7 @@ namespace SPO
         }
         public string GetFIO()
         {
-            string fio = this.personaInfo.Data.ToString();
-            return fio;
+            return this.personaInfo.Data.ToString();
         }
         public string GetDolgnost()
         {
@@ -1519,7 +1518,7 @@ namespace SPO
             get
             {
                 // IsHelpAvailable is true only on non-member pages.
-                SelfTitleListData STLD = new SelfTitleListData()
+                return new SelfTitleListData()
                 {
                     Type = new ReferenceInfoData() { Type = this.typeHelp.Value },
                     PersonalInfo = personaInfo.Data,
@@ -1534,8 +1533,6 @@ namespace SPO
                     HelpAvailable = helpAvailabe.Data,
                     IsHelpAvailable = !TLS.IsMember
                 };
-
-                return STLD;
             }
             set
             {
@@ -1568,7 +1565,7 @@ namespace SPO
         {
             get
             {
-                FamilyTitleListData FTLD = new FamilyTitleListData()
+                return new FamilyTitleListData()
                 {
                     Type = new ReferenceInfoData() { Type = this.typeHelp.Value },
                     PersonalInfo = personaInfo.Data,
@@ -1583,8 +1580,6 @@ namespace SPO
                     HelpAvailable = helpAvailabe.Data,
                     IsHelpAvailable = !TLS.IsMember
                 };
-
-                return FTLD;
             }
             set
             {
