@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 2;
+            return (int)MethodList.Part1;
         }
 
         #endregion

@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 3;
+            return (int)MethodList.Part2;
         }
 
         #endregion

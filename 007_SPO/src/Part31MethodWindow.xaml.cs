@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 4;
+            return (int)MethodList.Part31;
         }
 
         #endregion

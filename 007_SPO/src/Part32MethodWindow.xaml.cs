@@ -46,7 +46,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 5;
+            return (int)MethodList.Part32;
         }
 
         #endregion

@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 6;
+            return (int)MethodList.Part4;
         }
 
         #endregion

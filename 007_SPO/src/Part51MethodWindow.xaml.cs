@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 7;
+            return (int)MethodList.Part51;
         }
 
         #endregion

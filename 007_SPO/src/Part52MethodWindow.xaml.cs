@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 8;
+            return (int)MethodList.Part52;
         }
 
         #endregion

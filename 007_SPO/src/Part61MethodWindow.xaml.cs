@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 9;
+            return (int)MethodList.Part61;
         }
 
         #endregion

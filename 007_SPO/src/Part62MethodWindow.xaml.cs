@@ -45,7 +45,7 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            return 10;
+            return (int)MethodList.Part62;
         }
 
         #endregion
