@@ -361,7 +361,7 @@ namespace SPO
 
 		private void MetodInfo_Click(object sender, RoutedEventArgs e)
 		{
-			gData.ParentPage.ShowMethodWin(5);
+			gData.ParentPage.ShowMethodWin((int)MethodList.Part32);
 		}
 
 		// Пояснения.
