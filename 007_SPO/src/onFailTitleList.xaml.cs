@@ -151,7 +151,7 @@ namespace SPO
 
         private void MetodInfo_Click(object sender, RoutedEventArgs e)
         {
-            gData.ParentPage.ShowMethodWin(1);
+            gData.ParentPage.ShowMethodWin((int)MethodList.TitleList);
         }
 
         /// <summary>
