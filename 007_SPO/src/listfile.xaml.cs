@@ -659,7 +659,7 @@ namespace SPO
                     SPO.DataClass.Model model = PersonSelectData.LoadModel(FileName);
                     // Form must convert to an integer form code, or the catch below reports the
                     // file as unreadable.
-                    ButtonData bt_info = new ButtonData(1, FileName, Convert.ToInt32(model.Form));
+                    ButtonData bt_info = new ButtonData((int)ButtonAction.Open, FileName, Convert.ToInt32(model.Form));
                     RecentFileInfo rfi = this.OpenRecentFile(bt_info);
                     if (rfi != null)
                     {
