@@ -287,7 +287,7 @@ namespace SPO
         private Task LoadFIASCollection()
         {
             string dataDir = FIASDir;
-            // This runs on the UI thread before any task starts, so the FIAS folder must exist. An
+            // This runs on the UI thread, not in a task, so the FIAS folder must exist. An
             // exception here is thrown from Window_Loaded itself and is not gathered into the load
             // error message.
             var pathes = Directory.GetFiles(dataDir);
