@@ -59,8 +59,8 @@ namespace SPO
                 FData = value;
                 InitFields();
                 ChecksDates();
-                // CheckIsGoodFill reads FData without a null check, so assigning null here throws
-                // after InitFields.
+                // InitFields and CheckIsGoodFill read FData without a null check, so assigning
+                // null here throws.
                 CheckIsGoodFill();
             }
         }
