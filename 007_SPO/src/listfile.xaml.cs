@@ -206,7 +206,7 @@ namespace SPO
             // Without a recent file the existing rows and toolbar state are left untouched.
             if (!File.Exists(ParentWin.RecentFile)) return;
 
-            //Enable Action Panel
+            //Hide the toolbar
             this.HideToolBts(true);
 
             //Clear Row
