@@ -299,7 +299,7 @@ namespace SPO
                         oldDate.I_errDate.ToolTip = errorMessageBeetwinDatePassportAndBirthday;
                     }
 
-                    // исправление - даты должны быть меньше дня рождения
+                    // даты не могут быть раньше дня рождения
                     PersonalInfoDatebirth = personaInfo.datebirth.SelectedDate.Value;
                     if (freckleDate < PersonalInfoDatebirth)
                     {
@@ -397,7 +397,7 @@ namespace SPO
                         c.I_errDate.ToolTip = errorMessageBeetwinDatePassportAndBirthday;
                     }
 
-                    // исправление - даты должны быть меньше дня рождения
+                    // даты не могут быть раньше дня рождения
                     DateTime PersonalInfoDatebirth = personaInfo.datebirth.SelectedDate.Value;
                     if (dateLastPassport < PersonalInfoDatebirth)
                     {
