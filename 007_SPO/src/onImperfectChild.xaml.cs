@@ -214,7 +214,6 @@ namespace SPO
         private void OnselfOnSeekOfficeChanged(object sender, SeekOfficeEventArgs e)
         {
             // Если указан "Претендую на должность", то заполняем данными из контролов родственника два поля
-            // Якорь #16
             if (e.IsSeekOffice)
             {
                 // Период "с"
