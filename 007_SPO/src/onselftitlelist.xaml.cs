@@ -264,8 +264,8 @@ namespace SPO
             var oldDate = passportInfo.oldpassport.date;
             DateTime oldPassport;
             DateTime passportDate;
-            DateTime freckleDate;
-            DateTime oldPassportDate;
+            DateTime oldIssueDate;
+            DateTime ageTo14Years;
             DateTime PersonalInfoDatebirth;
 
             if (passportInfo.oldpassport.CB_Have.IsChecked != null && passportInfo.oldpassport.CB_Have.IsChecked.Value)
@@ -288,12 +288,12 @@ namespace SPO
             {
                 if (oldDate.SelectedDate != null && personaInfo.datebirth.SelectedDate != null)
                 {
-                    freckleDate = oldDate.SelectedDate.Value;
+                    oldIssueDate = oldDate.SelectedDate.Value;
                     // AddYears keeps the day and month. For a birth on 29 February it lands on 28
                     // February when the target year is not a leap year.
-                    oldPassportDate = personaInfo.datebirth.SelectedDate.Value.AddYears(14);
+                    ageTo14Years = personaInfo.datebirth.SelectedDate.Value.AddYears(14);
                     // Issue on the 14th birthday itself passes; one day earlier fails.
-                    if (oldPassportDate > freckleDate)
+                    if (ageTo14Years > oldIssueDate)
                     {
                         isError = true;
                         oldDate.I_errDate.ToolTip = errorMessageBeetwinDatePassportAndBirthday;
@@ -301,7 +301,7 @@ namespace SPO
 
                     // даты не могут быть раньше дня рождения
                     PersonalInfoDatebirth = personaInfo.datebirth.SelectedDate.Value;
-                    if (freckleDate < PersonalInfoDatebirth)
+                    if (oldIssueDate < PersonalInfoDatebirth)
                     {
                         isError = true;
                         oldDate.I_errDate.ToolTip = erroeMessageLessDatePassportThenDayBirth;
@@ -532,8 +532,8 @@ namespace SPO
             }
             else
             {
-                DateTime Tommorow = DateTime.Now;
-                return Tommorow.AddYears(-1).ToShortDateString();
+                DateTime now = DateTime.Now;
+                return now.AddYears(-1).ToShortDateString();
             }
 
         }
@@ -1505,11 +1505,11 @@ namespace SPO
         }
         public string GetDolgnost()
         {
-            string fio = "Должностное лицо";
+            string dolgnost = "Должностное лицо";
             // Only an explicitly checked seek-office box gives "Кандидат"; unchecked or
             // indeterminate gives the official title.
-            if (this.placeWork.CB_SeekOffice.IsChecked != null) if (this.placeWork.CB_SeekOffice.IsChecked.Value) fio = "Кандидат";
-            return fio;
+            if (this.placeWork.CB_SeekOffice.IsChecked != null) if (this.placeWork.CB_SeekOffice.IsChecked.Value) dolgnost = "Кандидат";
+            return dolgnost;
         }
         #endregion
 
