@@ -228,9 +228,9 @@ namespace SPO
 
         public string GetEnd()
         {
-            var startTag = new StringBuilder();
-            GetEnd(startTag);
-            return startTag.ToString();
+            var endTag = new StringBuilder();
+            GetEnd(endTag);
+            return endTag.ToString();
         }
 
         private void GetEnd(StringBuilder builder)
