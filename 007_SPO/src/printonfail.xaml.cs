@@ -106,9 +106,9 @@ namespace SPO
         {
             string newS = string.Empty;
             TB.Text = s;
-            bool formattedText = IsTextTrimmed(TB, w);
+            bool isTextTrimmed = IsTextTrimmed(TB, w);
 
-            if (formattedText)
+            if (isTextTrimmed)
             {
                 bool flag = false;
                 string[] ss;
@@ -118,7 +118,7 @@ namespace SPO
                 TB.Text = String.Empty;
                 // Adds one word at a time until the line becomes too wide. temp keeps the text as
                 // it was before the word that overflowed.
-                while (formattedText)
+                while (isTextTrimmed)
                 {
                     temp = TB.Text;
                     if (flag)
@@ -126,7 +126,7 @@ namespace SPO
                     TB.Text += ss[count];
                     flag = true;
                     count++;
-                    formattedText = !IsTextTrimmed(TB, w);
+                    isTextTrimmed = !IsTextTrimmed(TB, w);
                 }
                 TB.Text = temp;
                 // The overflowing word goes back into the remainder. For example, if w fits "a b"
