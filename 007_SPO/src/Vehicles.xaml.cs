@@ -534,7 +534,7 @@ namespace SPO
 		/// </summary>
 		public void Back(Print2 print2)
 		{
-			bool su = NeedSetRowSpan;
+			bool before = NeedSetRowSpan;
 			NeedSetRowSpan = false;
 			int MyRowSpanCount = rowspan_count;
 			int MyBlockIndex = blockIndex - 1;
@@ -555,7 +555,7 @@ namespace SPO
 			m_PrevIndex = index;
 			IsFirst = true;
 			count_row_span = 1;
-			NeedSetRowSpan = su;
+			NeedSetRowSpan = before;
 		}
 
 		/// <summary>
