@@ -53,7 +53,7 @@ namespace SPO
         /// it. It stays null while no form has been opened.
         /// </summary>
         private ISave onSave;
-        private Page oS;
+        private Page formPage;
 
         #region Начальная инициализация
 
@@ -94,9 +94,9 @@ namespace SPO
             // Shows the toolbar and sets the global page before navigating. onSave is then
             // repointed, so save and print go to the new form.
             this.HideToolBts(false);
-            ((App)Application.Current).Global.Page = oS as IParentPage;
-            NavigationService.Navigate(oS);
-            onSave = oS as ISave;
+            ((App)Application.Current).Global.Page = formPage as IParentPage;
+            NavigationService.Navigate(formPage);
+            onSave = formPage as ISave;
         }
 
         #endregion
@@ -105,25 +105,25 @@ namespace SPO
 
         private void BtOnSelf_Click(object sender, RoutedEventArgs e)
         {
-            oS = new onSelf(this);
+            formPage = new onSelf(this);
             OpenHelp();
         }
 
         private void BtOnFamilyMember_Click(object sender, RoutedEventArgs e)
         {
-            oS = new onFamilyMember(this);
+            formPage = new onFamilyMember(this);
             OpenHelp();
         }
 
         private void BtImperfectChild_Click(object sender, RoutedEventArgs e)
         {
-            oS = new onImperfectChild(this);
+            formPage = new onImperfectChild(this);
             OpenHelp();
         }
 
         private void StatementFailureProvideInformation_Click(object sender, RoutedEventArgs e)
         {
-            oS = new onFail(this);
+            formPage = new onFail(this);
             OpenHelp();
         }
 
@@ -398,12 +398,12 @@ namespace SPO
             string reportDateStr = GetDefaultDate();
             if (File.Exists(fileName))
             {
-                string reportDateDefaultStr1 = xElement.Element("last_updated").Value;
+                string lastUpdatedStr = xElement.Element("last_updated").Value;
                 
 
                 DateTime reportDateLastUpdated, 
                          reportDateDefault = DateTime.Now;
-                if (DateTime.TryParse(reportDateDefaultStr1, out reportDateLastUpdated))
+                if (DateTime.TryParse(lastUpdatedStr, out reportDateLastUpdated))
                 {
                     // For example, last_updated 15.03.2020 gives 15.03.2019. If last_updated does
                     // not parse, the current date is used without subtracting a year.
@@ -518,20 +518,20 @@ namespace SPO
                 switch ((FormCode)ABtInfo.FormCode)
                 {
                     case FormCode.FormCodeOnSelf:
-                        oS = new onSelf(this);
+                        formPage = new onSelf(this);
                         break;
                     case FormCode.FormCodeFamilyMember:
-                        oS = new onFamilyMember(this);
+                        formPage = new onFamilyMember(this);
                         break;
                     case FormCode.FormCodeOnImperfectChild:
-                        oS = new onImperfectChild(this);
+                        formPage = new onImperfectChild(this);
                         break;
                     case FormCode.FormCodeFail:
-                        oS = new onFail(this);
+                        formPage = new onFail(this);
                         break;
                     // No page is opened, and the method returns null.
                     default:
-                        oS = null;
+                        formPage = null;
 
                         //Unknow
                         MessageBox.Show("Unknow form code!", "Информация", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -540,10 +540,10 @@ namespace SPO
                 progress.DoStep();
 
                 // Load file
-                if (oS != null)
+                if (formPage != null)
                 {
                     this.HideToolBts(false);
-                    onSave = oS as ISave;
+                    onSave = formPage as ISave;
 
                     // Update Form
                     progress.AddMax(onSave.CountPage());
@@ -567,10 +567,10 @@ namespace SPO
                     }
 
                     //update global
-                    ((App)Application.Current).Global.Page = oS as IParentPage;
+                    ((App)Application.Current).Global.Page = formPage as IParentPage;
                 
                     //Navigate
-                    NavigationService.Navigate(oS);
+                    NavigationService.Navigate(formPage);
 
                     //Ready
                     result = new RecentFileInfo(
