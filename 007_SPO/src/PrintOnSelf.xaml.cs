@@ -53,11 +53,11 @@ namespace SPO
                 bool first = false;
                 string[] strArray = s.Split(new char[] { ' ' });
                 int index = 0;
-                string empty = string.Empty;
+                string fitted = string.Empty;
                 TB.Text = string.Empty;
                 while (isTextTrimmed)
                 {
-                    empty = TB.Text;
+                    fitted = TB.Text;
                     if (first)
                     {
                         TB.Text += " ";
@@ -72,7 +72,7 @@ namespace SPO
                 }
                 // Restores the last prefix that fitted, so the block shows only whole words that
                 // fit the width.
-                TB.Text = empty;
+                TB.Text = fitted;
                 // Steps back to the word that caused the overflow; it and every later word are
                 // returned as the remainder for the next line.
                 index--;
@@ -162,16 +162,16 @@ namespace SPO
             // The leading blank lines push the value cells down past the two-line caption in the
             // first cell. Category 2 gets one more line. The values only line up if these counts
             // match the number of lines in the caption.
-            string str1 = "\n\n";
+            string padding = "\n\n";
             if (n == 2)
             {
-                str1 += "\n";
+                padding += "\n";
             }
             List<myCell> List = new List<myCell>();
-            string str2 = string.Empty;
+            string caption = string.Empty;
             if (c == 0)
             {
-                str2 = s + ":\n\n";
+                caption = s + ":\n\n";
                 List.Add(new myCell()
                 {
                     Text = n.ToString(),
@@ -185,22 +185,22 @@ namespace SPO
             {
                 List.Add(new myCell()
                 {
-                    Text = str2 + c.ToString() + ") " + ItemData.ToString(),
+                    Text = caption + c.ToString() + ") " + ItemData.ToString(),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + Const.FormatNumber(ItemData.GetAUD()),
+                    Text = padding + Const.FormatNumber(ItemData.GetAUD()),
                     Align = TextAlignment.Right
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1,
+                    Text = padding,
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + ItemData.PurchaseReason.ToString(),
+                    Text = padding + ItemData.PurchaseReason.ToString(),
                     Align = TextAlignment.Left
                 });
             }
@@ -208,7 +208,7 @@ namespace SPO
             {
                 List.Add(new myCell()
                 {
-                    Text = str2 + c.ToString() + ") " + ItemData.ToString(),
+                    Text = caption + c.ToString() + ") " + ItemData.ToString(),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
@@ -281,16 +281,16 @@ namespace SPO
         /// </summary>
         private int AddLinePart31(TableRowGroup TRG, int c, string s, RealEstateItemData ItemData, REIItemCls ACls, int n)
         {
-            string str1 = "\n\n";
+            string padding = "\n\n";
             if (n == 5)
             {
-                str1 += "\n";
+                padding += "\n";
             }
             List<myCell> List = new List<myCell>();
-            string str2 = string.Empty;
+            string caption = string.Empty;
             if (c == 0)
             {
-                str2 = s + ":\n\n";
+                caption = s + ":\n\n";
                 List.Add(new myCell()
                 {
                     Text = n.ToString(),
@@ -302,27 +302,27 @@ namespace SPO
             {
                 List.Add(new myCell()
                 {
-                    Text = str2 + c.ToString() + ") " + ItemData.GetCol1Str(ACls),
+                    Text = caption + c.ToString() + ") " + ItemData.GetCol1Str(ACls),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + ItemData.GetTOP(),
+                    Text = padding + ItemData.GetTOP(),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + ItemData.Address.ToString(),
+                    Text = padding + ItemData.Address.ToString(),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + ItemData.Area,
+                    Text = padding + ItemData.Area,
                     Align = TextAlignment.Center
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + ItemData.GetContract(),
+                    Text = padding + ItemData.GetContract(),
                     Align = TextAlignment.Left
                 });
             }
@@ -330,7 +330,7 @@ namespace SPO
             {
                 List.Add(new myCell()
                 {
-                    Text = str2 + c.ToString() + ") " + ItemData.GetCol1Str(ACls),
+                    Text = caption + c.ToString() + ") " + ItemData.GetCol1Str(ACls),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
@@ -411,12 +411,12 @@ namespace SPO
         /// </summary>
         private int AddLinePart32(TableRowGroup TRG, int c, string s, CarItemData ItemData, int n)
         {
-            string str1 = "\n\n";
+            string padding = "\n\n";
             List<myCell> List = new List<myCell>();
-            string str2 = string.Empty;
+            string caption = string.Empty;
             if (c == 0)
             {
-                str2 = s + ":\n\n";
+                caption = s + ":\n\n";
                 List.Add(new myCell()
                 {
                     Text = n.ToString(),
@@ -428,17 +428,17 @@ namespace SPO
             {
                 List.Add(new myCell()
                 {
-                    Text = str2 + c.ToString() + ") " + ItemData.GetCarDesc(),
+                    Text = caption + c.ToString() + ") " + ItemData.GetCarDesc(),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + ItemData.GetTOP(),
+                    Text = padding + ItemData.GetTOP(),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
                 {
-                    Text = str1 + ItemData.Vehicle.Registration,
+                    Text = padding + ItemData.Vehicle.Registration,
                     Align = TextAlignment.Left
                 });
             }
@@ -446,7 +446,7 @@ namespace SPO
             {
                 List.Add(new myCell()
                 {
-                    Text = str2 + c.ToString() + ") " + ItemData.GetCarDesc(),
+                    Text = caption + c.ToString() + ") " + ItemData.GetCarDesc(),
                     Align = TextAlignment.Left
                 });
                 List.Add(new myCell()
@@ -513,12 +513,12 @@ namespace SPO
         /// </summary>
         public string GetXPS()
         {
-            string str1 = string.Empty;
+            string xpsFileName = string.Empty;
             if (!this.IsFail)
             {
                 try
                 {
-                    str1 = Const.GetTempDir() + "\\" + Guid.NewGuid().ToString() + ".xps";
+                    xpsFileName = Const.GetTempDir() + "\\" + Guid.NewGuid().ToString() + ".xps";
                     FlowDocument document = this.docViewer.Document as FlowDocument;
                     // The document is taken out of the viewer while it is paginated and
                     // serialized, then put back once the package is written.
@@ -567,17 +567,17 @@ namespace SPO
                     }
                     this.docViewer.Document = document;
                     memoryStream1.Position = 0L;
-                    FileStream fileStream = new FileStream(str1, FileMode.Create, FileAccess.Write);
+                    FileStream fileStream = new FileStream(xpsFileName, FileMode.Create, FileAccess.Write);
                     memoryStream1.WriteTo(fileStream);
                     fileStream.Close();
                     memoryStream1.Close();
                 }
                 catch
                 {
-                    str1 = string.Empty;
+                    xpsFileName = string.Empty;
                 }
             }
-            return str1;
+            return xpsFileName;
         }
     }
     public class myCell
