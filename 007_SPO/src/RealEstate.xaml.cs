@@ -719,44 +719,44 @@ namespace SPO
         /// <returns></returns>
         public string GetHeader(Print2 print2)
         {
-            string PrintResult = string.Empty;
-            PrintResult += "<!--header part3.1-->\n";
+            string html = string.Empty;
+            html += "<!--header part3.1-->\n";
             // Mid-table, the span that is still open is closed before the page break.
             if (!IsFirst)
             {
-                PrintResult += CheckRowSpan(true);
+                html += CheckRowSpan(true);
             }
-            PrintResult += print2.div(htmlAlignType.center, print2.PaddingPageHeader, print2.ClassNameHeaderTable);
-            PrintResult += "<h3>Раздел 3. Сведения об имуществе";
-            PrintResult += print2.GetContinueSectionTop(Section, print2.SectionCount, "Countinue");
-            PrintResult += "</h3>\n";
-            PrintResult += "<h4>3.1. Недвижимое имущество</h4>\n";
+            html += print2.div(htmlAlignType.center, print2.PaddingPageHeader, print2.ClassNameHeaderTable);
+            html += "<h3>Раздел 3. Сведения об имуществе";
+            html += print2.GetContinueSectionTop(Section, print2.SectionCount, "Countinue");
+            html += "</h3>\n";
+            html += "<h4>3.1. Недвижимое имущество</h4>\n";
 
-            PrintResult += print2.div();
-            PrintResult += print2.table(true, true, "100%");
-            PrintResult += "<tr>\n";
-            PrintResult += print2.td("N<br>п/п", htmlAlignType.center, 0, width) + "\n";
-            PrintResult += print2.td("Вид и наименование<br>имущества", htmlAlignType.center, 0, (width * 4)) + "\n";
-            PrintResult += print2.td("Вид собственности<sup>1</sup>", htmlAlignType.center, 0, (width * 4)) + "\n";
-            PrintResult += print2.td("Местонахождение<br>(адрес)", htmlAlignType.center, 0, (width * 4)) + "\n";
-            PrintResult += print2.td("Площадь<br>(кв.м)", htmlAlignType.center, 0, (width * 2)) + "\n";
-            PrintResult += print2.td("Основание<br>приобретения и<br>источник средств<sup>2</sup>", htmlAlignType.center, 0, (width * 5)) + "\n";
-            PrintResult += "</tr>\n";
-            PrintResult += "<tr>\n";
-            PrintResult += print2.td("1", htmlAlignType.center, 0, width) + "\n";
-            PrintResult += print2.td("2", htmlAlignType.center, 0, (width * 4)) + "\n";
-            PrintResult += print2.td("3", htmlAlignType.center, 0, (width * 4)) + "\n";
-            PrintResult += print2.td("4", htmlAlignType.center, 0, (width * 4)) + "\n";
-            PrintResult += print2.td("5", htmlAlignType.center, 0, (width * 2)) + "\n";
-            PrintResult += print2.td("6", htmlAlignType.center, 0, (width * 5)) + "\n";
-            PrintResult += "</tr>\n";
+            html += print2.div();
+            html += print2.table(true, true, "100%");
+            html += "<tr>\n";
+            html += print2.td("N<br>п/п", htmlAlignType.center, 0, width) + "\n";
+            html += print2.td("Вид и наименование<br>имущества", htmlAlignType.center, 0, (width * 4)) + "\n";
+            html += print2.td("Вид собственности<sup>1</sup>", htmlAlignType.center, 0, (width * 4)) + "\n";
+            html += print2.td("Местонахождение<br>(адрес)", htmlAlignType.center, 0, (width * 4)) + "\n";
+            html += print2.td("Площадь<br>(кв.м)", htmlAlignType.center, 0, (width * 2)) + "\n";
+            html += print2.td("Основание<br>приобретения и<br>источник средств<sup>2</sup>", htmlAlignType.center, 0, (width * 5)) + "\n";
+            html += "</tr>\n";
+            html += "<tr>\n";
+            html += print2.td("1", htmlAlignType.center, 0, width) + "\n";
+            html += print2.td("2", htmlAlignType.center, 0, (width * 4)) + "\n";
+            html += print2.td("3", htmlAlignType.center, 0, (width * 4)) + "\n";
+            html += print2.td("4", htmlAlignType.center, 0, (width * 4)) + "\n";
+            html += print2.td("5", htmlAlignType.center, 0, (width * 2)) + "\n";
+            html += print2.td("6", htmlAlignType.center, 0, (width * 5)) + "\n";
+            html += "</tr>\n";
             // After a page break the next block must repeat the group title and its number cell.
             if (!IsFirst)
             {
                 IsFirst = true;
             }
 
-            return PrintResult;
+            return html;
         }
 
         /// <summary>
@@ -765,24 +765,24 @@ namespace SPO
         /// </summary>
         private string CheckRowSpan(bool flag)
         {
-            string PrintResult = String.Empty;
+            string result = String.Empty;
             if (NeedSetRowSpan)
             {
                 if (flag)
                     count_row_span--;
-                PrintResult += SetRowSpan(PrintResult, LastRowSpanId, count_row_span);
+                result += SetRowSpan(result, LastRowSpanId, count_row_span);
                 NeedSetRowSpan = false;
             }
-            return PrintResult;
+            return result;
         }
 
         public string GetFooter(Print2 print2)
         {
-            string PrintResult = string.Empty;
-            PrintResult += print2.table(false);
-            PrintResult += print2.div();
-            PrintResult += "<!--footer part3.1-->\n";
-            return PrintResult;
+            string html = string.Empty;
+            html += print2.table(false);
+            html += print2.div();
+            html += "<!--footer part3.1-->\n";
+            return html;
         }
 
         /// <summary>
