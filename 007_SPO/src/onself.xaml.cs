@@ -403,7 +403,7 @@ namespace SPO
                 // A GUID name keeps concurrent or repeated prints from colliding in the temp
                 // directory.
                 string fileName = tmp_dir + "\\" + Guid.NewGuid().ToString() + ".xml";
-                if (GetXml(fileName, 1))//1 - Тип справки, по которой будем печатать xsl
+                if (GetXml(fileName, (int)FormCode.fReferOnFL))//Тип справки, по которой будем печатать xsl
                 {
                     PrintOnSelf pfs = new PrintOnSelf(new PrintInfo()
                                 {
