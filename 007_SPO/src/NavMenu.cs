@@ -74,7 +74,7 @@ namespace SPO
           else
           {
 
-            //Формируем familyNavMenu
+            //Формируем AItem.MainNavMenu
 
             AItem.MainNavMenu = new NavMenu();
             AItem.MainNavMenu.ParentMenu = this;
