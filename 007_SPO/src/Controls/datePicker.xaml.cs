@@ -520,8 +520,8 @@ namespace SPO.Controls
                             // point is still ahead of the current moment, the person is under 18.
                             // For example, a birth date of 15.03.2010 gives 15.03.2028, which is
                             // later than any moment before that day, so the hint is added.
-                            DateTime minus18Years = SelectedDate.Value.AddYears(ageFilter);
-                            if (minus18Years > DateTime.Now)
+                            DateTime eighteenthBirthday = SelectedDate.Value.AddYears(ageFilter);
+                            if (eighteenthBirthday > DateTime.Now)
                                 TextDateOnChangedHint.AppendWith(TextAgeLess18YearErrror, NewLineForCheck);
                         }
                         if (item == DateCheckMessage.AgeMore18YearToFixDayHint)
@@ -531,9 +531,9 @@ namespace SPO.Controls
                             // that date. For example, a birth date of 01.06.2005 with DateCheck
                             // 31.12.2023 gives 01.06.2023 < 31.12.2023, so the hint is added. If
                             // DateCheck is null, the check is skipped.
-                            DateTime minus18Years = SelectedDate.Value.AddYears(ageFilter);
+                            DateTime eighteenthBirthday = SelectedDate.Value.AddYears(ageFilter);
                             if (DateCheck != null)
-                                if (minus18Years < DateCheck)
+                                if (eighteenthBirthday < DateCheck)
                                     TextDateOnChangedHint.AppendWith(TextAgeMore18YearErrror, NewLineForCheck);
                         }
                     }
