@@ -213,9 +213,9 @@ namespace SPO.Controls
             if (!string.IsNullOrEmpty(TB_input.Text))
                 if (TB_input.Text[0] != char.ToUpper(TB_input.Text[0]))
                 {
-                    var X = TB_input.CaretIndex;
+                    var caretIndex = TB_input.CaretIndex;
                     TB_input.Text = StringHelper.GetFirstSymbolUpper(TB_input.Text);
-                    TB_input.CaretIndex = X;
+                    TB_input.CaretIndex = caretIndex;
                 }
         }
     }
