@@ -16,12 +16,12 @@ namespace SPO.GroupControls
     /// </summary>
     public partial class BasePurchase : UserControl
     {
+        private GlobalData gData;
         /// <summary>
         /// Decides whether Data reads and writes the registration certificate fields. Only the
         /// IsShowRegNum setter changes it. ShowHideRegNum toggles only the IsRegNumber visibility,
         /// not this field.
         /// </summary>
-        private GlobalData gData;
         private bool isRegNum = false;
         /// <summary>
         /// These hold the last widths passed to col2width and col3width. Both start at 0, so line1
