@@ -58,7 +58,7 @@ namespace SPO.GroupControls
 		
 			// Setting IsChecked to false raises only Unchecked, which has no handlers, so this
 			// clears the buttons without changing matchesActualAddress.
-			SetRadiobtnCheked(-1);
+			SetRadiobtnCheked((int)MatchesAddressActualResidence.None);
 		}
 
 		public void Init(SPO.Main.GlobalData AGlobalData)
@@ -412,11 +412,11 @@ namespace SPO.GroupControls
 			}
 			set
 			{
-				// GetHashCode on an int-based enum returns its underlying value. The switch in
-				// SetStatusMatchesAddressToReg therefore relies on MatchesPermanentReg,
-				// MatchesTemporaryReg and NotMatchesReg being 0, 1 and 2. Any other value, None
-				// included, takes the default case. The radio buttons are not touched here, so the
-				// Checked handlers can call this without looping.
+				// GetHashCode on an int-based enum returns its underlying value, which the switch in
+				// SetStatusMatchesAddressToReg compares with MatchesPermanentReg, MatchesTemporaryReg
+				// and NotMatchesReg. Any other value, None included, takes the default case. The
+				// radio buttons are not touched here, so the Checked handlers can call this without
+				// looping.
 				SetStatusMatchesAddressToReg(value.GetHashCode());
 			}
 		}
@@ -425,13 +425,13 @@ namespace SPO.GroupControls
 		{
 			switch (value)
 			{
-				case 0:
+				case (int)MatchesAddressActualResidence.MatchesPermanentReg:
 					MatchesPermanentReg.IsChecked = true;
 					break;
-				case 1:
+				case (int)MatchesAddressActualResidence.MatchesTemporaryReg:
 					MatchesTemporaryReg.IsChecked = true;
 					break;
-				case 2:
+				case (int)MatchesAddressActualResidence.NotMatchesReg:
 					NotMatchesRegs.IsChecked = true;
 					break;
 				default:
@@ -441,25 +441,25 @@ namespace SPO.GroupControls
 		}
 
 		/// <summary>
-		/// Cases 0 and 1 copy a registration, so the grid is disabled and the tab counts as valid.
-		/// Case 2 enables the grid and validates what it holds. A change notification is always
-		/// raised.
+		/// The two matching cases copy a registration, so the grid is disabled and the tab counts as
+		/// valid. NotMatchesReg enables the grid and validates what it holds. A change notification
+		/// is always raised.
 		/// </summary>
 		private void SetStatusMatchesAddressToReg(int value)
 		{
 			switch (value)
 			{
-				case 0:
+				case (int)MatchesAddressActualResidence.MatchesPermanentReg:
 					matchesActualAddress = MatchesAddressActualResidence.MatchesPermanentReg;
 					addrSysActualResidence.IsEnabled = false;
 					HideImgAttention();
 					break;
-				case 1:
+				case (int)MatchesAddressActualResidence.MatchesTemporaryReg:
 					matchesActualAddress = MatchesAddressActualResidence.MatchesTemporaryReg;
 					addrSysActualResidence.IsEnabled = false;
 					HideImgAttention();
 					break;
-				case 2:
+				case (int)MatchesAddressActualResidence.NotMatchesReg:
 					matchesActualAddress = MatchesAddressActualResidence.NotMatchesReg;
 					addrSysActualResidence.IsEnabled = true;
 					ValidateActualAddress();
@@ -662,7 +662,7 @@ namespace SPO.GroupControls
 			// If the actual residence was marked as matching the permanent registration, that
 			// choice is reset to None, which disables the actual residence grid and shows its
 			// warning mark.
-			if (MatchesPermanentReg.IsChecked!=null)if (MatchesPermanentReg.IsChecked.Value)	{MatchesActualAddressEx = MatchesAddressActualResidence.None; SetRadiobtnCheked(-1);}
+			if (MatchesPermanentReg.IsChecked!=null)if (MatchesPermanentReg.IsChecked.Value)	{MatchesActualAddressEx = MatchesAddressActualResidence.None; SetRadiobtnCheked((int)MatchesAddressActualResidence.None);}
 			MatchesPermanentReg.IsChecked = false;
 			// Both registrations cannot be missing at once. Unchecking the temporary box here runs
 			// ChBoxMissingTemporaryReg_Unchecked, which re-enables and re-validates the temporary
@@ -698,7 +698,7 @@ namespace SPO.GroupControls
 		{
 			addrSysTemporaryReg.IsEnabled = false;
 			MatchesTemporaryReg.IsEnabled = false;
-			if (MatchesTemporaryReg.IsChecked!=null) if (MatchesTemporaryReg.IsChecked.Value) { MatchesActualAddressEx = MatchesAddressActualResidence.None; SetRadiobtnCheked(-1); }
+			if (MatchesTemporaryReg.IsChecked!=null) if (MatchesTemporaryReg.IsChecked.Value) { MatchesActualAddressEx = MatchesAddressActualResidence.None; SetRadiobtnCheked((int)MatchesAddressActualResidence.None); }
 			MatchesTemporaryReg.IsChecked = false;
 			if (ChBoxMissingResidence.IsChecked!=null) if (ChBoxMissingResidence.IsChecked.Value) { ChBoxMissingResidence.IsChecked = false; }
 			HideImgAttentionTemporaryReg();
