@@ -165,17 +165,17 @@ namespace SPO.Main
         /// <param name="afterAddress">Текст после адреса (при наличии фактического адреса)</param>
         private string GetActualAddress(int MatchesActualAddress, string beforeAddress, string afterAddress)
         {
-            if (MatchesActualAddress == 0)
+            if (MatchesActualAddress == (int)GroupControls.MatchesAddressActualResidence.MatchesPermanentReg)
             {
                 return string.Format("{0}Адрес фактического проживания совпадает с адресом постоянной регистрации{1}",
                     beforeAddress, afterAddress);
             }
-            else if (MatchesActualAddress == 1)
+            else if (MatchesActualAddress == (int)GroupControls.MatchesAddressActualResidence.MatchesTemporaryReg)
             {
                 return string.Format("{0}Адрес фактического проживания совпадает с адресом временной регистрации{1}",
                     beforeAddress, afterAddress);
             }
-            else if (MatchesActualAddress == 2)
+            else if (MatchesActualAddress == (int)GroupControls.MatchesAddressActualResidence.NotMatchesReg)
             {
                 // The indexes are reordered so the text reads before + address + after, e.g. "
                 // (Адрес фактического проживания: X)".
