@@ -151,7 +151,7 @@ namespace SPO.GroupControls
         private void type_onSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             SPO.Controls.comboBox TypeForSelect = sender as SPO.Controls.comboBox;
-            string Object = string.Empty;
+            string typeName = string.Empty;
             if (TypeForSelect != null)
             {
                 // The selected item may be a ComboBoxItem or a plain string, such as the strings
@@ -159,14 +159,14 @@ namespace SPO.GroupControls
                 if (TypeForSelect.SelectedItem is ComboBoxItem)
                 {
                     ComboBoxItem item = (ComboBoxItem)TypeForSelect.SelectedItem;
-                    Object = (string)item.Content;
+                    typeName = (string)item.Content;
                 }
                 else
-                    Object = (string)TypeForSelect.SelectedItem;
+                    typeName = (string)TypeForSelect.SelectedItem;
             }
             // Rooms is enabled only for this exact string. While Rooms is disabled, textBox
             // coercion also switches off its validation and error flag.
-            IsRoomsEnabled = TypeForSelect != null && Object == "Квартира";
+            IsRoomsEnabled = TypeForSelect != null && typeName == "Квартира";
         }
 
 
