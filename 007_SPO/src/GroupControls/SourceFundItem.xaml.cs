@@ -156,14 +156,13 @@ namespace SPO.GroupControls
       get
       {
         // A new snapshot on each read; changing it does not touch the controls.
-        SourceOfFundItemData res = new SourceOfFundItemData()
+        return new SourceOfFundItemData()
           {
             Text = source.Text,
             TextIndex = source.SelectedIndex,
             ReceivedAmount = TB_LB_recivedAmount.Text,
             ReceivedName = TB_LB_recivedName.Text
           };
-        return res;
       }
       set
       {
