@@ -159,10 +159,10 @@ namespace SPO.HTML
             var table = builder.Create("table", current).Style("margin-top", "20px");
             // The date printed is the moment of rendering, not a date stored in the model.
             DateTime now = DateTime.Now;
-            var fZero = "dd MMMM yyyy г.";
+            var dateFormat = "dd MMMM yyyy г.";
             var dtfi = new System.Globalization.CultureInfo("ru-ru");
             var tr = builder.Create("tr", table);
-            builder.Create("td", tr).Class("Center").Class("BorderBottom").Style("width", "175px").InnerText(now.ToString(fZero, dtfi));
+            builder.Create("td", tr).Class("Center").Class("BorderBottom").Style("width", "175px").InnerText(now.ToString(dateFormat, dtfi));
             builder.Create("td", tr);
             builder.Create("td", tr).Style("width", "400px").Style("height", "60px").Class("BorderBottom").Class("BorderTop").Class("BorderLeft").Class("BorderRight");
             tr = builder.Create("tr", table);
