@@ -86,7 +86,7 @@ namespace SPO.HTML
             // The width of the lead-in cell is subtracted so the first piece fits beside it; Trim
             // is expected to return at least one element, since arr[0] is read unguarded.
             string[] arr = Trimmer.Trim(Model.FailData.GetReason(), Settings.PageWidth - width);
-            builder.Create("td", tr).InnerText("в связи с тем, что").Style("width", "125px");
+            builder.Create("td", tr).InnerText("в связи с тем, что").Style("width", width + "px");
             builder.Create("td", tr).InnerText(arr[0].ToHTML()).Class("BorderBottom");
             tr = builder.Create("tr", table);
             builder.Create("td", tr).Style("width", width + "px");
