@@ -20,13 +20,13 @@ namespace SPO.Logic
             DateTime? dateOldPassport = GetDateOldPassport(m);
             if (dateBirthDay.HasValue && datePassport.HasValue)
             {
-                DateTime time = dateBirthDay.Value.AddYears(14);
+                DateTime passportAgeDate = dateBirthDay.Value.AddYears(14);
                 // Birth-date error and under-14 error exclude each other, as in the base rule.
                 if (datePassport.Value < dateBirthDay.Value)
                 {
                     source.Add("Дата выдачи паспорта не может быть меньше даты рождения (Сведения о себе)");
                 }
-                else if (time > datePassport.Value)
+                else if (passportAgeDate > datePassport.Value)
                 {
                     source.Add("Разница между датой рождения и датой выдачи паспорта должна составлять не менее 14 лет (Сведения о себе)");
                 }

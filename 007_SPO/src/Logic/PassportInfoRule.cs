@@ -58,14 +58,14 @@ namespace SPO.Logic
             {
                 // Example: born 2000-05-10 gives 2014-05-10; a passport issued on that day passes,
                 // one issued a day earlier is flagged.
-                DateTime time = dateBirthDay.Value.AddYears(14);
+                DateTime passportAgeDate = dateBirthDay.Value.AddYears(14);
                 // The under-14 check sits in the else branch, so a date before birth gives only
                 // that one message.
                 if (datePassport.Value < dateBirthDay.Value)
                 {
                     source.Add("Дата выдачи паспорта не может быть меньше даты рождения");
                 }
-                else if (time > datePassport.Value)
+                else if (passportAgeDate > datePassport.Value)
                 {
                     source.Add("Разница между датой рождения и датой выдачи паспорта должна составлять не менее 14 лет");
                 }
