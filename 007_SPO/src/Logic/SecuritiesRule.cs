@@ -43,12 +43,12 @@ namespace SPO.Logic
             }
             // The query is lazy, so each Count and the loop below re-run the filter over
             // securities.
-            IEnumerable<InformationSecurities2Data> enumerable3 = from s in securities
+            IEnumerable<InformationSecurities2Data> nonActSecurities = from s in securities
                 where s.TypeTransactionIndex != IOEItemData.TypeTransactions.Action.GetHashCode()
                 select s.SecuritiesInfo;
-            if (((enumerable3.Count<InformationSecurities2Data>() > 0) && (items.Count<IS51ItemData>() == 0)) && (otherSecurities.Count<IS52ItemData>() > 0))
+            if (((nonActSecurities.Count<InformationSecurities2Data>() > 0) && (items.Count<IS51ItemData>() == 0)) && (otherSecurities.Count<IS52ItemData>() > 0))
             {
-                using (IEnumerator<InformationSecurities2Data> enumerator = enumerable3.GetEnumerator())
+                using (IEnumerator<InformationSecurities2Data> enumerator = nonActSecurities.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
