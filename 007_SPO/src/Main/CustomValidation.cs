@@ -118,7 +118,7 @@ namespace SPO.Main
         /// <param name="e">аргументы</param>
         private void OnlyCharEngDigitPasteHandler(object sender, DataObjectPastingEventArgs e)
         {
-            // The paste pattern also allows whitespace, which the typing pattern at 130 does not.
+            // The paste pattern also allows whitespace, which the typing pattern below does not.
             // A pasted "Ab 12" is accepted, but typing a space is blocked.
             string pattern = "^([0-9]|[а-я]|[А-Я]|[a-z]|[A-Z]|-|\\s)*$";
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
@@ -156,7 +156,8 @@ namespace SPO.Main
             DataObject.AddPastingHandler(Item.obj, FloatMax100PasteHandler);
 
             // The comparison uses the runtime type's short name, so a subclass of
-            // SPO.Controls.textBox takes the else branch and gets the base event instead.
+            // SPO.Controls.textBox takes the else branch; both branches subscribe the same
+            // UIElement event.
             if (Item.obj.GetType().Name == "textBox")
             {
                 (Item.obj as SPO.Controls.textBox).PreviewLostKeyboardFocus += FloatMoreZeroPreviewLostKeyboardFocus;
@@ -373,7 +374,8 @@ namespace SPO.Main
         /// <param name="e">аргументы</param>
         private void OnlyCharAndEngPasteHandler(object sender, DataObjectPastingEventArgs e)
         {
-            // Same as 304 with Latin letters added. Whitespace is allowed only on paste.
+            // Same as the OnlyChar paste pattern with Latin letters added. Whitespace is allowed
+            // only on paste.
             string pattern = "^([а-я]|[А-Я]|[a-z]|[A-Z]|-|\\s)*$";
             string obj = e.SourceDataObject.GetData(DataFormats.Text) as string;
             if (obj == null || !Regex.Match(obj, pattern).Success)
@@ -488,8 +490,8 @@ namespace SPO.Main
         private string PreperaDate(string s)
         {
             // Pads up to length 8, so a year of 2 digits results. A zero is never doubled, which
-            // keeps day and month from becoming "00". Example: "3" -> "30.10.01", "0" ->
-            // "01.10.01", "12.0" -> "12.01.01". Strings of length 3 or 6 get "0" through the
+            // keeps day and month from becoming "00". Example: "3" -> "30.01.01", "0" ->
+            // "01.01.01", "12.0" -> "12.01.01". Strings of length 3 or 6 get "0" through the
             // default branch.
             while (s.Length < 8)
             {
