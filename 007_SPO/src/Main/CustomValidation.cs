@@ -546,7 +546,7 @@ namespace SPO.Main
      bool result = true;
      try
      {
-       DateTime dt = DateTime.Parse(s);
+       DateTime.Parse(s);
      }
      catch
      {
