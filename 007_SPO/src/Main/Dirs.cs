@@ -619,8 +619,8 @@ namespace SPO.Main
 		private IEnumerable<Item2Prop> typeIncome;
 		public IEnumerable<Item2Prop> TypeIncome
 		{
-			// This is the last list filled by the same Load call; it is assigned before WhoseData,
-			// since Load follows alphabetical order rather than the field order here.
+			// This is the last list declared here, not the last one Load fills: it is assigned
+			// before WhoseData, since Load follows alphabetical order rather than the field order.
 			get
 			{
 				if (this.typeIncome == null) throw new Exception("Справочник TypeIncome не найден."); 
