@@ -198,7 +198,7 @@ namespace SPO.Main
     }
 
     /// <summary>
-    /// string ключ, строковое значение и пол
+    /// int ключ, строковое значение и пол
     /// </summary>
     public class Item3PropString : DirItem
     {
