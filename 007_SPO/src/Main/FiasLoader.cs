@@ -30,7 +30,7 @@ namespace SPO.Main
             {
                 // Interlocked because file tasks finish on pool threads and may report at once.
                 // The step only advances while someone is subscribed.
-                var precent = m_Total > 0 ? (int) ((Interlocked.Increment(ref m_Step)*100)/m_Total) : 0;
+                var precent = m_Total > 0 ? (Interlocked.Increment(ref m_Step)*100)/m_Total : 0;
                 var args = new ProgressChangedEventArgs(precent, null);
                 handler(null, args);
             }
