@@ -1020,15 +1020,15 @@ namespace SPO.Print
                         {
                             if (i == 1)
                             {
-                                ((dynamic)val).innerText = "Продолжение на следующей странице";
+                                val.innerText = "Продолжение на следующей странице";
                             }
                             else if (iDic.Value.SectionPagesCount == 2 && i == 2)
                             {
-                                ((dynamic)val).innerText = "Продолжение";
+                                val.innerText = "Продолжение";
                             }
                             else
                             {
-                                ((dynamic)val).innerText = string.Format("Продолжение {0}", (i - 1).ToString());
+                                val.innerText = string.Format("Продолжение {0}", (i - 1).ToString());
                             }
                         }
                     }
