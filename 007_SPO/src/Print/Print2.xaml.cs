@@ -1286,11 +1286,9 @@ namespace SPO.Print
         /// </summary>
         public string GetContinueSectionTop(SectionType typeSection, int indexSection,  string classelement= "Countinue")
         {
-            string ret =  "<div class=\"" + classelement + "\">" + 
+            return "<div class=\"" + classelement + "\">" + 
                 "<div id=\"" + string.Format("{0}_{1}", typeSection.ToString(), indexSection.ToString()) + "\" style=\"vertical-align:bottom;\">" +
                 "</div></div>";
-            
-            return ret;
         }
 
         private void GetInfoFooter(TagBuilder builder, HtmlTableCol c2)
@@ -1579,8 +1577,7 @@ namespace SPO.Print
                 {
                     gZipStream.Write(data, 0, data.Length);
                 }
-                string result = Convert.ToBase64String(ms.ToArray());
-                return result;
+                return Convert.ToBase64String(ms.ToArray());
             }
         }
 
