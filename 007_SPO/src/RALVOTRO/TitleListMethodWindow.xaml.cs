@@ -27,9 +27,8 @@ namespace SPO
         /// </summary>
         public int GetMethodId()
         {
-            // Fixed per window type; the value 1 identifies this title-list method.
-            const int methodId = 1;
-            return methodId;
+            // Fixed per window type.
+            return (int)MethodList.TitleList;
         } 
     }
 }
