@@ -147,9 +147,9 @@ namespace SPO.TitleList
         public EventHandler<Main.OnChangeDate> onChangeDate;
 
 
-        private string secondNamebuffer1 = string.Empty;
+        private string firstNamebuffer1 = string.Empty;
         private string thirdNamebuffer1 = string.Empty;
-        private string secondNamebuffer2 = string.Empty;
+        private string firstNamebuffer2 = string.Empty;
         private string thirdNamebuffer2 = string.Empty;
         /// <summary>
         /// Text is saved into one buffer pair and restored from the other, so each sex keeps the
@@ -160,24 +160,24 @@ namespace SPO.TitleList
         {
             if (this.SelectedSex.Value == true)
             {
-                this.secondNamebuffer1 = this.name.Text;
+                this.firstNamebuffer1 = this.name.Text;
                 this.thirdNamebuffer1 = this.patronymic.Text;
             }
             else
             {
-                this.secondNamebuffer2 = this.name.Text;
+                this.firstNamebuffer2 = this.name.Text;
                 this.thirdNamebuffer2 = this.patronymic.Text;
             }
             // The lists are refilled for the new sex before the saved text is put back.
             SwitchNames();
             if (this.SelectedSex.Value == false)
             {
-                this.name.Text = this.secondNamebuffer1;
+                this.name.Text = this.firstNamebuffer1;
                 this.patronymic.Text = this.thirdNamebuffer1;
             }
             else
             {
-                this.name.Text = this.secondNamebuffer2;
+                this.name.Text = this.firstNamebuffer2;
                 this.patronymic.Text = this.thirdNamebuffer2;
             }
             this.IsChanged = true;
