@@ -71,8 +71,8 @@ namespace SPO.TitleList
                 OnSelectedPlaceWorkIsHaveWork(sender, new IsHaveWorkEventArgs { IsHaveWork = IsHaveWork.Value });
             }
             ShowHideAvailable(IsHaveWork.Value);
-            // The two ShowHidePublicService calls here use different conditions, IsRelative and
-            // then IsOnMember; the later call decides the final row state.
+            // The two ShowHidePublicService calls here use different conditions, IsOnMember (in
+            // ShowHideAvailable) and then IsRelative; the later call decides the final row state.
             ShowHidePublicService(IsHaveWork.Value && IsRelative);
         }
 
