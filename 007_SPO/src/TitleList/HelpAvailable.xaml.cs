@@ -126,7 +126,7 @@ namespace SPO.TitleList
         {
             if (sender == period_from || sender == period_to)
             {
-                bool et = true;
+                bool periodValid = true;
                 if (period_from.SelectedDate != null)
                     if (period_to.SelectedDate != null)
                         if (period_from.SelectedDate > period_to.SelectedDate)
@@ -134,9 +134,9 @@ namespace SPO.TitleList
                             MessageBox.Show("Дата начала отчетного периода, не может быть больше даты окончания отчетного периода", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                             period_from.SelectedDate = dt_period_from;
                             period_to.SelectedDate = dt_period_to;
-                            et = false;
+                            periodValid = false;
                         }
-                if (et)
+                if (periodValid)
                 {
                 if (onChangePeriod != null)
                     onChangePeriod(this, new OnChangePeriod()
