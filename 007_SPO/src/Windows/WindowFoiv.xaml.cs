@@ -39,7 +39,7 @@ namespace SPO.Windows
         }
 
         /// <summary>
-        /// Загрузить дерево списка должностей.
+        /// Загрузить дерево списка организаций.
         /// </summary>
         /// <param name="list"></param>
         private void LoadTree(List<Foiv> list)
@@ -100,7 +100,7 @@ namespace SPO.Windows
         }
 
         /// <summary>
-        /// Получение должности из всего списка по ID
+        /// Получение организации из всего списка по ID
         /// </summary>
         /// <param name="list"></param>
         /// <param name="id"></param>
@@ -156,7 +156,7 @@ namespace SPO.Windows
                 // Re-enabled by its callers (Enter in the box, Find) after this returns.
                 textBox.IsEnabled = false;
 
-                //Поиск должностей
+                //Поиск организаций
                 {
                     m_listSelectAll = new List<Foiv>();
                     // Returns null, not an empty list, when nothing matches.
@@ -219,7 +219,7 @@ namespace SPO.Windows
         }
 
         /// <summary>
-        /// Получение должности из всего списка по ID
+        /// Получение организации из всего списка по ID
         /// </summary>
         /// <param name="list"></param>
         /// <param name="idPaernt"></param>
@@ -242,7 +242,7 @@ namespace SPO.Windows
         }
 
         /// <summary>
-        /// Получить список должностей содержащих Contains
+        /// Получить список организаций, содержащих Contains
         /// </summary>
         /// <param name="list"></param>
         /// <param name="contains"></param>
