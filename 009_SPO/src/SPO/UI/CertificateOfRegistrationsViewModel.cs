@@ -100,7 +100,7 @@ namespace SPO.UI
                 sourceCertificateOfRegistrationItemViewModel.Clear();
                 Item.Items.Remove(e.Item);
                 foreach (var x in Item.Items)
-                    AddItemDataViewModel(x as CertificateOfRegistrationItem);
+                    AddItemDataViewModel(x);
             }
         }
 
