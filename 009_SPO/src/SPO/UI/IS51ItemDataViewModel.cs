@@ -376,7 +376,7 @@ namespace SPO.UI {
 				try {
 					if (decimal.TryParse(this.NominalCost, out rawSum) &&
 					  decimal.TryParse(this.Count, out rawCount)) {
-						var capital = (decimal)Item.AuthorizedCapital.GetTotal();
+						var capital = Item.AuthorizedCapital.GetTotal();
 						if (capital != 0m) {
 							share_of_the = (rawSum * rawCount / capital) * 100m;
 						}
@@ -412,7 +412,7 @@ namespace SPO.UI {
 					if (!string.IsNullOrWhiteSpace(this.SharePercentage))
 						share_of_the = Convert.ToDecimal(this.SharePercentage);
 				}
-				decimal capital = (decimal)Item.AuthorizedCapital.GetTotal();
+				decimal capital = Item.AuthorizedCapital.GetTotal();
 				if (capital != 0m) {
 					newIS51SumConverted = (share_of_the) / 100m * capital;
 					rawSum = Const.FormatNumber(newIS51SumConverted,2);
