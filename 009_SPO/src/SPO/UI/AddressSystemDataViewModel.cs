@@ -433,7 +433,7 @@ namespace SPO.UI
         {
             get
             {
-                var s = IsAdditionalInfoControlEnabled &&
+                return IsAdditionalInfoControlEnabled &&
                         IsApartmentControlEnabled &&
                         IsAreaNumberControlEnabled &&
                         IsBuildingNumberControlEnabled &&
@@ -441,8 +441,6 @@ namespace SPO.UI
                         IsHouseNumberControlEnabled &&
                         IsIndexControlEnabled &&
                         IsObjectNumberControlEnabled;
-
-                return s;
             }
             set
             {
