@@ -19,16 +19,12 @@ namespace SPO
     public class Const
     {
         /// <summary>
-        /// Returns the creation time of the executing assembly's file; the initial DateTime.Now is
-        /// always overwritten and never returned.
+        /// Returns the creation time of the executing assembly's file.
         /// </summary>
         public static DateTime GetDateCreateAssembly()
         {
-            DateTime dt = DateTime.Now;
-
             string filePath = Assembly.GetExecutingAssembly().Location;
-            dt = File.GetCreationTime(filePath);
-            return dt;
+            return File.GetCreationTime(filePath);
         }
 
         /// <summary>
