@@ -861,8 +861,7 @@ namespace SPO.UI
         /// </summary>
         public bool Eof()
         {
-            bool isLast = blockIndex > 3;
-            return isLast;
+            return blockIndex > 3;
         }
 
 
