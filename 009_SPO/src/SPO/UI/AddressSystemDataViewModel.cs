@@ -512,11 +512,11 @@ namespace SPO.UI
 
         #region Country property
 
-        private event Action dv;
+        private event Action countryChanged;
         public event Action OnCountryChanged
         {
-            add { dv += value; }
-            remove { dv -= value; }
+            add { countryChanged += value; }
+            remove { countryChanged -= value; }
         }
 
         /// <summary>
@@ -546,8 +546,8 @@ namespace SPO.UI
 
                 // OnCountryChanged fires on every write, including the one that clears the
                 // country.
-                if (dv != null)
-                    dv();
+                if (countryChanged != null)
+                    countryChanged();
 
                 IsModifed = true;
             }
