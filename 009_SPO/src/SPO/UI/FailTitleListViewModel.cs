@@ -73,12 +73,12 @@ namespace SPO.UI
             // Builds the list of position type names in the same order as the combo box source, so
             // the stored name maps to a selected index. A name not in the list gives -1, meaning
             // nothing selected.
-            List<string> sss = new List<string>();
+            List<string> positionTypeNames = new List<string>();
             foreach (Item2Prop typeOfPosition in Globals.DataSetSprs.TypeOfPositions)
             {
-                sss.Add(typeOfPosition.Value);    
+                positionTypeNames.Add(typeOfPosition.Value);    
             }
-            positionTypeIndex = sss.IndexOf(PositionType);
+            positionTypeIndex = positionTypeNames.IndexOf(PositionType);
         }
 
         /// <summary>
@@ -1084,16 +1084,16 @@ namespace SPO.UI
             {
                 for (int i = 0; i < failData.AdditionalMaterialsList.Count; i++)
                 {
-                    string i_headr_5val_ch = string.Format("{0}. {1}", failData.AdditionalMaterialsList[i].Num, failData.AdditionalMaterialsList[i].Document);
+                    string materialLine = string.Format("{0}. {1}", failData.AdditionalMaterialsList[i].Num, failData.AdditionalMaterialsList[i].Document);
                     if (i == failData.AdditionalMaterialsList.Count - 1)
                     {
                         tr = builder.Create("tr", tab);
-                        builder.Create("td", tr).Attribute("colspan", "2").InnerText(i_headr_5val_ch.ToHTML()).Class("BorderBottom");
+                        builder.Create("td", tr).Attribute("colspan", "2").InnerText(materialLine.ToHTML()).Class("BorderBottom");
                     }
                     else
                     {
                         tr = builder.Create("tr", tab);
-                        builder.Create("td", tr).Attribute("colspan", "2").InnerText(i_headr_5val_ch.ToHTML());
+                        builder.Create("td", tr).Attribute("colspan", "2").InnerText(materialLine.ToHTML());
 
                     }
 
