@@ -301,9 +301,8 @@ namespace SPO.UI {
                     }
 
                     // Const.FormatNumber is given 17. Trailing zeros and then a trailing comma are
-                    // stripped, which assumes the comma is the decimal separator. An integer
-                    // result with a zero in its whole part, such as "10", would also lose that
-                    // zero.
+                    // stripped, which assumes the comma is the decimal separator. The separator
+                    // stops the first trim, so a whole result such as "10" keeps its zero.
                     Share = Const.FormatNumber(share, 17).TrimEnd("0".ToArray()).TrimEnd(",".ToArray());
                 }
             } catch { }
