@@ -468,6 +468,10 @@ namespace SPO.UI
             }
         }
 
+        /// <summary>
+        /// Fixed text shown on the form. It points to the additional info field by its caption, so
+        /// it has to change together with CaptionAdditionalInfo.
+        /// </summary>
         public string Description
         {
             get { return _desc; }
@@ -478,10 +482,6 @@ namespace SPO.UI
             }
         }
 
-        /// <summary>
-        /// Fixed text shown on the form. It points to the additional info field by its caption, so
-        /// it has to change together with CaptionAdditionalInfo.
-        /// </summary>
         private bool _isDescriprionVisible { get; set; }
 
         public bool IsDescriprionVisible
