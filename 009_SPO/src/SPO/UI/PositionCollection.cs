@@ -243,22 +243,22 @@ namespace SPO.UI
         {
             // The part argument follows the GetListPositionOnPart rules, so -1 searches the whole
             // tree.
-            List<IHierarchicalItem> RealEstateList = GetListPositionOnPart(part);
+            List<IHierarchicalItem> positions = GetListPositionOnPart(part);
             // A null, empty or whitespace key returns the unfiltered tree for that section.
-            if (!string.IsNullOrWhiteSpace(key) && RealEstateList != null)
+            if (!string.IsNullOrWhiteSpace(key) && positions != null)
             {
-                List<IHierarchicalItem> ValuesRealEstate = null;
-                FuncFoiv.GetFindTreeNode(RealEstateList.ToList(), ref ValuesRealEstate, key);
-                if (ValuesRealEstate != null)
+                List<IHierarchicalItem> found = null;
+                FuncFoiv.GetFindTreeNode(positions.ToList(), ref found, key);
+                if (found != null)
                 {
-                    return ValuesRealEstate;
+                    return found;
                 }
                 // No match gives null, not an empty list.
                 return null;
             }
             else
             {
-                return RealEstateList;
+                return positions;
             }
         }
 
