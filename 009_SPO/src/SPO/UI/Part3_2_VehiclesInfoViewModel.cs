@@ -86,68 +86,68 @@ namespace SPO.UI
         {
             // The same parameter object is passed twice, once for each parameter role. It carries
             // the category caption and the class given to new items.
-            var ynViewModelParameter = new VehiclesItemDataViewModelParameter(HeaderCars, CarItemCls.ClsCars);
+            var parameterCars = new VehiclesItemDataViewModelParameter(HeaderCars, CarItemCls.ClsCars);
 
             workViewModelCollectionCars
                 = new WorkViewModelCollection<CarItemData, VehiclesItemDataViewModel, ItemVehiclesItemDataViewModel>(
-                    Item.Cars, ynViewModelParameter, ynViewModelParameter);
+                    Item.Cars, parameterCars, parameterCars);
             addCarsCommand = new RelayCommand(workViewModelCollectionCars.OnAdd);
             workViewModelCollectionCars.OnRefresh += OnRefreshWorkViewModelCollectionCars;
 
-            var fciViewModelParameter = new VehiclesItemDataViewModelParameter(HeaderTrucks, CarItemCls.ClsTrucks);
+            var parameterTrucks = new VehiclesItemDataViewModelParameter(HeaderTrucks, CarItemCls.ClsTrucks);
 
             workViewModelCollectionTrucks 
                 = new WorkViewModelCollection<CarItemData, VehiclesItemDataViewModel, ItemVehiclesItemDataViewModel>(
-                    Item.Trucks, fciViewModelParameter, fciViewModelParameter);
+                    Item.Trucks, parameterTrucks, parameterTrucks);
             addTrucksCommand = new RelayCommand(workViewModelCollectionTrucks.OnAdd);
             workViewModelCollectionTrucks.OnRefresh += OnRefreshWorkViewModelCollectionTrucks;
             
 
 
 
-            var fciViewModelParameter1 = new VehiclesItemDataViewModelParameter(HeaderBikes, CarItemCls.ClsBikes);
+            var parameterBikes = new VehiclesItemDataViewModelParameter(HeaderBikes, CarItemCls.ClsBikes);
 
             workViewModelCollectionBikes
                 = new WorkViewModelCollection
                     <CarItemData, VehiclesItemDataViewModel, ItemVehiclesItemDataViewModel>(
-                      Item.Bikes, fciViewModelParameter1, fciViewModelParameter1);
+                      Item.Bikes, parameterBikes, parameterBikes);
             addBikesCommand = new RelayCommand(workViewModelCollectionBikes.OnAdd);
             workViewModelCollectionBikes.OnRefresh += OnRefreshWorkViewModelCollectionBikes;
 
 
-            var fciViewModelParameter2 = new VehiclesItemDataViewModelParameter(HeaderAgricultural, CarItemCls.ClsAgricultural);
+            var parameterAgricultural = new VehiclesItemDataViewModelParameter(HeaderAgricultural, CarItemCls.ClsAgricultural);
 
             workViewModelCollectionAgricultural
                 = new WorkViewModelCollection<CarItemData, VehiclesItemDataViewModel, ItemVehiclesItemDataViewModel>(
-                    Item.Agricultural, fciViewModelParameter2, fciViewModelParameter2);
+                    Item.Agricultural, parameterAgricultural, parameterAgricultural);
             addAgriculturalCommand = new RelayCommand(workViewModelCollectionAgricultural.OnAdd);
             workViewModelCollectionAgricultural.OnRefresh += OnRefreshWorkViewModelCollectionAgricultural;
 
 
-            var fciViewModelParameter3 = new VehiclesItemDataViewModelParameter(HeaderWaterTransport, CarItemCls.ClsWaterTransport);
+            var parameterWaterTransport = new VehiclesItemDataViewModelParameter(HeaderWaterTransport, CarItemCls.ClsWaterTransport);
 
             workViewModelCollectionWaterTransport
                 = new WorkViewModelCollection<CarItemData, VehiclesItemDataViewModel, ItemVehiclesItemDataViewModel>(
-                    Item.WaterTransport, fciViewModelParameter3, fciViewModelParameter3);
+                    Item.WaterTransport, parameterWaterTransport, parameterWaterTransport);
             addWaterTransportCommand = new RelayCommand(workViewModelCollectionWaterTransport.OnAdd);
             workViewModelCollectionWaterTransport.OnRefresh += OnRefreshWorkViewModelCollectionWaterTransport;
 
 
 
-            var fciViewModelParameter4 = new VehiclesItemDataViewModelParameter(HeaderAirTransport, CarItemCls.ClsAirTransport);
+            var parameterAirTransport = new VehiclesItemDataViewModelParameter(HeaderAirTransport, CarItemCls.ClsAirTransport);
 
             workViewModelCollectionAirTransport
                 = new WorkViewModelCollection<CarItemData, VehiclesItemDataViewModel, ItemVehiclesItemDataViewModel>(
-                    Item.AirTransport, fciViewModelParameter4, fciViewModelParameter4);
+                    Item.AirTransport, parameterAirTransport, parameterAirTransport);
             addAirTransportCommand = new RelayCommand(workViewModelCollectionAirTransport.OnAdd);
             workViewModelCollectionAirTransport.OnRefresh += OnRefreshWorkViewModelCollectionAirTransport;
 
 
-            var fciViewModelParameter5 = new VehiclesItemDataViewModelParameter(HeaderOther, CarItemCls.ClsOther);
+            var parameterOther = new VehiclesItemDataViewModelParameter(HeaderOther, CarItemCls.ClsOther);
 
             workViewModelCollectionOther
                 = new WorkViewModelCollection<CarItemData, VehiclesItemDataViewModel, ItemVehiclesItemDataViewModel>(
-                    Item.Other, fciViewModelParameter5, fciViewModelParameter5);
+                    Item.Other, parameterOther, parameterOther);
             addOtherCommand = new RelayCommand(workViewModelCollectionOther.OnAdd);
             workViewModelCollectionOther.OnRefresh += OnRefreshWorkViewModelCollectionOther;
         }
