@@ -628,8 +628,7 @@ namespace SPO.UI
         {
             // Printing ends once every vehicle block and every empty-category block has been
             // produced.
-            bool res = blockIndex >= blockCount;
-            return res;
+            return blockIndex >= blockCount;
         }
 
         /// <summary>
@@ -771,8 +770,6 @@ namespace SPO.UI
 
         PrintResult GetBlockN(Print print, BaseDataObservableCollection<CarItemData> list, string s)
         {
-            PrintResult res = null;
-
             string html = string.Empty;
             string str = s;
 
@@ -886,14 +883,12 @@ namespace SPO.UI
 
             // Each block returns the whole m_PrintData collected so far, not just this block's
             // vehicle. The closing tags let the printer end the table after any block.
-            res = new PrintResult
+            return new PrintResult
                                 {
                                     Html = html,
                                     PrintModel = new Model { VehiclesData = m_PrintData },
                                     ClosingTag = "</table></div>" 
                                 };
-
-            return res;
         }
 
 
@@ -986,8 +981,7 @@ namespace SPO.UI
 
         string SetRowSpan(string s, string id, int c)
         {
-            string res = string.Empty;
-            return res;
+            return string.Empty;
         }
 
         public string GetFooter(Print print)
