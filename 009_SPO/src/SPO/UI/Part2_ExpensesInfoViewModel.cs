@@ -444,8 +444,7 @@ namespace SPO.UI
         /// </summary>
         public bool Eof()
         {
-            bool ret = (blockIndex) >= blockCount;
-            return ret;
+            return (blockIndex) >= blockCount;
         }
 
         public void Next()
@@ -595,7 +594,7 @@ namespace SPO.UI
                 ret += "</tr>\n";
                 blockIdx++;
             }
-            PrintResult pr = new PrintResult()
+            return new PrintResult()
             {
                 Html = ret, 
                 PrintModel = new Model
@@ -604,7 +603,6 @@ namespace SPO.UI
                 },
                 ClosingTag = "</table></div>"
             };
-            return pr;
         }
 
         /// <summary>
@@ -645,8 +643,7 @@ namespace SPO.UI
 
         private string SetRowSpan(string s, String id, int c)
         {
-            string ret = String.Empty;
-            return ret;
+            return String.Empty;
         }
 
         /// <summary>
@@ -863,12 +860,11 @@ namespace SPO.UI
         {
             get
             {
-                var y = base.IsModifed ||
+                return base.IsModifed ||
                 (workViewModelCollectionLands != null && workViewModelCollectionLands.IsModifed) ||
                  (workViewModelCollectionOtherEstates != null && workViewModelCollectionOtherEstates.IsModifed) ||
                  (workViewModelCollectionVehicles != null && workViewModelCollectionVehicles.IsModifed) ||
                  (workViewModelCollectionSecurities != null && workViewModelCollectionSecurities.IsModifed);
-                return y;
             }
             set
             {
