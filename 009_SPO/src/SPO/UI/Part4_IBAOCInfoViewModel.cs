@@ -210,7 +210,7 @@ namespace SPO.UI
         #region Eof
         public bool Eof()
         {
-            bool result = blockIndex >= blockCount; return result;
+            return blockIndex >= blockCount;
         }
         #endregion
         #region Next
@@ -226,13 +226,11 @@ namespace SPO.UI
         /// </summary>
         public PrintResult GetBlock(Print print2)
         {
-            PrintResult result = null;
             if (blockIndex == 0)
             {
                 First(print2);
             }
-            result = GetBlockN(print2);
-            return result;
+            return GetBlockN(print2);
         }
 
         private PrintResult GetBlockN(Print print2)
@@ -275,7 +273,7 @@ namespace SPO.UI
                 str += "</tr>\n";
             }
 
-            var result = new PrintResult()
+            return new PrintResult()
             {
                 Html = str,
                 PrintModel = new Model()
@@ -284,8 +282,6 @@ namespace SPO.UI
                 },
                 ClosingTag = "</table></div>"
             };
-
-            return result;
         }
         #endregion
         #region GetColWidthByNum
