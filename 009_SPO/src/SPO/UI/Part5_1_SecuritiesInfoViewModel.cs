@@ -147,8 +147,7 @@ namespace SPO.UI {
 		}
 
 		public bool Eof() {
-			bool result = blockIndex >= blockCount;
-			return result;
+			return blockIndex >= blockCount;
 		}
 
 		public void Next() {
@@ -156,13 +155,11 @@ namespace SPO.UI {
 		}
 
 		public PrintResult GetBlock(Print print2) {
-			PrintResult result = null;
 			// The first block resets all print state, so printing always restarts from row 0.
 			if (blockIndex == 0) {
 				First(print2);
 			}
-			result = GetBlockN(print2);
-			return result;
+			return GetBlockN(print2);
 		}
 
 
@@ -194,14 +191,13 @@ namespace SPO.UI {
 				html += "</tr>\n";
 			}
 
-			PrintResult result = new PrintResult {
+			return new PrintResult {
 				Html = html,
 				PrintModel = new Model {
 					SecuritiesData = m_PrintData
 				},
 				ClosingTag = @"</table></div>"
 			};
-			return result;
 		}
 
 		/// <summary>
@@ -304,11 +300,10 @@ namespace SPO.UI {
 		}
 
 		public IEnumerable<BaseData> GetPrintData(Print print2) {
-			var result = new BaseData[] { new Model {
+			return new BaseData[] { new Model {
 				SecuritiesData = m_PrintData
 				}
 			};
-			return result;
 		}
 
 		public void ResetPrintData() {
@@ -317,14 +312,12 @@ namespace SPO.UI {
 		#endregion IPrint members
 
 		public Note[] GetNotes() {
-			Note[] notes;
-			notes = new Note[] {
+			return new Note[] {
 				new Note { Number = 14, Message = "Указываются полное или сокращенное официальное наименование организации и ее организационно-правовая форма (акционерное общество, общество с ограниченной ответственностью, товарищество, производственный кооператив, фонд и другие)." },
 				new Note { Number = 15, Message = "Уставный капитал указывается согласно учредительным документам организации по состоянию на отчетную дату. Для уставных капиталов, выраженных в иностранной валюте, уставный капитал указывается в рублях по курсу Банка России на отчетную дату."},
 				new Note { Number = 16, Message = "Доля участия выражается в процентах от уставного капитала. Для акционерных обществ указываются также номинальная стоимость и количество акций."},
 				new Note { Number = 17, Message = "Указываются основание приобретение доли участия (учредительный договор, приватизация, покупка, мена, дарение, наследование и другие), а также реквизиты (дата, номер) соответствующего договора или акта."},
 			};
-			return notes;
 		}
 
 		public bool IsSignature {
