@@ -237,8 +237,7 @@ namespace SPO.UI
 		
 		public bool Eof()
 		{
-			bool b = blockIndex >= blockCount;
-			return b;
+			return blockIndex >= blockCount;
 		}
 		
 		public void Next()
@@ -314,8 +313,7 @@ namespace SPO.UI
 			
 			// ClosingTag lets the printer close the open table and div when a page break falls
 			// inside the table.
-			PrintResult pr = new PrintResult { Html = html, PrintModel = new Model{ OtherSecuritiesData = m_PrintData }, ClosingTag = "</table></div>"};
-			return pr;
+			return new PrintResult { Html = html, PrintModel = new Model{ OtherSecuritiesData = m_PrintData }, ClosingTag = "</table></div>"};
 		}
 		
 		private int GetColWidthByNum(int col)
@@ -412,7 +410,7 @@ namespace SPO.UI
 			// html is thrown away.
 			while (blockIndex < m_blockIndex)
 			{
-				PrintResult html = GetBlock(print);
+				GetBlock(print);
 				blockIndex ++;
 			}
 
