@@ -251,25 +251,25 @@ namespace SPO.UI
 		/// </summary>
 		public PrintResult GetBlock(Print print)
 		{
-			PrintResult html = null;
+			PrintResult result = null;
 
 			if (blockIndex == 0)
 			{
 				First(print);
 			}
 
-			html = GetBlockN(print);
+			result = GetBlockN(print);
 			
 			if (blockIndex == blockCount - 1)
 			{
-				html.Html += print.table(false);
-				html.Html += print.div(htmlAlignType.left, 10.0, "");
-				html.Html += "Итого по разделу 5 \"Сведения о ценных бумагах\" суммарная декларированная стоимость ценных бумаг, включая доли участия в коммерческих организациях (руб.), " + Itogo + ".\n";
-				html.Html += print.div();
+				result.Html += print.table(false);
+				result.Html += print.div(htmlAlignType.left, 10.0, "");
+				result.Html += "Итого по разделу 5 \"Сведения о ценных бумагах\" суммарная декларированная стоимость ценных бумаг, включая доли участия в коммерческих организациях (руб.), " + Itogo + ".\n";
+				result.Html += print.div();
 				FIsTable = false;
 			}
 
-			return html;
+			return result;
 		}
 		
 		/// <summary>
@@ -399,7 +399,7 @@ namespace SPO.UI
 		/// </summary>
 		public void Back(Print print)
 		{
-			int m_blockIndex = blockIndex - 1;
+			int prev = blockIndex - 1;
 			
 			First(print);
 			
@@ -408,7 +408,7 @@ namespace SPO.UI
 
 			// Each replayed block is generated only to advance index and collect print data; its
 			// html is thrown away.
-			while (blockIndex < m_blockIndex)
+			while (blockIndex < prev)
 			{
 				GetBlock(print);
 				blockIndex ++;
