@@ -243,8 +243,7 @@ namespace SPO.UI
 
         public bool Eof()
         {
-            bool ret = blockIndex >= blockCount;
-            return ret;
+            return blockIndex >= blockCount;
         }
 
         public void Next()
@@ -255,8 +254,6 @@ namespace SPO.UI
         // получить блок
         public PrintResult GetBlock(Print print2)
         {
-            PrintResult result = null;
-
             // A pass starts automatically when block 0 is requested, so the caller only needs Eof,
             // GetBlock and Next.
             if (this.blockIndex == 0)
@@ -264,8 +261,7 @@ namespace SPO.UI
                 First(print2);
             }
 
-            result = GetBlockN(print2);
-            return result;
+            return GetBlockN(print2);
         }
 
         private PrintResult GetBlockN(Print print2)
@@ -307,8 +303,7 @@ namespace SPO.UI
 
             // ClosingTag lets the printer close the table and div if a page breaks after this
             // block.
-            PrintResult prr = new PrintResult { Html = html, PrintModel = new Model{ObligationsRealEstatesData = this.m_PrintData }, ClosingTag = "</table></div>" };
-            return prr;
+            return new PrintResult { Html = html, PrintModel = new Model{ObligationsRealEstatesData = this.m_PrintData }, ClosingTag = "</table></div>" };
         }
 
         /// <summary>
