@@ -670,8 +670,7 @@ namespace SPO.UI
 
     public bool Eof()
     {
-      bool f = blockIndex >= blockCount;
-      return f;
+      return blockIndex >= blockCount;
     }
 
     public void Next()
@@ -681,8 +680,6 @@ namespace SPO.UI
 
     public PrintResult GetBlock(Print print)
     {
-      PrintResult result = null;
-
       // Block 0 restarts the pass, so calling GetBlock with blockIndex 0 always resets index and
       // the collected print data.
       if (blockIndex == 0)
@@ -690,9 +687,7 @@ namespace SPO.UI
         First(print);
       }
 
-      result = GetBlockN(print);
-
-      return result;
+      return GetBlockN(print);
     }
 
     PrintResult GetBlockN(Print print)
@@ -777,14 +772,12 @@ namespace SPO.UI
         s += "</tr>\n";
       }
 
-      PrintResult f = new PrintResult()
+      return new PrintResult()
       {
         Html = s,
         PrintModel = new Model() { ObligationsFinance = m_PrintData },
         ClosingTag = "</table></div>"
       };
-
-      return f;
     }
 
     private string Get_AOTO_and_TLOTBSD_Str(IATPO62ItemData data)
