@@ -1369,12 +1369,10 @@ namespace SPO.UI
         /// </summary>
         public IEnumerable<BaseData> GetPrintData(Print print)
         {
-            var data = new BaseData[]
+            return new BaseData[]
                            {
                                m_returnModel
                            };
-            
-            return data;
         }
 
         /// <summary>
