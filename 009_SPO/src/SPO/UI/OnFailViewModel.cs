@@ -32,8 +32,7 @@ namespace SPO.UI
 
         public override List<ViewModelBase> GetListAllPart()
         {
-            var listModels = new List<ViewModelBase> { failTitleListViewModel };
-            return listModels;
+            return new List<ViewModelBase> { failTitleListViewModel };
         }
         public override bool IsModifed
         {
