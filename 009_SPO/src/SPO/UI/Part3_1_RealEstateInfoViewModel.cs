@@ -649,11 +649,11 @@ namespace SPO.UI
             // Each entry is one print block, and an empty group still takes one block for its
             // "нет" row. Example: 2 lands, 0 cottages, 3 apartments, 0 garages, 0 other gives
             // 2+1+3+1+1 = 8 blocks.
-            foreach (var var in list)
+            foreach (var items in list)
             {
-                if (var.Count > 0)
+                if (items.Count > 0)
                 {
-                    blockCount += var.Count;
+                    blockCount += items.Count;
                 }
                 else
                 {
