@@ -349,7 +349,7 @@ namespace SPO.UI
             foreach (ReasonsItemViewModel vm in this.sourceReasonsItemViewModel)
             {
                 vm.OnDelete -= new EventHandler<BaseDataEventArgs<ReasonsItem>>(OnDeleteHandler);
-                vm.OnChanged -= new EventHandler(viewmodelChangeDateCertificate);
+                vm.OnChanged -= new EventHandler(ReasonsItemViewModelOnChanged);
             }
             sourceReasonsItemViewModel.Clear();
             Initialize();
@@ -361,14 +361,14 @@ namespace SPO.UI
             viewmodel.InitializeCheckErrors();
             viewmodel.Validate();
             viewmodel.OnDelete += new EventHandler<BaseDataEventArgs<ReasonsItem>>(OnDeleteHandler);
-            viewmodel.OnChanged += new EventHandler(viewmodelChangeDateCertificate);
+            viewmodel.OnChanged += new EventHandler(ReasonsItemViewModelOnChanged);
             sourceReasonsItemViewModel.Add(viewmodel);
             // The header uses the count after adding, so the first child is "…№1".
             viewmodel.HeaderText = templateNameItem + sourceReasonsItemViewModel.Count;
             IsModifed = true;
         }
 
-        private void viewmodelChangeDateCertificate(object sender, EventArgs e)
+        private void ReasonsItemViewModelOnChanged(object sender, EventArgs e)
         {
             if (OnChanged != null)
             {
@@ -396,7 +396,7 @@ namespace SPO.UI
         {
             ReasonsItemViewModel vmsender = (ReasonsItemViewModel)sender;
             vmsender.OnDelete -= new EventHandler<BaseDataEventArgs<ReasonsItem>>(OnDeleteHandler);
-            vmsender.OnChanged -= new EventHandler(viewmodelChangeDateCertificate);
+            vmsender.OnChanged -= new EventHandler(ReasonsItemViewModelOnChanged);
             // All children are rebuilt from the remaining entries so headers are renumbered, e.g.
             // deleting №2 of 3 makes the old №3 become №2. Only the deleted child's handlers are
             // detached here.
