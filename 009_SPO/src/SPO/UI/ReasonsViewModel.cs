@@ -137,8 +137,8 @@ namespace SPO.UI
             get { return Item.DocumentTypeIndex; }
             set
             {
-                // Null or non-numeric input becomes -1; for example "3" gives 3 and "abc" gives
-                // -1.
+                // Null becomes -1; non-numeric text becomes 0, because int.TryParse writes 0 when
+                // parsing fails. For example "3" gives 3 and "abc" gives 0.
                 int index = -1;
                 if (value != null)
                     int.TryParse(value.ToString(), out index);
