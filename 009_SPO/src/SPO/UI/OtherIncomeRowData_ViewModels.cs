@@ -114,8 +114,8 @@ namespace SPO.UI
             get { return Item.TypeIncomeIndex; }
             set
             {
-                // Input that is null or not a number maps to -1, which means no type selected; for
-                // example "abc" gives -1.
+                // Null maps to -1, which means no type selected. Text that is not a number gives 0,
+                // because int.TryParse writes 0 when parsing fails; for example "abc" gives 0.
                 int newInt = -1;
                 if (value != null)
                 {
@@ -383,7 +383,7 @@ namespace SPO.UI
             set
             {
                 int newInt = -1;
-                // The same parsing rule as TypeIncomeIndex: null or non-numeric input becomes -1.
+                // The same parsing rule as TypeIncomeIndex: null becomes -1, non-numeric text 0.
                 if (value != null)
                 {
                     int.TryParse(value.ToString(), out newInt);
