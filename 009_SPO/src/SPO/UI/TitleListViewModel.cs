@@ -1047,7 +1047,7 @@ namespace SPO.UI
         }
 
         /// <summary>
-        /// Also always from printTLD; the work-place text is HTML-escaped before it goes into the
+        /// Also always from printTLD; an empty work-place text becomes a non-breaking space in the
         /// cell.
         /// </summary>
         private PrintResult GetBlock5(Print print)
