@@ -109,8 +109,7 @@ namespace RALVOTRO.UI
         #region Событие об изменении
 
         /// <summary>
-        /// Ищет связанного с данными родителя - документ
-        /// и вызывает метод об изменениях, если такой есть
+        /// Вызывает событие OnChanged, если на него есть подписчики
         /// </summary>
         private void CallOnChanged()
         {
@@ -308,7 +307,7 @@ namespace RALVOTRO.UI
         }
 
         /// <summary>
-        /// Активная часть источника для ItemsControl (список контрагентов)
+        /// Активная часть источника для ItemsControl (список организационно-правовых форм)
         /// </summary>
         public IEnumerable<Item2Prop> OrganizationFormCollection { get; set; }
 
@@ -500,7 +499,7 @@ namespace RALVOTRO.UI
         public IEnumerable<Item2Prop> CompanyCollection { get; set; }
 
         /// <summary>
-        /// Источник Организационно-правовой формы из c контекста сущности
+        /// Источник наименований организаций из справочника банков
         /// </summary>
         public IList<Item2Prop> SourceCompany
         {
