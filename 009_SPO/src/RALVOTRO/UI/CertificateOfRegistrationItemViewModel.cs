@@ -34,8 +34,7 @@ namespace RALVOTRO.UI
         public event EventHandler OnChanged;
 
         /// <summary>
-        /// Ищет связанного с данными родителя - документ
-        /// и вызывает метод об изменениях, если такой есть
+        /// Вызывает событие OnChanged, если на него есть подписчики
         /// </summary>
         private void CallOnChanged()
         {
