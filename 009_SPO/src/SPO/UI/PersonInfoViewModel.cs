@@ -14,11 +14,11 @@ namespace SPO.UI
     public class PersonInfoViewModel : ViewModelBase
     {
         /// <summary>
-        /// Таймер для скрытия выпадающего списка фамилий.
+        /// Таймер для фильтрации выпадающего списка фамилий.
         /// </summary>
         private Timer secondNameTimer;
         /// <summary>
-        /// Таймер для скрытия выпадающего списка отчеств.
+        /// Таймер для фильтрации выпадающего списка отчеств.
         /// </summary>
         private Timer thirdNameTimer;
         List<Item2Prop> familyMemberDatPadeg;
