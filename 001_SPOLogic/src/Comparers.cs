@@ -57,11 +57,11 @@ namespace SPO.Logic
 		public static bool CompareExpenceRealEstate(IOEItemData obj1, RealEstateItemData obj2)
 		{
 			var ret = true;
-			// Classes other than Лицо and ПравоСодержание leave ret true, so such records match
+			// Classes other than Land and ПравоСодержание leave ret true, so such records match
 			// any real-estate item.
-			if (obj1.Class == IOEItemCls.Лицо)
+			if (obj1.Class == IOEItemCls.Land)
 			{
-				ret = ret && (obj1.Class == IOEItemCls.Лицо && obj2.Class == REIItemCls.Документ);
+				ret = ret && (obj1.Class == IOEItemCls.Land && obj2.Class == REIItemCls.Land);
 				ret = ret && CompareAddresses(obj1.AreaDataInfo.Address, obj2.Address);
 			}
 			else if (obj1.Class == IOEItemCls.ПравоСодержание)
@@ -74,9 +74,9 @@ namespace SPO.Logic
 				{
 					ret = ret && obj2.Class == REIItemCls.Дача;
 				}
-				else if (obj1.TypePropertyIndex == (int)IOEItemData.TypeProperties.Стройка)
+				else if (obj1.TypePropertyIndex == (int)IOEItemData.TypeProperties.Garage)
 				{
-					ret = ret && obj2.Class == REIItemCls.СтроительствоНедвижимости;
+					ret = ret && obj2.Class == REIItemCls.Garages;
 				}
 				else if (obj1.TypePropertyIndex == (int)IOEItemData.TypeProperties.Комната ||
 				         obj1.TypePropertyIndex == (int)IOEItemData.TypeProperties.НеОпределено)

@@ -41,7 +41,6 @@ namespace SPO.DataClass
             Apartments = Apartment,
             Жилье = Apartment,
             Garages = Garage,
-            Стройка = Garage,
             Otherproperty = Other,
             Комната = Other
         }

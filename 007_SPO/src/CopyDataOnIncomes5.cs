@@ -392,17 +392,17 @@ namespace SPO {
         private CarItemCls GetClassCar(int p) {
             switch(p) {
                 case (int)IOEItemData.TypeVehicles.Car :
-                    return CarItemCls.CarTruck;
+                    return CarItemCls.Cars;
                 case (int)IOEItemData.TypeVehicles.Truck :
-                    return CarItemCls.Aquatic;
+                    return CarItemCls.Trucks;
                 case (int)IOEItemData.TypeVehicles.Bike :
-                    return CarItemCls.BusinessExpedition;
+                    return CarItemCls.Bikes;
                 case (int)IOEItemData.TypeVehicles.Agricultural :
-                    return CarItemCls.MintonsEquipment;
+                    return CarItemCls.Agricultural;
                 case (int)IOEItemData.TypeVehicles.Water:
-                    return CarItemCls.Trailers;
+                    return CarItemCls.WaterTransport;
                 case (int)IOEItemData.TypeVehicles.Air :
-                    return CarItemCls.TractorsEtc;
+                    return CarItemCls.AirTransport;
                 default :
                     return CarItemCls.Other;
                    

@@ -57,7 +57,7 @@ namespace SPO
             InitializeComponent();
             gData = AGlobalData;
             PageIndex = AIndex;
-            this.section = SectionType.T10;
+            this.section = SectionType.ObligationsFinance;
         }
 
         private void BtPrev_Click(object sender, RoutedEventArgs e)

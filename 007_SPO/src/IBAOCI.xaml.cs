@@ -48,7 +48,7 @@ namespace SPO
             InitializeComponent();
             gData = AGlobalData;
             PageIndex = AIndex;
-            section = SectionType.Six;
+            section = SectionType.BankAccountsData;
         }
 
 

@@ -52,7 +52,7 @@ namespace SPO
             // other value keeps every row visible and leaves the lists unfilled.
             switch (FCls)
             {
-                case IOEItemCls.Rvsesz16:
+                case IOEItemCls.Land:
                     ShowHideTypeProperty(false);
                     ShowHideTypeVehicle(false);
                     ShowHidenformationVehicle(false);
@@ -65,7 +65,7 @@ namespace SPO
                     infoArea.addrSys.IsApartmentEnabled = false;
                     infoArea.addrSys.IsNumberAreaEnabled = true;
                     break;
-                case IOEItemCls.Rvsesz101:
+                case IOEItemCls.RealEstate:
                     ShowHideTypeVehicle(false);
                     ShowHidenformationVehicle(false);
                     ShowHideTypeTransaction(false);
@@ -80,7 +80,7 @@ namespace SPO
                     infoArea.addrSys.IsKorpusEnabled = true;
                     infoArea.addrSys.IsApartmentEnabled = true;
                     break;
-                case IOEItemCls.Rvsezh101:
+                case IOEItemCls.Vehicle:
                     ShowHideTypeProperty(false);
                     ShowHideInfoArea(false);
                     ShowHideTypeTransaction(false);
@@ -89,7 +89,7 @@ namespace SPO
                     ShowHideRegNum(false);
                     Const.FillComboBox(TypeVehicle, gData.DataSetSprs.TOV2);
                     break;
-                case IOEItemCls.Psszo34:
+                case IOEItemCls.Securities:
                     ShowHideTypeVehicle(false);
                     ShowHidenformationVehicle(false);
                     ShowHideTypeProperty(false);
@@ -332,7 +332,7 @@ namespace SPO
         /// </summary>
         private void TypeProperty_onSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (FCls != IOEItemCls.Rvsesz101)
+            if (FCls != IOEItemCls.RealEstate)
                 return;
 
             infoArea.addrSys.IsHouseEnabled = true;
@@ -400,7 +400,7 @@ namespace SPO
         /// </summary>
         private void TypeTransaction_onSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (FCls == IOEItemCls.Psszo34)
+            if (FCls == IOEItemCls.Securities)
             {
                 infoSecurities.EnableCharterCapitalAndShare = TypeTransaction.SelectedIndex != (int)IOEItemData.TypeTransactions.Other;
             }

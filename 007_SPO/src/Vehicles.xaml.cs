@@ -64,7 +64,7 @@ namespace SPO
 			gData = AGlobalData;
 			PageIndex = AIndex;
 			DataSetSprs = ADataSetSprs;
-			section = SectionType.IncomeOutcome;
+			section = SectionType.VehiclesData;
 		}
 
 		private void BtPrev_Click(object sender, RoutedEventArgs e)

@@ -391,7 +391,7 @@ namespace SPO
 
         public bool IsHaveVehiclesPart2_0()
         {
-            // Index 0 of the expenses vehicle groups corresponds to CarItemCls.caros in the Part32
+            // Index 0 of the expenses vehicle groups corresponds to CarItemCls.Cars in the Part32
             // check. Indexes 1 to 4 go to water, air, special_technics and other_vehicles, and -1
             // goes to other.
             return (this.IOTC.IsHaveVehicles(0) > 0);
@@ -401,7 +401,7 @@ namespace SPO
         {
             // True when the count in expenses equals the count in the vehicles section for that
             // class. Zero in both also counts as matching.
-            return (this.IOTC.IsHaveVehicles(0) == this.Vs.IsHaveVehicles(SPO.DataClass.CarItemCls.caros));
+            return (this.IOTC.IsHaveVehicles(0) == this.Vs.IsHaveVehicles(SPO.DataClass.CarItemCls.Cars));
         }
 
         public bool IsHaveVehiclesPart2_1()

@@ -86,9 +86,9 @@ namespace SPO.GroupControls
             // list. Except also drops duplicate values.
             switch (exclude)
             {
-                case DataClass.IOEItemCls.BasePurchaseReg:                     
-                case DataClass.IOEItemCls.Radiation:                    
-                case DataClass.IOEItemCls.AND:
+                case DataClass.IOEItemCls.Land:                     
+                case DataClass.IOEItemCls.Vehicle:                    
+                case DataClass.IOEItemCls.Securities:
                     lst = lst.Except(new string[] { "Договор участия в долевом строительстве" });
                     break;
             }

@@ -61,12 +61,12 @@ namespace SPO.Main
 
 		/// <summary>
 		/// The forms whose title sheet (SelfTitleData) is the filer's full sheet, which a title sheet
-		/// takes: own (_1T), spouse (_0THAH) and child (_19) declarations. A statement of inability
+		/// takes: own, spouse and child declarations. A statement of inability
 		/// keeps there only the name and passport.
 		/// </summary>
 		public static bool IsPersonForm(FormCode form)
 		{
-			return form == FormCode._1T || form == FormCode._0THAH || form == FormCode._19;
+			return form == FormCode.onSelf || form == FormCode.onFamilyMember || form == FormCode.onImperfectChild;
 		}
 	}
 }
