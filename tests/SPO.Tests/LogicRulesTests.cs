@@ -109,8 +109,8 @@ namespace SPO.Tests
         }
 
         /// <summary>
-        /// 007 has no SNILS field of its own; the one SNILS form in the program's code is the
-        /// TextBoxWatermark pattern ddd-ddd-ddd-dd (006), and a masked field left with "_" is
+        /// The program has no SNILS field of its own; the one SNILS form in the program's code is the
+        /// TextBoxWatermark pattern ddd-ddd-ddd-dd (RALVOTRO.ControlLibraryGreen), and a masked field left with "_" is
         /// unfinished. Files may hold the bare 11 digits. The form "112-233-445 95" comes from no
         /// input of the program, so it is not a case here.
         /// </summary>

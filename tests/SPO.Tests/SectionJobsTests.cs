@@ -23,9 +23,9 @@ namespace SPO.Tests
         static string Src()
         {
             for (var d = new DirectoryInfo(Path.GetDirectoryName(typeof(SectionJobsTests).Assembly.Location)); d != null; d = d.Parent)
-                if (Directory.Exists(Path.Combine(d.FullName, "007_SPO", "src")))
-                    return Path.Combine(d.FullName, "007_SPO", "src");
-            throw new DirectoryNotFoundException("007_SPO/src");
+                if (Directory.Exists(Path.Combine(d.FullName, "SPO", "src")))
+                    return Path.Combine(d.FullName, "SPO", "src");
+            throw new DirectoryNotFoundException("SPO/src");
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace SPO.Main
 		/// <summary>
 		/// Reads a declaration file. A file of an older version (its V below Const.VersionMain, the
 		/// test the sections make with Const.VersionFile; no V is the model's default version) goes
-		/// through the upgrade steps of 003 before Model.Load.
+		/// through the upgrade steps of RALVOTRO.Transform before Model.Load.
 		/// </summary>
 		public static Model LoadModel(string path)
 		{
