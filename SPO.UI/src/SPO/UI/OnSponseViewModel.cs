@@ -155,8 +155,8 @@ namespace SPO.UI
         }
 
         /// <summary>
-        /// Shows the page if it is already the content. If there are errors, the user is forced
-        /// onto the spouse page. Otherwise the last content is restored.
+        /// Shows the page if it is already the content. When the current section may be left (isError
+        /// is true), the spouse page opens; otherwise the last content is restored.
         /// </summary>
         private void OnOpenTitleListOnSponseCommand()
         {
