@@ -32,8 +32,8 @@ namespace SPO.UI
 
       // The parameter must be a RealEstateItemDataViewModelParameter; the class is taken from it
       // rather than from the item.
-      var rEIDPR = (RealEstateItemDataViewModelParameter)parameter;
-      this.rEIItemCls = rEIDPR.REIItemCls;
+      var realEstateItemDataViewModelParameter = (RealEstateItemDataViewModelParameter)parameter;
+      this.rEIItemCls = realEstateItemDataViewModelParameter.REIItemCls;
     }
 
     /// <summary>

@@ -61,12 +61,12 @@ namespace SPO.UI
 
       // The parameter must be a RealEstateItemDataViewModelParameter; any other type throws
       // InvalidCastException here, and null throws NullReferenceException on the next line.
-      var rEIDPR = (RealEstateItemDataViewModelParameter)parameter;
+      var realEstateItemDataViewModelParameter = (RealEstateItemDataViewModelParameter)parameter;
 
-      this.Title = rEIDPR.Header;
+      this.Title = realEstateItemDataViewModelParameter.Header;
       // The class is copied onto the item before any child view model is built, because every
       // Class check below reads it from the item.
-      this.Item.Class = rEIDPR.REIItemCls;
+      this.Item.Class = realEstateItemDataViewModelParameter.REIItemCls;
 
       // The address view model must exist before SelectShowItemClass runs, since that method sets
       // its field visibility.
