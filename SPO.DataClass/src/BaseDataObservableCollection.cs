@@ -80,8 +80,8 @@ namespace SPO.DataClass
             _errorType = ErrorType.None;
             _errorMessage = null;
             ErrorType _errorTypeChild = ErrorType.None;
-            // The loop stops at the first child whose error is worse than None, so its message is
-            // reported even when a later child has a higher error level.
+            // The worst error of the children is reported, with the message of the first child
+            // that has it.
             foreach (TItemData child in this.Items)
             {
                 _errorTypeChild = child.errorType;
@@ -89,7 +89,6 @@ namespace SPO.DataClass
                 {
                     _errorType = _errorTypeChild;
                     _errorMessage = child.errorMessage;
-                    break;
                 }
             }
         }
