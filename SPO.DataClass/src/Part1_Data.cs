@@ -77,8 +77,10 @@ namespace SPO.DataClass
             }
             set
             {
+                // The cached rows are dropped, so the next read takes them from the new list.
                 SetPVal("Incomes", value);
                 m_Incomes = value;
+                m_Work = m_Science = m_Art = m_BankAccount = m_Securities = null;
             }
         }
 
