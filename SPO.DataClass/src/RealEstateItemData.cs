@@ -279,9 +279,9 @@ namespace SPO.DataClass
             // PurchaseReason is added through its ToString; a null value appends nothing.
             str.Append(PurchaseReason);
 
-            // Throws if the address or its country is null; sources of funds are only listed for
-            // addresses outside Russia.
-            if (Address.Country.ToLower() != "россия")
+            // Sources of funds are only listed for addresses outside Russia; an address without a
+            // country counts as outside.
+            if (Address.Country?.ToLower() != "россия")
             {
                 if (SourceFunds != null)
                 {

@@ -102,7 +102,7 @@ namespace SPO
         /// </summary>
         private void CheckAndChangeSourceFunds(SPO.DataClass.RealEstateItemData data)
         {
-            if(data.Address.Country.ToLower() == "россия" && data.SourceFunds != null)
+            if(data.Address.Country?.ToLower() == "россия" && data.SourceFunds != null)
             {
                 data.SourceFunds = null;
 
