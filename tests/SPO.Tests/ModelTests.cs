@@ -112,6 +112,40 @@ namespace SPO.Tests
             Assert.Equal("Годовая ставка: 7.5%", new ObligationConditions { AnnualRate = "7.5" }.ToString());
         }
 
+        /// <summary>
+        /// A list reports its worst entry, as a section does, so an unfilled field is still seen
+        /// under an entry that only has a warning.
+        /// </summary>
+        [Fact]
+        public void ListReportsItsWorstEntry()
+        {
+            var accounts = new BaseDataObservableCollection<BankAccountItemData>
+            {
+                new BankAccountItemData { Name_errorType = ErrorType.Warning, Name_errorMessage = "неточно" },
+                new BankAccountItemData { Address_errorType = ErrorType.Error, Address_errorMessage = "не заполнено" }
+            };
+
+            Assert.Equal(ErrorType.Error, accounts.errorType);
+            Assert.Equal("не заполнено", accounts.errorMessage);
+        }
+
+        [Fact]
+        public void FixedIncomesTakeANewList()
+        {
+            var part1 = new Part1_Data { Work = new IncomeRowData(), Art = new IncomeRowData() };
+            Assert.Equal(2, part1.Incomes.Count);
+
+            part1.Incomes = new BaseDataObservableCollection<IncomeRowData> { new IncomeRowData(StaticIncomeType.Science) };
+
+            Assert.Equal(StaticIncomeType.Science, part1.Incomes.Single().Type);
+        }
+
+        [Fact]
+        public void ContractOfAnItemWithoutCountryIsShown()
+        {
+            Assert.Equal(string.Empty, new RealEstateItemData().GetContract());
+        }
+
         [Fact]
         public void AddressDirectoryGivesChildrenParentsAndFilter()
         {
