@@ -99,16 +99,14 @@ namespace RALVOTRO.ControlLibraryGreen
             string senderText = watermark.Text.Replace(((char)160).ToString(), string.Empty);
             double val = 0;
             //Проверяем, чтобы в поле не было только пробелов
+            if (string.IsNullOrWhiteSpace(senderText) || senderText == ",")
+            {
+                //если ничего не указано присваиваем значение 0
+                watermark.Double = 0.0d;
+                return;
+            }
             if (double.TryParse(senderText, out val))
             {
-                // This branch can only run for inputs that TryParse already accepted. Its purpose
-                // is to map a blank field or a lone comma to zero.
-                if (string.IsNullOrWhiteSpace(senderText) || senderText == ",")
-                {
-                    //если ничего не указано присваиваем значение 0
-                    watermark.Double = 0.0d;
-                    return;
-                }
                 watermark.Double = double.Parse(senderText);
             }
         }
@@ -236,17 +234,15 @@ namespace RALVOTRO.ControlLibraryGreen
             DoubleBoxWatermark databox = (DoubleBoxWatermark)d;
             double val = 0;
             var s = databox.Text.Replace(((char)160).ToString(),string.Empty);
-            // Text that does not parse, such as an empty field, is never replaced from Double. So
-            // when the field is blank, setting Double does not show the value.
-            if(double.TryParse(s,out val))
+            // An empty field counts as 0, so setting Double shows the value there too.
+            if(double.TryParse(s,out val) || string.IsNullOrWhiteSpace(s))
             {
                 if (val != databox.Double)
                 {
 
-                    // With the "#,###" format, zero produces an empty string and 0,5 produces
-                    // ",5". Both cases are handled by the checks below.
+                    // With the "#,##0" format, zero is shown as "0" and 0,5 as "0,5".
                     var doubleValue = databox.Double.
-                        ToString("#,###.#############", System.Globalization.CultureInfo.
+                        ToString("#,##0.#############", System.Globalization.CultureInfo.
                         CreateSpecificCulture("ru-RU"));
                     if (doubleValue != "")
                     {
