@@ -246,17 +246,15 @@ namespace SPO {
         //копирование только адреса
         private void CopyRealEstateAddress(RealEstateItemData itemData) {
             if (itemData != null) {
-                // The address is shared with the source land item, not copied, so the next line
-                // clears AreaNumber on the land item too.
+                // The address is copied, so clearing AreaNumber below leaves the land item's own.
                 RealEstateItemData realEstateItemData = new RealEstateItemData() {
                     Class = REIItemCls.Cottage,        //копировать в  "Жилые дома"
-                    Address = itemData.Address,
+                    Address = itemData.Address.Clone(),
                     PropertyType = new TypePropertyData(),
                     PurchaseReason = new Reason(),
                     SourceFunds = new SourceOfFundData() { Items = new List<SourceOfFundItemData>()}
 
                 };
-                // Throws if the source item has a null Address.
                 realEstateItemData.Address.AreaNumber = null;
           
                 if(CopyRealEstateData != null) {
