@@ -1096,7 +1096,7 @@ namespace SPO
                     MatchesActualAddress = printTLD.MatchesActualAddress,
                     ActualAddress = printTLD.ActualAddress,
                     HelpAvailable = printTLD.HelpAvailableData,
-                    IsHelpAvailable = printTLD.IsMember,
+                    IsHelpAvailable = !printTLD.IsMember,
                     PassportInfo = printTLD.PassportInfo,
                     PersonalInfo = printTLD.PersonalInfo,
                     PlaceWork = printTLD.PlaceWorkData,
@@ -1112,7 +1112,7 @@ namespace SPO
                     MatchesActualAddress = printTLDMember.MatchesActualAddress,
                     ActualAddress = printTLDMember.ActualAddress,
                     HelpAvailable = printTLDMember.HelpAvailableData,
-                    IsHelpAvailable = printTLDMember.IsMember,
+                    IsHelpAvailable = !printTLDMember.IsMember,
                     PassportInfo = printTLDMember.PassportInfo,
                     PersonalInfo = printTLDMember.PersonalInfo,
                     PlaceWork = printTLDMember.PlaceWorkData,
@@ -1329,8 +1329,8 @@ namespace SPO
                     }
                 case FormCode.FamilyCoverSheet:
                     {
-                        // A missing member sex falls into the Female branch.
-                        if (print2.FamilyMemberSex.GetValueOrDefault(Sex.Female) == Sex.Female)
+                        // A husband underlines "супруга"; a missing member sex counts as a wife.
+                        if (print2.FamilyMemberSex.GetValueOrDefault(Sex.Female) == Sex.Male)
                         {
                             s += print2.td("сообщаю сведения о доходах, расходах своих, супруги, <u>супруга</u>, несовершеннолетнего ребенка (нужное подчеркнуть)", htmlAlignType.left, 0, page_width);
                         }
