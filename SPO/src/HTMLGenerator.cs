@@ -139,8 +139,8 @@ namespace SPO
 
         if (this.Measurer != null)
         {
-          // Получим потребный размеор блока
-          var size = Measurer.Measure(builder.Render());
+          // Получим потребный размеор блока; only the current page's div is measured.
+          var size = Measurer.Measure(builder.Render(), string.Format("content_id_{0}", Settings.CurrentPage));
           // Reaching PageHeight exactly also counts as overflow.
           if (size.Height >= Settings.PageHeight)
           {

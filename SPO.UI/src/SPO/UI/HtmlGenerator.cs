@@ -146,9 +146,9 @@ namespace SPO.UI
                 // если высота HTML превышает высоту страницы, то часть контента переносится на следующею страницу
                 if (this.Measurer != null)
                 {
-                    // Renders the whole document after each action to measure it; cost grows with
-                    // document size.
-                    if (this.Measurer.Measure(builder.Render()).Height >= Settings.PageHeight)
+                    // Renders the whole document after each action and measures the current page's
+                    // div; cost grows with document size.
+                    if (this.Measurer.Measure(builder.Render(), string.Format("content_id_{0}", Settings.CurrentPage)).Height >= Settings.PageHeight)
                     {
                         // The overflowing section's children are dropped and a new page starts,
                         // where the section is added again.
