@@ -1851,7 +1851,8 @@ namespace SPO.Print
         {
             //  HKEY_CURRENT_USER\Software\Microsoft\Internet Explorer\PageSetup\
 
-            RegistryKey regkey = Registry.CurrentUser.OpenSubKey("Software", true).OpenSubKey("Microsoft", true).OpenSubKey("Internet Explorer", true).OpenSubKey("PageSetup", true);
+            // CreateSubKey opens the key for writing, and creates it when the profile has none.
+            RegistryKey regkey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\PageSetup");
 
             regkey.SetValue("Print_Background", "yes");
             regkey.SetValue("header", string.Empty);
